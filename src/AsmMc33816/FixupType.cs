@@ -1,0 +1,28 @@
+/*
+ * Tags what an MC33816 fixup refers to: data variables, databanks, code labels and curly-brace
+ * immediates, numbered 1 to 4.
+ */
+namespace AsmMc33816
+{
+	/// <summary>
+	/// The parse itself must take place prior to 
+	/// semantic analysis which solves the circular loop with
+	/// Symbol which used like context from more than one location
+	/// </summary>
+	public enum FixupType
+	{
+		/// <summary>
+		/// UNKNOWN is 0, so an unset FixupType reads as UNKNOWN.
+		/// </summary>
+		UNKNOWN,
+
+		////////////////////////////////////////
+		// Fixup types relative to the program itself
+		DATA_VARIABLE,
+		DATABANK,
+		CODE_LABEL,
+		IMMEDIATE, // Things enclosed in curly braces
+
+		// Note that other external references are resolved at parse time (need "BOXED LITERAL" because only "VERSION", thus far supported)
+	}
+}

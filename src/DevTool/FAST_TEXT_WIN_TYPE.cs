@@ -1,0 +1,28 @@
+/*
+ * Fast text window kinds numbered 0 to 16; FTWT_INVALID is 0 and so the default, and FTWT_BUSSES
+ * is last at 16.
+ */
+namespace DevTool
+{
+	public enum FAST_TEXT_WIN_TYPE
+	{
+		FTWT_INVALID,
+		FTWT_CONFIG,
+		FTWT_REGISTER,
+		FTWT_TIMERS,
+
+		FTWT_GTM_TOP_LEVEL,
+		FTWT_MCS_CTRL,
+		FTWT_GTM_ATOM,
+		FTWT_GTM_TOM,
+		FTWT_WAIT_ROWS,
+		FTWT_IO_PINS,
+		FTWT_DACS,
+		FTWT_HOST_INTERFACE,
+		FTWT_SCHEDULER,
+		FTWT_CHANNEL,
+		FTWT_COUNTERS,
+		FTWT_PERFORMANCE_MONITOR,
+		FTWT_BUSSES,
+	}
+}

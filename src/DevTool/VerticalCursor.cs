@@ -1,0 +1,12 @@
+/*
+ * Internal cursor selector: Left is 0 and the default, Right 1, Context 2.
+ */
+namespace DevTool
+{
+	enum VerticalCursor
+	{
+		Left,
+		Right,
+		Context,
+	}
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Capture kinds 0 to 7, with the four A captures first and then the four B; NUM_TPU_CAPTURES is 8.
+/// </summary>
+public enum TPU_CAPTURE
+{
+	TC_ETPU_CAPTURE_A_ON_MATCH_A,
+	TC_ETPU_CAPTURE_A_ON_MATCH_B,
+	TC_ETPU_CAPTURE_A_ON_TDL_A,
+	TC_ETPU_CAPTURE_A_ON_TDL_B,
+	TC_ETPU_CAPTURE_B_ON_MATCH_B,
+	TC_ETPU_CAPTURE_B_ON_MATCH_A,
+	TC_ETPU_CAPTURE_B_ON_TDL_A,
+	TC_ETPU_CAPTURE_B_ON_TDL_B,
+	NUM_TPU_CAPTURES,
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Waveform kinds: Invalid is 0 and the default, Digital is 1, up to Off at 9.
+/// </summary>
+public enum WAVEFORM_TYPE
+{
+	Invalid,
+	Digital,
+	AnalogVoltage,
+	AnalogCurrent,
+	AnalogDegrees,
+	VariableNormal,
+	VariableStateMachine,
+	VariableScript,
+	VariableInternal,
+	Off,
+}
