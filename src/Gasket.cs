@@ -871,8 +871,8 @@ internal class Gasket
             {
                 // Both comparisons are strict, so the two marker values themselves are never
                 // handed back as a setting.
-                if (((int)localIdeIsSetting > (int)IDE_IS_SETTINGS.IDE_SETTING_CONTEXT_BEGIN) &&
-                    ((int)localIdeIsSetting < (int)IDE_IS_SETTINGS.IDE_SETTING_CONTEXT_END))
+                if (((int)localIdeIsSetting > (int)IDE_IS_SETTINGS.MIN_IDE_IS_SETTING) &&
+                    ((int)localIdeIsSetting < (int)IDE_IS_SETTINGS.MAX_IDE_IS_SETTING))
                 {
                     ideIsSetting = localIdeIsSetting;
                     defaultVal = localDefaultVal;
@@ -1152,7 +1152,7 @@ internal class Gasket
         {
             // A lookup failure is reported through Bug and leaves dirName null for the path built
             // below.
-            Target target = ProjectFile.FindTargetStructure(targetStr);
+            TargetRootTreeNode target = ProjectFile.FindTargetStructure(targetStr);
             dirName = ProjectFile.GetToolDir(target, BuildTool.ETEC_CC);
         }
         catch (Exception e)
@@ -1966,20 +1966,20 @@ internal class Gasket
             COVERAGE_FLAG cFlags = (COVERAGE_FLAG)flags;
             // Any status other than FAIL is accepted. The switch compares the whole flag word, so
             // ENTRY_INFERRED_HIT counts as a full hit, and any value not listed, such as two flags
-            // combined, becomes Off.
+            // combined, becomes Invalid (no coverage shown).
             if (localRetVal != PASSFAIL.FAIL)
             {
                 retVal = cFlags switch
                 {
-                    COVERAGE_FLAG.COVERAGE_ALL_HIT => Coverage.FullHit,
-                    COVERAGE_FLAG.COVERAGE_ENTRY_INFERRED_HIT => Coverage.FullHit,  // equivalent to COVERAGE_FLAG.COVERAGE_ALL_HIT
-                    COVERAGE_FLAG.COVERAGE_C_HIT_PARTIAL => Coverage.PartiallyHit,
-                    COVERAGE_FLAG.COVERAGE_ASM_BRANCH_FALSE_HIT => Coverage.BranchFalse,
-                    COVERAGE_FLAG.COVERAGE_ASM_BRANCH_TRUE_HIT => Coverage.BranchTrue,
-                    COVERAGE_FLAG.COVERAGE_BRANCH_NO_HIT => Coverage.NoHitBranch,
-                    COVERAGE_FLAG.COVERAGE_INSTR_NO_HIT => Coverage.NoHitRegular,
-                    COVERAGE_FLAG.COVERAGE_OFF => Coverage.Off,
-                    _ => Coverage.Off,
+                    COVERAGE_FLAG.COVERAGE_ALL_HIT => Coverage.All,
+                    COVERAGE_FLAG.COVERAGE_ENTRY_INFERRED_HIT => Coverage.All,  // equivalent to COVERAGE_FLAG.COVERAGE_ALL_HIT
+                    COVERAGE_FLAG.COVERAGE_C_HIT_PARTIAL => Coverage.SrcPartial,
+                    COVERAGE_FLAG.COVERAGE_ASM_BRANCH_FALSE_HIT => Coverage.AsmNonBranchTaken,
+                    COVERAGE_FLAG.COVERAGE_ASM_BRANCH_TRUE_HIT => Coverage.AsmBranchTaken,
+                    COVERAGE_FLAG.COVERAGE_BRANCH_NO_HIT => Coverage.BranchNone,
+                    COVERAGE_FLAG.COVERAGE_INSTR_NO_HIT => Coverage.None,
+                    COVERAGE_FLAG.COVERAGE_OFF => Coverage.Invalid,
+                    _ => Coverage.Invalid,
                 };
             }
 
@@ -2664,7 +2664,7 @@ internal class Gasket
     /// library as 1 or 0.
     /// </summary>
     public static PASSFAIL GetDigitalNodeByTime(
-        int targetIndex, GN_DataType dataType, GN_RoundTime roundType, bool getChanState, ref BrateRen.U96 refTime, ref AshData.NodeState nodeState)
+        int targetIndex, GasketNodeDataType dataType, GasketNodeRoundTime roundType, bool getChanState, ref BrateRen.U96 refTime, ref AshData.NodeState nodeState)
     {
         if (Lock("GetDigitalNodeByTime") != PASSFAIL.PASS) return PASSFAIL.FAIL;     // always release in finally below
 
@@ -2717,7 +2717,7 @@ internal class Gasket
     /// node number, pin state and channel state. nodeState is updated only on PASS.
     /// </summary>
     public static PASSFAIL GetNodeByIndex(
-        int targetIndex, GN_DataType dataType, GN_NextIndex nextType,
+        int targetIndex, GasketNodeDataType dataType, GasketNodeNextIndex nextType,
         int getChanState, ref AshData.NodeState nodeState)
     {
         if (Lock("GetNodeByIndex") != PASSFAIL.PASS) return PASSFAIL.FAIL;     // always release in finally below
@@ -2809,7 +2809,7 @@ internal class Gasket
     ///   OUTPUT - index, value, timeStamp, enumName
     /// </summary>
     public static PASSFAIL GetVariableStateByTime(
-        int targetIndex, BrateRen.U96 findTime, GN_RoundTime roundType, int nodeNum,
+        int targetIndex, BrateRen.U96 findTime, GasketNodeRoundTime roundType, int nodeNum,
         ref int index, ref float value, ref BrateRen.U96 timeStamp, bool getEnumName,
         out string enumName)
     {
@@ -2857,7 +2857,7 @@ internal class Gasket
     ///   OUTPUT - value, timeStamp
     /// </summary>
     public static PASSFAIL GetVariableState(
-        int targetIndex, GN_NextIndex nextType, int nodeNum,
+        int targetIndex, GasketNodeNextIndex nextType, int nodeNum,
         ref int index, ref float value, ref BrateRen.U96 timeStamp)
     {
         if (Lock("GetVariableState") != PASSFAIL.PASS) return PASSFAIL.FAIL;     // always release in finally below

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using LogType = DevTool.LogType;
 
 /// <summary>
 /// <para> MasterLog is a central place to keep track of everything. MasterLog replaces console.writeline the "old-fashioned" way to trace events.</para>

@@ -6,6 +6,7 @@
  * selected one.
  */
 using System;
+using DevTool;
 
 namespace AsmGtm
 {

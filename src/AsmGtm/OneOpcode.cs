@@ -7,6 +7,7 @@
  * LabelDistance through their public setters.
  */
 using System.Collections.Generic;
+using DevTool;
 
 namespace AsmGtm
 {

@@ -8,6 +8,7 @@
  */
 using System.Collections.Generic;
 using System;
+using DevTool;
 
 namespace AsmGtm
 {

@@ -5,6 +5,7 @@
  * tests the stored versions against the global selection.
  */
 using System;
+using DevTool;
 
 namespace AsmGtm
 {

@@ -16,6 +16,7 @@ using System.Security.Policy;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Xml;
+using DevTool;
 
 
 
@@ -856,7 +857,7 @@ namespace AsmGtm
                 String maxStr = maxVal.ToString();
                 String minMaxStr = (isBelowMin) ? "Value is below minimum." : "Value exceeds below maximum.";
                 errorMsg = minMaxStr + " Allowed range is " + minStr + " to " + maxStr + ".";
-                errorCode = (isBelowMin) ? ErrorCode.ValueMinExceeded : ErrorCode.ValueMaxExceeded;
+                errorCode = (isBelowMin) ? ErrorCode.ValueMinNotMet : ErrorCode.ValueMaxExceeded;
                 return (PASSFAIL.FAIL);
             }
 

@@ -1,6 +1,6 @@
 /*
  * Tags what an MC33816 fixup refers to: data variables, databanks, code labels and curly-brace
- * immediates, numbered 1 to 4.
+ * immediates, numbered 1 to 4, then the kinds of data symbol an immediate field can hold.
  */
 namespace AsmMc33816
 {
@@ -22,6 +22,12 @@ namespace AsmMc33816
 		DATABANK,
 		CODE_LABEL,
 		IMMEDIATE, // Things enclosed in curly braces
+
+		// Symbols in an immediate field, tagged by the instruction they appear in
+		DATA_ABS_SINGLE,	// one absolute data RAM address: load, store, ldcd
+		DATA_ABS_DUAL,		// stab
+		DATA_LOAD,			// the value itself: the immediate arithmetic and shift forms
+		DATA_PRELOAD,		// every other instruction: a value pre-loaded into a register
 
 		// Note that other external references are resolved at parse time (need "BOXED LITERAL" because only "VERSION", thus far supported)
 	}

@@ -219,7 +219,7 @@ namespace DevTool
         /// On PASS, index, value and timeStamp describe the found sample; on FAIL, index and value
         /// keep the caller's values while timeStamp is always replaced.
         /// </summary>
-        public static PASSFAIL GetAnalogNodeByTime(int targetIndex, BrateRen.U96 findTime, GN_RoundTime roundType, int nodeNum, int instance, ref int index, ref float value, ref BrateRen.U96 timeStamp)
+        public static PASSFAIL GetAnalogNodeByTime(int targetIndex, BrateRen.U96 findTime, GasketNodeRoundTime roundType, int nodeNum, int instance, ref int index, ref float value, ref BrateRen.U96 timeStamp)
         {
             PASSFAIL retVal = PASSFAIL.FAIL;
             // timeStamp is reset before the lookup, so a failed lookup never returns the caller's

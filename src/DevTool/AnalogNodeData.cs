@@ -348,9 +348,9 @@ namespace DevTool
 
             // The start point is the last stored point at or before the left pixel's time; if the
             // data begins later, the first point after that time is used and drawing starts there.
-            if (PASSFAIL.FAIL == FindNodeStateByTime(dataPointTime, GN_RoundTime.GN_RoundEarlier, out findStartIndex, out adjustTime_S, out adjustValue_S))
+            if (PASSFAIL.FAIL == FindNodeStateByTime(dataPointTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, out findStartIndex, out adjustTime_S, out adjustValue_S))
             {
-                if (PASSFAIL.FAIL == FindNodeStateByTime(dataPointTime, GN_RoundTime.GN_RoundLater, out findStartIndex, out dataPointTime, out adjustValue_S))
+                if (PASSFAIL.FAIL == FindNodeStateByTime(dataPointTime, GasketNodeRoundTime.GNRT_ROUND_LATER, out findStartIndex, out dataPointTime, out adjustValue_S))
                 {
                     return;    // No data at all in this range!
                 }
@@ -378,9 +378,9 @@ namespace DevTool
             // The end point is the first stored point at or after the right pixel's time. When the
             // data ends sooner, the newest earlier point is used, and the tail beyond it is drawn
             // after the loop.
-            if (PASSFAIL.FAIL == FindNodeStateByTime(linesTo, GN_RoundTime.GN_RoundLater, out indexEnd, out adjustTime_E, out adjustValue_E))
+            if (PASSFAIL.FAIL == FindNodeStateByTime(linesTo, GasketNodeRoundTime.GNRT_ROUND_LATER, out indexEnd, out adjustTime_E, out adjustValue_E))
             {
-                if (PASSFAIL.FAIL == FindNodeStateByTime(linesTo, GN_RoundTime.GN_RoundEarlier, out indexEnd, out linesTo, out adjustValue_E))
+                if (PASSFAIL.FAIL == FindNodeStateByTime(linesTo, GasketNodeRoundTime.GNRT_ROUND_EARLIER, out indexEnd, out linesTo, out adjustValue_E))
                 {
                     return;    // no data at all in this range.
                 }
@@ -464,7 +464,7 @@ namespace DevTool
                         Gasket.GetCurrentTime(out now);
                         U96 currX = AshUtil.MinU96(now, analogWaveformDrawer.RhtEdgeTime);
                         saveTheX = x;
-                        if (PASSFAIL.PASS == FindNodeStateByTime(currX, GN_RoundTime.GN_RoundExtrapolate, out int foundIndex, out U96 newDataPointTime, out float value))
+                        if (PASSFAIL.PASS == FindNodeStateByTime(currX, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, out int foundIndex, out U96 newDataPointTime, out float value))
                         {
                             upperY = analogWaveformDrawer.GetYFromValue(value);
                         }
@@ -499,7 +499,7 @@ namespace DevTool
         /// <param name="rtnIndex">Which index to find the actual time.</param>
         /// <param name="rtnTime">If exact match was found, the time of the state.</param>
         /// <param name="rtnValue">If there was a match, the value if that time.</param>
-        public PASSFAIL FindNodeStateByTime(U96 findTime, GN_RoundTime rt, out int rtnIndex, out U96 rtnTime, out float rtnValue)
+        public PASSFAIL FindNodeStateByTime(U96 findTime, GasketNodeRoundTime rt, out int rtnIndex, out U96 rtnTime, out float rtnValue)
         {
             // Returns the stored point nearest findTime according to the rounding mode. Earlier
             // gives the last point at or before findTime and Later the first point at or after it.
@@ -555,7 +555,7 @@ namespace DevTool
             /// 
             ///  Test and calculate rounding, to be absolutely certain we have rounded the right way.
             ///
-            if ((rt == GN_RoundTime.GN_RoundLater) && (_analogDataPoints[rtnIndex]._time < findTime))
+            if ((rt == GasketNodeRoundTime.GNRT_ROUND_LATER) && (_analogDataPoints[rtnIndex]._time < findTime))
             {
                 // Later rounding steps one slot forward; at the newest point GetNextIndex refuses,
                 // the index stays, and the checks below then fail.
@@ -565,11 +565,11 @@ namespace DevTool
             {
                 rtnVal = PASSFAIL.PASS;
             }
-            else if ((rt == GN_RoundTime.GN_RoundEarlier) && (_analogDataPoints[rtnIndex]._time <= findTime))
+            else if ((rt == GasketNodeRoundTime.GNRT_ROUND_EARLIER) && (_analogDataPoints[rtnIndex]._time <= findTime))
             {
                 rtnVal = PASSFAIL.PASS;
             }
-            else if ((rt == GN_RoundTime.GN_RoundLater) && (findTime <= _analogDataPoints[rtnIndex]._time))
+            else if ((rt == GasketNodeRoundTime.GNRT_ROUND_LATER) && (findTime <= _analogDataPoints[rtnIndex]._time))
             {
                 rtnVal = PASSFAIL.PASS;
             }
@@ -579,7 +579,7 @@ namespace DevTool
             // Interpolation example: with neighbour values 2.0 and 4.0 and a ratio of 0.5 from the
             // two time deltas, the result is 3.0. When there is no later slot, the previous and
             // current slots form the segment that is projected past its end.
-            if ((rt == GN_RoundTime.GN_RoundExtrapolate) && (rtnVal != PASSFAIL.PASS))
+            if ((rt == GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE) && (rtnVal != PASSFAIL.PASS))
             {
                 U96 indexTime_S = _analogDataPoints[rtnIndex]._time;
                 U96 saveTime = findTime;
@@ -653,7 +653,7 @@ namespace DevTool
             int indexStart;
             U96 rtnTimeS;
             float stateValueS;
-            if (PASSFAIL.FAIL == FindNodeStateByTime(startTime, GN_RoundTime.GN_RoundExtrapolate, out indexStart, out rtnTimeS, out stateValueS))
+            if (PASSFAIL.FAIL == FindNodeStateByTime(startTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, out indexStart, out rtnTimeS, out stateValueS))
             {
                 return;
             }
@@ -665,7 +665,7 @@ namespace DevTool
             float stateValueE;
             // The end value can widen min and max, but it is not counted in numPoints; only the
             // start value and the stored points after it are counted.
-            if (FindNodeStateByTime(endTime, GN_RoundTime.GN_RoundExtrapolate, out indexEnd, out rtnTimeE, out stateValueE) == PASSFAIL.PASS)
+            if (FindNodeStateByTime(endTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, out indexEnd, out rtnTimeE, out stateValueE) == PASSFAIL.PASS)
             {
                 DoMinMaxThing(ref min, ref max, stateValueE);
             }
@@ -701,11 +701,11 @@ namespace DevTool
             // Starts from the last point at or before startTime, or from the first point after it
             // when the data starts later; if neither exists, the loop does not run and the result
             // is FAIL.
-            if (PASSFAIL.PASS == FindNodeStateByTime(startTime, GN_RoundTime.GN_RoundEarlier, out indexIter, out rtnTimeDontCare, out rtnValue))
+            if (PASSFAIL.PASS == FindNodeStateByTime(startTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, out indexIter, out rtnTimeDontCare, out rtnValue))
             {
                 firstLoopCondition = true;
             }
-            else if (PASSFAIL.PASS == FindNodeStateByTime(startTime, GN_RoundTime.GN_RoundLater, out indexIter, out rtnTimeDontCare, out rtnValue))
+            else if (PASSFAIL.PASS == FindNodeStateByTime(startTime, GasketNodeRoundTime.GNRT_ROUND_LATER, out indexIter, out rtnTimeDontCare, out rtnValue))
             {
                 firstLoopCondition = true;
             }

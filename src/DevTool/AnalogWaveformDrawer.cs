@@ -186,7 +186,7 @@ namespace DevTool
             // Larger values give smaller Y because screen Y grows downward; with bottom Y 100, 10
             // pixels per unit and bottom value 0, a value of 2.5 maps to 100 - 25 = 75.
             int newY = _btmY - (int) ( _pixelsPerValueUnit * ( value - _btmEdgeValue ) );
-            newY = SolreTec.MinMaxInt( -4096, newY, 4096 );
+            newY = AshUtil.MinMaxInt( -4096, newY, 4096 );
             return newY;
         }
 

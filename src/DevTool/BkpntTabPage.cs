@@ -191,7 +191,7 @@ namespace DevTool {
       // index is passed to MinMaxInt with 0 and the last index as bounds.
       if (targetIndex >= 0) {
         int i = bkpnt == null ? 0 : bkpnt.TargetIndex;
-        dlg.targetListBox.SelectedIndex = SolreTec.MinMaxInt(0, i, targetIndex);
+        dlg.targetListBox.SelectedIndex = AshUtil.MinMaxInt(0, i, targetIndex);
       }
 
       //
@@ -275,7 +275,7 @@ namespace DevTool {
 
             string itmText = dlg.threadListBox.Items[i].ToString();
             foreach (string name in bkpnt._threadNames) {
-              if (SolreTec.StrEqualsCaseSensitive(itmText, name)) {
+              if (AshUtil.StrEqualsCaseSensitive(itmText, name)) {
                 dlg.threadListBox.SetSelected(i, true);
               }
             }
@@ -382,7 +382,7 @@ namespace DevTool {
       // Text that does not parse becomes 0 here, e.g. "abc", before MinMaxInt applies the floor of
       // 1 and the ceiling of int.MaxValue.
       int.TryParse(dlg.numberOfHitsComboBox.Text, out hitCount);
-      hitCount = SolreTec.MinMaxInt(1, hitCount, int.MaxValue);
+      hitCount = AshUtil.MinMaxInt(1, hitCount, int.MaxValue);
       int targetIndex = dlg.targetListBox.SelectedIndex;
       bkpnt = new Breakpoint(_bkpntType, true, hitCount, targetIndex);
 
@@ -557,7 +557,7 @@ namespace DevTool {
                 errorMessage = "Choose an I/O pin name from the list";
                 pf = PASSFAIL.FAIL;
               }
-              else if (GasketRetType.SUCCESS != LookupNodeInfo.LookupNodeFromName(dlg.ioPinListBox.SelectedItem.ToString(),
+              else if (PASSFAIL.PASS != LookupNodeInfo.LookupNodeFromName(dlg.ioPinListBox.SelectedItem.ToString(),
                 GasketTargetType.GTT_MC33816, out bkpnt._ioPinNode)) {
                 errorMessage = "Internal error: Unable to find pin name";
                 pf = PASSFAIL.FAIL;
@@ -573,7 +573,7 @@ namespace DevTool {
       if (pf == PASSFAIL.PASS) {
         // The breakpoint's own Check runs only when every earlier step passed, so an earlier
         // message is never replaced by Check's.
-        if (GasketRetType.SUCCESS != bkpnt.Check(out errorMessage)) {
+        if (PASSFAIL.PASS != bkpnt.Check(out errorMessage)) {
           pf = PASSFAIL.FAIL;
         }
       }

@@ -78,7 +78,7 @@ namespace DevTool
             {
                 string targetName = "";
                 GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                if ((int)Gasket.GetTarget(i, ref targetName, ref targetType) != (int)ReturnCode.Success)
+                if ((int)Gasket.GetTarget(i, ref targetName, ref targetType) != (int)PASSFAIL.PASS)
                 {
                     break;
                 }
@@ -234,7 +234,7 @@ namespace DevTool
                 {
                     string temp = "";
                     GasketTargetType tt = GasketTargetType.GTT_INVALID;
-                    if ((int)Gasket.GetTarget(i, ref temp, ref tt) != (int)ReturnCode.Success)
+                    if ((int)Gasket.GetTarget(i, ref temp, ref tt) != (int)PASSFAIL.PASS)
                     {
                         break;
                     }
@@ -355,7 +355,7 @@ namespace DevTool
             // Row index lineNum is the frame index passed to the driver; the first non-success
             // return ends the list, so an empty stack leaves the list empty.
             while ((int)Gasket.GetCallStackContextByLine(_targetIndex, lineNum, out functionName, out fileName,
-                out lineNumber, out codeAddress, out frameAddress) == (int)ReturnCode.Success)
+                out lineNumber, out codeAddress, out frameAddress) == (int)PASSFAIL.PASS)
             {
                 _functionNames.Add(functionName);
                 _fileNames.Add(fileName);
@@ -439,7 +439,7 @@ namespace DevTool
                 string jumpToLabel;
                 if ((int)Gasket.GetCodeAddressInfo(_targetIndex, codeAddress, out functionName, out rawFileName,
                                         out assemblyFileName, out decodedFileName, out lineNumber,
-                                        out mixedAsmLineNumber, out jumpToLabel) == (int)ReturnCode.Success)
+                                        out mixedAsmLineNumber, out jumpToLabel) == (int)PASSFAIL.PASS)
                 {
                     // A negative line or an invalid decoded file name means there is no source to
                     // show, which leads to the not-found path below.

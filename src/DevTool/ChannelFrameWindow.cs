@@ -397,7 +397,7 @@ namespace DevTool
             if (_selectedChannelIndex == -1)
             {
                 Gasket.RegAccessDataHolder rad = new Gasket.RegAccessDataHolder(0);
-                if (Gasket.SETTING_PASS == (Gasket.SettingAccess(_targetIndex, SETTING_ACCESS_DATA_TYPE.REG_TPU_CHAN,
+                if (PASSFAIL.PASS == (Gasket.SettingAccess(_targetIndex, SETTING_ACCESS_DATA_TYPE.REG_TPU_CHAN,
                     REG_ACCESS_TYPE.REG_ACCESS_READ, ref rad)))
                 {
                     _channelIndex = (int)rad.data_5;
@@ -603,7 +603,7 @@ namespace DevTool
             {
                 string name;
                 bool flagA, flagB;
-                if (Gasket.GetLocalVariableByIndex(_targetIndex, frameHandle, i, out name, out flagA, out flagB) == Gasket.SETTING_PASS)
+                if (Gasket.GetLocalVariableByIndex(_targetIndex, frameHandle, i, out name, out flagA, out flagB) == PASSFAIL.PASS)
                 {
                     ListViewItem lvi;
                     if (i < currentVarCount)
@@ -883,7 +883,7 @@ namespace DevTool
                     if (addrFound == false)
                     {
                         string val = subitem.Text;
-                        if (AshUtil.ParseVarWinAddr(val, out address) == Gasket.SETTING_PASS)
+                        if (AshUtil.ParseVarWinAddr(val, out address) == PASSFAIL.PASS)
                         {
                             addrFound = true;
                             continue;
@@ -924,7 +924,7 @@ namespace DevTool
             ListViewItem lvi;
             int subItemIndex;
 
-            if (_vars.GetSelectedSymbolInfo(_cfList, out lvi ,out subItemIndex) != Gasket.SETTING_PASS)
+            if (_vars.GetSelectedSymbolInfo(_cfList, out lvi ,out subItemIndex) != PASSFAIL.PASS)
                 return false;
 
             Gasket.VariableDataHolder vdh = null;
@@ -942,7 +942,7 @@ namespace DevTool
             ListViewItem lvi;
             int subItemIndex;
 
-            if (_vars.GetSelectedSymbolInfo(_cfList, out lvi, out subItemIndex) == Gasket.SETTING_PASS)
+            if (_vars.GetSelectedSymbolInfo(_cfList, out lvi, out subItemIndex) == PASSFAIL.PASS)
             {
                 string errorMessage;
                 passFail = _vars.AddOrRemoveSymbolScopeNode(lvi, subItemIndex, isSkipAdd, out errorMessage);

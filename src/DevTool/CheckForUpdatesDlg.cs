@@ -16,7 +16,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BelreZa.DebugManagement;
 using Microsoft.Win32;
 using System.Text.RegularExpressions;
 

@@ -291,8 +291,8 @@ namespace DevTool
                 // Sub id 1 supplies the code and data RAM sizes shown for the whole define; the
                 // dual and revision flags it returns are the reference the checks below compare
                 // against.
-                CHK chk = Gasket.GetETpuMemSizes(subId1, out codeSize, out dataSize, out defineIsDualEtpu, out t1IsETpu2, out errExit);
-                if(chk != CHK.PASS)
+                PASSFAIL chk = Gasket.GetETpuMemSizes(subId1, out codeSize, out dataSize, out defineIsDualEtpu, out t1IsETpu2, out errExit);
+                if(chk != PASSFAIL.PASS)
                 {
                     Gasket.Bug("Unable to find the code size of eTPU target sub id 1: " + subId1);
                     continue;
@@ -337,8 +337,8 @@ namespace DevTool
                     bool t2IsDualETpu;
                     bool t2IsETpu2;
 
-                    CHK chk2 = Gasket.GetETpuMemSizes(subId2, out codeSize2, out dataSize2, out t2IsDualETpu, out t2IsETpu2, out errExit);
-                    if(chk2 != CHK.PASS)
+                    PASSFAIL chk2 = Gasket.GetETpuMemSizes(subId2, out codeSize2, out dataSize2, out t2IsDualETpu, out t2IsETpu2, out errExit);
+                    if(chk2 != PASSFAIL.PASS)
                     {
                         Gasket.Bug("Unable to find the code size of eTPU target sub id 2: " + subId1);
                         continue;

@@ -17,9 +17,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Device;
 
-using SdkUtil;
 
 #pragma warning disable 114, 108
 

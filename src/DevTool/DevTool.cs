@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
 using System.Globalization;
-using FenbeTec;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -926,10 +925,10 @@ namespace DevTool
                 int width = Int32.Parse(reader.GetAttribute("width"));
                 int height = Int32.Parse(reader.GetAttribute("height"));
                 var rect = new Rectangle(x, y, width, height);
-                // rect is passed by reference to SolreTec.MakeVisibleOnAnyScreen, which may change
+                // rect is passed by reference to AshUtil.MakeVisibleOnAnyScreen, which may change
                 // it before the minimum size is applied. For example, a saved 150 by 120 window
                 // comes back as 300 by 200.
-                SolreTec.MakeVisibleOnAnyScreen(ref rect);
+                AshUtil.MakeVisibleOnAnyScreen(ref rect);
                 rect.Width = Math.Max(rect.Width, MIN_FLOATING_WINDOW_WIDTH);
                 rect.Height = Math.Max(rect.Height, MIN_FLOATING_WINDOW_HEIGHT);
                 // Only the location and size are set; IsFloating and IsFloatMinimized are left

@@ -219,7 +219,7 @@ namespace DevTool
                                         // command name is being typed, or the word is a parameter
                                         // of a call opened on an earlier line. The earlier lines
                                         // are scanned to tell which.
-                                        if (!funcOpenG.Success && lineShift == SolreTec.MinMaxInt(scriptCmdG.Index, lineShift, scriptCmdG.Index + scriptCmdG.Length))
+                                        if (!funcOpenG.Success && lineShift == AshUtil.MinMaxInt(scriptCmdG.Index, lineShift, scriptCmdG.Index + scriptCmdG.Length))
                                         {
                                             //look at previous lines in case the function open doesn't exist on the same line
                                             int currentLine = selectionLine;
@@ -309,7 +309,7 @@ namespace DevTool
                                             endLoop = true;
                                             break;
                                         }
-                                        else if ((scriptParam0G.Success && lineShift == SolreTec.MinMaxInt(
+                                        else if ((scriptParam0G.Success && lineShift == AshUtil.MinMaxInt(
                                             scriptParam0G.Index, lineShift, scriptParam0G.Index + scriptParam0G.Length)) || (funcOpenG.Success && !scriptParam0G.Success))
                                         {
                                             // Covers two cases: the caret is in the first
@@ -331,7 +331,7 @@ namespace DevTool
                                             // truncation applies only when the caret is strictly
                                             // inside. Example: token "abcd" at 10 with caret 12
                                             // becomes "ab"; caret 14 keeps "abcd".
-                                            if (lineShift == SolreTec.MinMaxInt(paramStrOffset, lineShift, paramStrOffset + paramStr.Length - 1))
+                                            if (lineShift == AshUtil.MinMaxInt(paramStrOffset, lineShift, paramStrOffset + paramStr.Length - 1))
                                             {
                                                 paramStr = paramStr.Remove(lineShift - paramStrOffset);
                                             }
@@ -360,12 +360,12 @@ namespace DevTool
                                                 // the first parameter is index 0.
                                                 for (int loopIter = 0; loopIter < scriptParamNG.Captures.Count; loopIter++)
                                                 {
-                                                    if (lineShift == SolreTec.MinMaxInt(scriptParamNG.Captures[loopIter].Index, lineShift, scriptParamNG.Captures[loopIter].Index + scriptParamNG.Captures[loopIter].Length))
+                                                    if (lineShift == AshUtil.MinMaxInt(scriptParamNG.Captures[loopIter].Index, lineShift, scriptParamNG.Captures[loopIter].Index + scriptParamNG.Captures[loopIter].Length))
                                                     {
                                                         funcName = scriptCmdG.Value;
                                                         paramStr = scriptParamNG.Captures[loopIter].Value;
                                                         paramStrOffset = param0Selected = scriptParamNG.Captures[loopIter].Index;
-                                                        if (lineShift == SolreTec.MinMaxInt(paramStrOffset, lineShift, paramStrOffset + paramStr.Length - 1))
+                                                        if (lineShift == AshUtil.MinMaxInt(paramStrOffset, lineShift, paramStrOffset + paramStr.Length - 1))
                                                         {
                                                             paramStr = paramStr.Remove(lineShift - paramStrOffset);
                                                         }
@@ -455,7 +455,7 @@ namespace DevTool
                                                         {
                                                             int varCount = 0;
                                                             uint varHandle = 0;
-                                                            GasketTargetType activeTarget = Gasket.GetActiveTarget();
+                                                            int activeTarget = Gasket.GetActiveTarget();
                                                             Gasket.GetScriptVariableHandle(activeTarget, true, ref varCount, ref varHandle);
                                                             for (int index = 0; index < varCount; index++)
                                                             {
@@ -593,7 +593,7 @@ namespace DevTool
                                 int matchEnd = m.Length + matchStart;
                                 // Inclusive ends let a caret just after a word's last letter
                                 // select that word, which is where it sits while typing.
-                                if (lineShift == SolreTec.MinMaxInt(matchStart, lineShift, matchEnd))
+                                if (lineShift == AshUtil.MinMaxInt(matchStart, lineShift, matchEnd))
                                 {
                                     startSelected = shiftBackIndex = m.Index;
                                     offendingStr = m.Value;
@@ -1107,7 +1107,7 @@ namespace DevTool
                 int mouseLine = (int)((((float)(e.Y - _firstCoverageLineTop)) / deltaY) * linesInList + _firstCoverageLine);
                 // A line outside the painted range is ignored, leaving the current tooltip as it
                 // is.
-                if (mouseLine != SolreTec.MinMaxInt(_firstCoverageLine, mouseLine, _lastCoverageLine))
+                if (mouseLine != AshUtil.MinMaxInt(_firstCoverageLine, mouseLine, _lastCoverageLine))
                 {
                     return;
                 }

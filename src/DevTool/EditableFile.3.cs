@@ -321,7 +321,7 @@ namespace DevTool
             }
 
             //TID select line above bkup
-            int topViewLine = SolreTec.MinMaxInt(0, toolMid - heightInLines, pageLines - 1);
+            int topViewLine = AshUtil.MinMaxInt(0, toolMid - heightInLines, pageLines - 1);
             // Scrolling to the caret on a line five lines above the target makes the target appear
             // below the top edge with some context above it.
             int topCharIndex = _richTextBox.GetFirstCharIndexFromLine(topViewLine);
@@ -329,9 +329,9 @@ namespace DevTool
             _richTextBox.ScrollToCaret();
 
             //TID=selct line 
-            toolMid = SolreTec.MinMaxInt(0, toolMid, pageLines - 1);
+            toolMid = AshUtil.MinMaxInt(0, toolMid, pageLines - 1);
             // After scrolling, the caret moves to the target line itself. The view line was passed
-            // through SolreTec.MinMaxInt with bounds 0 and pageLines - 1.
+            // through AshUtil.MinMaxInt with bounds 0 and pageLines - 1.
             int midCharIndex = _richTextBox.GetFirstCharIndexFromLine(toolMid);
             int selLen = 0;
             // For a search hit, the hit's own offset and length within the line are selected, not
@@ -533,7 +533,7 @@ namespace DevTool
         private void CheckAndPurgeLineInfo(int maxFileLine)
         {
             // Removes every line info whose file line changes when passed through
-            // SolreTec.MinMaxInt with bounds 0 and maxFileLine. It then reports the removed lines
+            // AshUtil.MinMaxInt with bounds 0 and maxFileLine. It then reports the removed lines
             // in one message, numbered from 1. The first eight numbers are listed. The ninth
             // removal appends an "and more" note, and later removals add nothing to the text.
             string remFilesBreaks = "";
@@ -543,7 +543,7 @@ namespace DevTool
             foreach (LineInfo info in lineInfoEnumerable)
             {
                 int fileLine = info.FileLine;
-                if (fileLine != SolreTec.MinMaxInt(0, fileLine, maxFileLine))
+                if (fileLine != AshUtil.MinMaxInt(0, fileLine, maxFileLine))
                 {
                     LineInfoMgr.Remove(info);
                     cnt++;
@@ -616,7 +616,7 @@ namespace DevTool
             if (!_richTextBox.ContainsFocus ) 
                 return;
 
-            if (CheckEditAbility("Paste Text", QueryUser.Yes) != CheckResult.Ok)
+            if (CheckEditAbility("Paste Text", QueryUser.Yes) != PASSFAIL.PASS)
                 return;
 
             // Each CRLF pair becomes a single CR, so every pasted line break is one character.

@@ -26,7 +26,7 @@ namespace DevTool
 	    /// Dispatches on the tab's EditFileType to the matching node-list builder; any other file
 	    /// type gives null, so callers must handle a null array.
 	    /// </summary>
-	    public string[] GetNodeList(UniversalFileType type)
+	    public virtual string[] GetNodeList(UniversalFileType type)
 	    {
 		    switch (EditFileType)
 		    {
@@ -44,7 +44,7 @@ namespace DevTool
 	    /// Same dispatch as GetNodeList but for symbol lists; a file type outside Source, Script
 	    /// and Vector returns null.
 	    /// </summary>
-	    public string[] GetSymbolList(UniversalFileType type)
+	    public virtual string[] GetSymbolList(UniversalFileType type)
 	    {
 		    switch (EditFileType)
 		    {

@@ -31,11 +31,6 @@ namespace DevTool {
 /// <summary>
 /// Invalid is the value every element gets when no option type is given.
 /// </summary>
-public enum OptionType {
-  Invalid = 0,
-  Control = 1,
-  Buddy   = 2
-} // OptionType
   
 //***********************************************************************************************************
 public class ElementInfo:IComparable<ElementInfo> {

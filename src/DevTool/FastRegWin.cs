@@ -235,7 +235,7 @@ namespace DevTool
             {
                 string targetName = "";
                 GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                if (Gasket.GetTarget(i, ref targetName, ref targetType) == GASKET_ERROR.GASKET_NO_ERROR)
+                if (Gasket.GetTarget(i, ref targetName, ref targetType) == PASSFAIL.PASS)
                 {
                     if (ViewMenuLookup.AllowTargetSelect(targetType, winType))
                     {
@@ -386,7 +386,7 @@ namespace DevTool
                 {
                     string targetName = "";
                     GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                    if (Gasket.GetTarget(i, ref targetName, ref targetType) == GASKET_ERROR.GASKET_NO_ERROR)
+                    if (Gasket.GetTarget(i, ref targetName, ref targetType) == PASSFAIL.PASS)
                     {
                         if (selectedTargetName == targetName)
                         {

@@ -556,10 +556,10 @@ namespace DevTool
             if (AshUtil.IsValidStr(fileName))
             {
                 // First see what kind of file this is
-                GasketFileType type = (fileNode.IsThePrimaryScript ? GasketFileType.GFT_Script : fileNode.IsTheStartupScript ? GasketFileType.GFT_StartupScript : fileNode.IsTheVectorFile ? GasketFileType.GFT_Vector : GasketFileType.GFT_Unknown);
+                GasketFileType type = (fileNode.IsThePrimaryScript ? GasketFileType.GFT_PrimaryScript : fileNode.IsTheStartupScript ? GasketFileType.GFT_StartupScript : fileNode.IsTheVectorFile ? GasketFileType.GFT_Vector : GasketFileType.GFT_INVALID);
                 // Primary script, startup script and vector flags are tested in that order of
                 // precedence. Any other node calls Gasket.Bug and closes nothing.
-                if (type == GasketFileType.GFT_Unknown)
+                if (type == GasketFileType.GFT_INVALID)
                 {
                     Gasket.Bug("Bad node type for closing");
                 }

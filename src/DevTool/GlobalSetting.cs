@@ -214,7 +214,7 @@ namespace DevTool
 			// when the index actually changes.
 			set
 			{
-				if (SolreTec.MinMaxInt( MinOption, value, MaxOption ) != value)
+				if (AshUtil.MinMaxInt( MinOption, value, MaxOption ) != value)
 				{
 					Gasket.Bug( "Out of range, OptionIndex:;set();" );
 					return;
@@ -416,7 +416,7 @@ namespace DevTool
 				int num = 0;
 				foreach (TagAndVal tagAndVal2 in list)
 				{
-					if (SolreTec.StrEqualsCaseIgnore( tagAndVal._tag, tagAndVal2._tag ))
+					if (AshUtil.StrEqualsCaseIgnore( tagAndVal._tag, tagAndVal2._tag ))
 					{
 						num++;
 					}
@@ -536,7 +536,7 @@ namespace DevTool
 							// Saved relative to the build script. The path is left out whenever
 							// the file name matches the built-in default, whatever its folder.
 							FileName tempFileName = new FileName( _gtmRegDefFileName.Read( ) );
-							if (!SolreTec.StrEqualsCaseIgnore( tempFileName.Name, "zzz_renesasIp305MemMap.GtmRegDef" ))
+							if (!AshUtil.StrEqualsCaseIgnore( tempFileName.Name, "zzz_renesasIp305MemMap.GtmRegDef" ))
 							{
 								string str3 = ProjectFile.MakeBuildScriptRelativeFileName( tempFileName );
 								list.Add( new TagAndVal( "reg_def_file", str3 ) );
@@ -570,7 +570,7 @@ namespace DevTool
 			string result = null;
 			foreach (TagAndVal tagAndVal in list)
 			{
-				if (SolreTec.StrEqualsCaseIgnore( name, tagAndVal._tag ))
+				if (AshUtil.StrEqualsCaseIgnore( name, tagAndVal._tag ))
 				{
 					result = tagAndVal._val;
 				}
@@ -579,12 +579,12 @@ namespace DevTool
 		}
 
 		/// <summary>
-		/// Falls back to defaultValueStr whenever SolreTec.IsValidStr rejects the value found.
+		/// Falls back to defaultValueStr whenever AshUtil.IsValidStr rejects the value found.
 		/// </summary>
 		private string GetAttributeStrWithDefault( List<TagAndVal> list, string name, string defaultValueStr)
 		{
 			string result = GetAttribute(list, name);
-			if (!SolreTec.IsValidStr(result))
+			if (!AshUtil.IsValidStr(result))
 			{
 				result = defaultValueStr;
 			}
@@ -599,7 +599,7 @@ namespace DevTool
 		{
 			int result = defaultValueInt;
 			string val = GetAttribute(list, name);
-			if (SolreTec.IsValidStr(val) && int.TryParse(val, out int valInt))
+			if (AshUtil.IsValidStr(val) && int.TryParse(val, out int valInt))
 			{
 				result = valInt;
 			}
@@ -615,7 +615,7 @@ namespace DevTool
 		{
 			try
 			{
-				if (SolreTec.StrEqualsCaseIgnore( tagName, XmlTag ))
+				if (AshUtil.StrEqualsCaseIgnore( tagName, XmlTag ))
 				{
 					string attribute = GetAttribute( list, "val" );
 					if (Type == SettingType.Int)
@@ -667,7 +667,7 @@ namespace DevTool
 									// case.
 									foreach (string text in _options)
 									{
-										if (SolreTec.StrEqualsCaseIgnore( text, attribute ))
+										if (AshUtil.StrEqualsCaseIgnore( text, attribute ))
 										{
 											flag = true;
 											OptionIndex = num;
@@ -679,15 +679,15 @@ namespace DevTool
 									// option, and a saved "Development" counts as found so no
 									// warning is given. For ausy_dir, an unmatched name keeps the
 									// current index silently.
-									if (SolreTec.StrEqualsCaseIgnore( "etec_dir", XmlTag ) && !flag)
+									if (AshUtil.StrEqualsCaseIgnore( "etec_dir", XmlTag ) && !flag)
 									{
 										OptionIndex = 0;
-										if (SolreTec.StrEqualsCaseIgnore( attribute, "Development" ))
+										if (AshUtil.StrEqualsCaseIgnore( attribute, "Development" ))
 										{
 											flag = true;
 										}
 									}
-									if (SolreTec.StrEqualsCaseIgnore( "ausy_dir", XmlTag ) && !flag)
+									if (AshUtil.StrEqualsCaseIgnore( "ausy_dir", XmlTag ) && !flag)
 									{
 										flag = true;
 									}
@@ -814,7 +814,7 @@ namespace DevTool
 								{
 									string str2 = "cluster" + clusterInd.ToString( );
 									string val = GetAttribute( list, str2 );
-									if (!SolreTec.IsValidStr( val ))
+									if (!AshUtil.IsValidStr( val ))
 									{
 										if (clusterInd == 0)
 										{
@@ -858,12 +858,12 @@ namespace DevTool
 		}
 
 		/// <summary>
-		/// Limits val to _minIntVal.._maxIntVal through SolreTec.MinMaxInt. Both IntVal accessors
+		/// Limits val to _minIntVal.._maxIntVal through AshUtil.MinMaxInt. Both IntVal accessors
 		/// rely on it.
 		/// </summary>
 		public int BoundInt( int val )
 		{
-			return SolreTec.MinMaxInt( _minIntVal, val, _maxIntVal );
+			return AshUtil.MinMaxInt( _minIntVal, val, _maxIntVal );
 		}
 
 		/// <summary>

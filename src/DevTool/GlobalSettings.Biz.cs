@@ -181,7 +181,7 @@ namespace DevTool
 		public void SetOption( string val )
 		{
 			int num = Array.IndexOf<string>( _options, val );
-			if (num == SolreTec.MinMaxInt( 0, num, _options.Length - 1 ))
+			if (num == AshUtil.MinMaxInt( 0, num, _options.Length - 1 ))
 			{
 				OptionIndex = num;
 			}
@@ -194,7 +194,7 @@ namespace DevTool
 		{
 			string result = "???";
 			int optionIndex = OptionIndex;
-			if (((_options.Length != 0) && (OptionIndex == SolreTec.MinMaxInt( 0, optionIndex, _options.Length - 1 ))))
+			if (((_options.Length != 0) && (OptionIndex == AshUtil.MinMaxInt( 0, optionIndex, _options.Length - 1 ))))
 			{
 				result = _options[OptionIndex];
 			}

@@ -5,8 +5,6 @@
  */
 using System;
 using System.Windows.Forms;
-using Core;
-using A2lLibrary.Utility;
 
 namespace DevTool
 {

@@ -11,7 +11,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using AshBase;
 
 //
 //  SUPPORT FOR HIGHTEC'S INCLUDE FILES

@@ -581,7 +581,7 @@ namespace DevTool
                 Gasket.GetTarget(targetIndex, ref targetName, ref targetType);
             }
 
-            if (SolreTec.IsValidStr(targetName))
+            if (AshUtil.IsValidStr(targetName))
             {
                 targetName = Environment.NewLine + "for the active target (currently '" + targetName + "')";
             }
@@ -1033,7 +1033,7 @@ namespace DevTool
                     // The flag short-circuits later parses, so a later cell can't overwrite the
                     // address already found.
                     if (validSitRefFound == false &&
-                        SolreTec.ParseVarWinAddr(str, out address) == PASSFAIL.PASS)
+                        AshUtil.ParseVarWinAddr(str, out address) == PASSFAIL.PASS)
                     {
                         validSitRefFound = true;
                     }
@@ -1289,7 +1289,7 @@ namespace DevTool
             if (GetDragItem(e, ref itemIndex, ref subItemIndex) == PASSFAIL.PASS)
             {
                 String dragItemText = (String)e.Data.GetData(DataFormats.Text);
-                if (SolreTec.IsHex(dragItemText) || SolreTec.IsDec(dragItemText))
+                if (AshUtil.IsHex(dragItemText) || AshUtil.IsDec(dragItemText))
                 {
                     // GetDragItem can pass with index -1, when the pointer lies within the columns
                     // but over no accepted row, so that case is skipped.

@@ -66,7 +66,7 @@ namespace DevTool
             AshData.U128 basicData = null, basicExtLow = null, basicExtHigh = null;
                 // Reads until the driver returns anything other than XP_OK; the cursor only
                 // advances on success, so the next Update resumes from the same place.
-                while (Gasket.GetAnalyzerData(_targetIndex, _dllIndex, ref newDllIndex, ref curStamp, ref basicData, ref basicExtLow, ref basicExtHigh) == RETURN_CODES.XP_OK)
+                while (Gasket.GetAnalyzerData(_targetIndex, _dllIndex, ref newDllIndex, ref curStamp, ref basicData, ref basicExtLow, ref basicExtHigh) == PASSFAIL.PASS)
 
             {
                 _dllIndex = newDllIndex;
@@ -155,7 +155,7 @@ namespace DevTool
         public PASSFAIL GetNodeByIndex(GasketNodeNextIndex nextType, int getChanState, ref AshData.NodeState nodeState)
         {
             // nodeState must be set to value of prior / next / hold
-            if (nextType == GasketNodeNextIndex.GNNI_GO_PREV)
+            if (nextType == GasketNodeNextIndex.GNNI_PREVIOUS)
             {
                 // Starts from the index a previous lookup stored and steps back until the node's
                 // pin bit differs from nodeState, or, when getChanState is nonzero, until the

@@ -368,7 +368,7 @@ namespace DevTool
                             // the GTT_MC33816 branch.
                             Gasket.GetAllDiscreteNodes(i, out _discreteNodeNameLists[i], out _discreteNodeNumLists[i],
                                 out _dataTypeLists[i], out _discreteMinValueLists[i], out _discreteMaxValueLists[i], out _availableLists[i],
-                                out _chanHintLists[i], out _isSMNodeLists[i]);
+                                out _chanHintLists[i], out _, out _isSMNodeLists[i], out _, out _, out _);
                             for (int j = 0; j < _discreteNodeNameLists[i].Count; j++)
                             {
                                 string chanHint = "";
@@ -539,7 +539,7 @@ namespace DevTool
 
                             Gasket.GetAllDiscreteNodes(i, out _discreteNodeNameLists[i], out _discreteNodeNumLists[i],
                                 out _dataTypeLists[i], out _discreteMinValueLists[i], out _discreteMaxValueLists[i], out _availableLists[i],
-                                out _chanHintLists[i], out _isSMNodeLists[i]);
+                                out _chanHintLists[i], out _, out _isSMNodeLists[i], out _, out _, out _);
                             // Same grouping as the eTPU branch, but the text gets no channel-hint
                             // prefix.
                             for (int j = 0; j < _discreteNodeNameLists[i].Count; j++)
@@ -1027,8 +1027,8 @@ namespace DevTool
             TextBox textBox = sender as TextBox;
             if (textBox != null)
             {
-                // The box is passed by reference to SolreTec.ValidateTextBoxFloat before parsing.
-                SolreTec.ValidateTextBoxFloat(ref textBox);
+                // The box is passed by reference to AshUtil.ValidateTextBoxFloat before parsing.
+                AshUtil.ValidateTextBoxFloat(ref textBox);
             }
 
             float max;

@@ -494,7 +494,7 @@ namespace DevTool
             {
                 string name = "";
                 GasketTargetType type = GasketTargetType.GTT_INVALID;
-                if (Gasket.GetTarget(i, ref name, ref type) != Gasket.GASKET_STATUS.GASKET_STATUS_SUCCESS)
+                if (Gasket.GetTarget(i, ref name, ref type) != PASSFAIL.PASS)
                     break;
                 ClockTarget.Items.Add(name);
                 if (_logicAnalyzerWindow.ClkTargetIndex == i)
@@ -532,7 +532,7 @@ namespace DevTool
             {
                 string name = "";
                 GasketTargetType type = GasketTargetType.GTT_INVALID;
-                if (Gasket.GetTarget(i, ref name, ref type) != Gasket.GASKET_STATUS.GASKET_STATUS_SUCCESS)
+                if (Gasket.GetTarget(i, ref name, ref type) != PASSFAIL.PASS)
                     break;
                 ThreadTarget.Items.Add(name);
                 // Target 0 is selected before SelectedIndexChanged is hooked, so the buttons are
@@ -615,7 +615,7 @@ namespace DevTool
             GasketTargetType type = GasketTargetType.GTT_INVALID;
             // Groups are editable only for GTT_SIM_ETPU targets. For any other type, or an index
             // GetTarget rejects, every button is disabled and shows only the plain group name.
-            if ((Gasket.GetTarget(targetIndex, ref name, ref type) != Gasket.GASKET_STATUS.GASKET_STATUS_SUCCESS) || (type != GasketTargetType.GTT_SIM_ETPU))
+            if ((Gasket.GetTarget(targetIndex, ref name, ref type) != PASSFAIL.PASS) || (type != GasketTargetType.GTT_SIM_ETPU))
             {
                 ThreadA.Enabled = false;
                 ThreadB.Enabled = false;
@@ -646,7 +646,7 @@ namespace DevTool
                 {
                     uint mask;
                     // A group whose mask cannot be read keeps the plain caption set above.
-                    if (_logicAnalyzerWindow.GetThreadGroupMask(targetIndex, (THREAD_GROUP)threadGroupIndex, out mask) != LogicAnalyzerWindow.STATUS.LA_SUCCESS)
+                    if (_logicAnalyzerWindow.GetThreadGroupMask(targetIndex, (THREAD_GROUP)threadGroupIndex, out mask) != PASSFAIL.PASS)
                         continue;
 
                     SetThreadGroupText((THREAD_GROUP)threadGroupIndex, names, mask);
@@ -744,7 +744,7 @@ namespace DevTool
             uint mask;
             int targetIndex = ThreadTarget.SelectedIndex;
             // If the mask cannot be read, no dialog is created and nothing changes.
-            if (_logicAnalyzerWindow.GetThreadGroupMask(targetIndex, tg, out mask) != LogicAnalyzerWindow.STATUS.LA_SUCCESS)
+            if (_logicAnalyzerWindow.GetThreadGroupMask(targetIndex, tg, out mask) != PASSFAIL.PASS)
                 return;
 
             List<string> names;

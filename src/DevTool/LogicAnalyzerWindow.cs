@@ -816,7 +816,7 @@ namespace DevTool
       /// With auto-scroll on, ScrollHorz(Last) first places the current time near the right edge.
       /// Invalidate followed by Update then repaints the scope area before returning.
       /// </summary>
-      public override void Refresh()
+      public void Refresh()
          {
          if (_autoScrollCBox.Checked)
             ScrollHorz((int)ScrollEventType.Last);
@@ -1279,7 +1279,7 @@ namespace DevTool
          BrateRen.U96 timeOfStartX = GetTimeFromX((uint)startX);
          // No data at or before the start time, and no index at all, means there is nothing to
          // draw for this channel.
-         if (Gasket.GetNodeByTime(scopeChannel.TargetIndex, gndt, GasketNodeRoundTime.GNRT_ROUND_EARLIER, doBehavior, ref timeOfStartX, ref beforeState) == PASSFAIL.FAIL
+         if (Gasket.GetDigitalNodeByTime(scopeChannel.TargetIndex, gndt, GasketNodeRoundTime.GNRT_ROUND_EARLIER, doBehavior, ref timeOfStartX, ref beforeState) == PASSFAIL.FAIL
          &&  beforeState.ReadIndex() < 0)
             return;
          Gasket.GetNodeByIndex(scopeChannel.TargetIndex, gndt, GasketNodeNextIndex.GNNI_PREVIOUS, stateMask, ref beforeState);
@@ -1288,7 +1288,7 @@ namespace DevTool
          BrateRen.U96 timeOfStopX = GetTimeFromX((uint)stopX);
          // afterState marks where the walk below stops. If the lookup fails, it keeps its initial
          // state and the walk instead ends when GetNodeByIndex fails.
-         if (Gasket.GetNodeByTime(scopeChannel.TargetIndex, gndt, GasketNodeRoundTime.GNRT_ROUND_LATER, doBehavior, ref timeOfStopX, ref afterState) == PASSFAIL.PASS)
+         if (Gasket.GetDigitalNodeByTime(scopeChannel.TargetIndex, gndt, GasketNodeRoundTime.GNRT_ROUND_LATER, doBehavior, ref timeOfStopX, ref afterState) == PASSFAIL.PASS)
             Gasket.GetNodeByIndex(scopeChannel.TargetIndex, gndt, GasketNodeNextIndex.GNNI_NEXT, stateMask, ref afterState);
 
          // validate current time
@@ -1630,9 +1630,9 @@ namespace DevTool
          int index = -1;
          BrateRen.U96 timeOfBeforeEdge = null;
          bool isBefore = false;
-         if (Gasket.GetDiscreteNodeStateByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref index, ref beforeValue, ref timeOfBeforeEdge, false, out var eTemp) == PASSFAIL.FAIL)
+         if (Gasket.GetVariableStateByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref index, ref beforeValue, ref timeOfBeforeEdge, false, out var eTemp) == PASSFAIL.FAIL)
             {
-            if (Gasket.GetDiscreteNodeStateByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, ref index, ref beforeValue, ref timeOfFirstNode, false, out eTemp) == PASSFAIL.FAIL)
+            if (Gasket.GetVariableStateByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, ref index, ref beforeValue, ref timeOfFirstNode, false, out eTemp) == PASSFAIL.FAIL)
                return;
             }
          else
@@ -1652,9 +1652,9 @@ namespace DevTool
          // Without a later state, isAfter is set and the end time is the right-edge time, or the
          // current time when that is earlier. Because the fallback lookup writes into
          // timeOfAfterEdge, timeOfLastNode is not moved to that earlier state.
-         if (Gasket.GetDiscreteNodeStateByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, ref node2Index, ref afterValue, ref timeOfAfterEdge, false, out eTemp) != PASSFAIL.PASS)
+         if (Gasket.GetVariableStateByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, ref node2Index, ref afterValue, ref timeOfAfterEdge, false, out eTemp) != PASSFAIL.PASS)
             {
-            if (Gasket.GetDiscreteNodeStateByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref node2Index, ref afterValue, ref timeOfAfterEdge, false, out eTemp) == PASSFAIL.FAIL)
+            if (Gasket.GetVariableStateByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref node2Index, ref afterValue, ref timeOfAfterEdge, false, out eTemp) == PASSFAIL.FAIL)
                return; // a valid first node must exist to get here, so this is a bug that's ignored...
             isAfter = true;
             
@@ -1692,7 +1692,7 @@ namespace DevTool
             // read.
             float prevValue = beforeValue;
 
-            if (Gasket.GetDiscreteNodeStateByIndex(scopeChannel.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeNum, ref n, ref beforeValue, ref timeOfAfterBefore) == PASSFAIL.FAIL)
+            if (Gasket.GetVariableState(scopeChannel.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeNum, ref n, ref beforeValue, ref timeOfAfterBefore) == PASSFAIL.FAIL)
                {
                Gasket.Bug("Scope's analog paint loop entered with invalid bounds???");
                break;
@@ -2142,7 +2142,7 @@ namespace DevTool
                            // Discrete values come from the last state at or before the pointer
                            // time. For enumerated channels the lookup also returns a name, which
                            // is shown in place of the number when it is non-empty.
-                           if (Gasket.GetDiscreteNodeStateByTime(_scopeChanList[i].TargetIndex, mouseBeforeTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, _scopeChanList[i].GetNodeNum(), ref lastIndex, ref beforeValue, ref timeOfBeforeEdge, _scopeChanList[i].DataType == DISCRETE_NODE_DATA_TYPES.DN_Enumerated, out var numStr) == PASSFAIL.PASS)
+                           if (Gasket.GetVariableStateByTime(_scopeChanList[i].TargetIndex, mouseBeforeTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, _scopeChanList[i].GetNodeNum(), ref lastIndex, ref beforeValue, ref timeOfBeforeEdge, _scopeChanList[i].DataType == DISCRETE_NODE_DATA_TYPES.DN_Enumerated, out var numStr) == PASSFAIL.PASS)
                               {
                               string hintString;
                               if (beforeValue == DN_INVALID_VALUE)
@@ -2185,7 +2185,7 @@ namespace DevTool
                         // tip.
                         AshData.NodeState curState = new AshData.NodeState(_scopeChanList[i].GetNodeNum());
                         if (mouseBeforeTime < curTime
-                        &&  Gasket.GetNodeByTime(_scopeChanList[i].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, true, ref mouseBeforeTime, ref curState) == PASSFAIL.PASS
+                        &&  Gasket.GetDigitalNodeByTime(_scopeChanList[i].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, true, ref mouseBeforeTime, ref curState) == PASSFAIL.PASS
                         &&  curState.ReadChanState() != 0)
                            {
                            uint chanMask = curState.ReadChanState() & _scopeChanList[i].ChanStateMask;
@@ -2596,10 +2596,10 @@ namespace DevTool
             int lastIndex = -1;
             float beforeValue = 0;
             BrateRen.U96 timeOfBeforeEdge = null;
-            if (Gasket.GetDiscreteNodeStateByTime(_scopeChanList[_selChanNum].TargetIndex, orgTime, rnd, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge, false, out var eTemp) != PASSFAIL.PASS)
+            if (Gasket.GetVariableStateByTime(_scopeChanList[_selChanNum].TargetIndex, orgTime, rnd, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge, false, out var eTemp) != PASSFAIL.PASS)
                {
                // if the node didn't exist and we're forcing to the left, there could be a node on the right
-               if (!lftKey || Gasket.GetDiscreteNodeStateByTime(_scopeChanList[_selChanNum].TargetIndex, orgTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge, false, out eTemp) != PASSFAIL.PASS)
+               if (!lftKey || Gasket.GetVariableStateByTime(_scopeChanList[_selChanNum].TargetIndex, orgTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge, false, out eTemp) != PASSFAIL.PASS)
                   return;
                }
 
@@ -2611,7 +2611,7 @@ namespace DevTool
                // current time.
                while (timeOfBeforeEdge <= orgTime)
                   {
-                  if (Gasket.GetDiscreteNodeStateByIndex(_scopeChanList[_selChanNum].TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge) != PASSFAIL.PASS)
+                  if (Gasket.GetVariableState(_scopeChanList[_selChanNum].TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge) != PASSFAIL.PASS)
                      break;
                   }
 
@@ -2638,7 +2638,7 @@ namespace DevTool
                // cursor. If the start of data is reached first, nothing moves.
                while (orgTime <= timeOfBeforeEdge)
                   {
-                  if (Gasket.GetDiscreteNodeStateByIndex(_scopeChanList[_selChanNum].TargetIndex, GasketNodeNextIndex.GNNI_PREVIOUS, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge) != PASSFAIL.PASS)
+                  if (Gasket.GetVariableState(_scopeChanList[_selChanNum].TargetIndex, GasketNodeNextIndex.GNNI_PREVIOUS, nodeIndex, ref lastIndex, ref beforeValue, ref timeOfBeforeEdge) != PASSFAIL.PASS)
                      {
                      bail = true;
                      break;
@@ -2666,10 +2666,10 @@ namespace DevTool
             // below.
             int stateMask = (int)_scopeChanList[_selChanNum].ChanStateMask;
             bool doBehavior = stateMask != 0;
-            if (Gasket.GetNodeByTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, rnd, doBehavior, ref orgTime, ref nodeState) != PASSFAIL.PASS)
+            if (Gasket.GetDigitalNodeByTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, rnd, doBehavior, ref orgTime, ref nodeState) != PASSFAIL.PASS)
                {
                // if the node didn't exist and we're forcing to the left, there could be a node on the right
-               if (!lftKey || Gasket.GetNodeByTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, doBehavior, ref orgTime, ref nodeState) != PASSFAIL.PASS)
+               if (!lftKey || Gasket.GetDigitalNodeByTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, doBehavior, ref orgTime, ref nodeState) != PASSFAIL.PASS)
                   return;
                }
 
@@ -3169,7 +3169,7 @@ namespace DevTool
                      }
                   else
                      {
-                     pff = Gasket.GetDiscreteNodeStateByTime(_scopeChanList[_selChanNum].TargetIndex, curTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, _scopeChanList[_selChanNum].GetNodeNum(), ref index, ref curValue, ref timeAfterEdge, true, out enumValue);
+                     pff = Gasket.GetVariableStateByTime(_scopeChanList[_selChanNum].TargetIndex, curTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, _scopeChanList[_selChanNum].GetNodeNum(), ref index, ref curValue, ref timeAfterEdge, true, out enumValue);
                      }
 
                   if (pff == PASSFAIL.PASS)
@@ -3324,7 +3324,7 @@ namespace DevTool
             // target, searching earlier from time zero. If nothing is found the time stays zero.
             time = new BrateRen.U96();
             AshData.NodeState tns = new AshData.NodeState(0);
-            if (Gasket.GetNodeByTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, false, ref time, ref tns) == PASSFAIL.PASS
+            if (Gasket.GetDigitalNodeByTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, false, ref time, ref tns) == PASSFAIL.PASS
                || tns.ReadIndex() >= 0)
                time = tns.ReadTime();
             }
@@ -4253,7 +4253,7 @@ namespace DevTool
                      }
                   else
                      {
-                     if (Gasket.GetDiscreteNodeExtendedData(_scopeChanList[i].TargetIndex, _scopeChanList[i].GetNodeNum(), out var bsname, out var ar, out var chanIndex) == PASSFAIL.PASS)
+                     if (Gasket.GetVariableNodeExtendedData(_scopeChanList[i].TargetIndex, _scopeChanList[i].GetNodeNum(), out var bsname, out var ar, out var chanIndex, out _) == PASSFAIL.PASS)
                         {
                         writer.WriteAttributeString("sym_base_name", bsname);
                         string str = "";

@@ -341,7 +341,7 @@ namespace DevTool {
     public static string SpacesPerTabStr(int spacesPerTab) {
       // n is compared with the input below, and any difference is reported before the switch picks
       // the string from n.
-      int n = SolreTec.MinMaxInt(2, spacesPerTab, 8);
+      int n = AshUtil.MinMaxInt(2, spacesPerTab, 8);
       if (n != spacesPerTab) {
         Gasket.Bug("Out of range 'spaces per tabs' encountered");
       }

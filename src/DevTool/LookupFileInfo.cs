@@ -592,7 +592,7 @@ namespace DevTool
             {
                 // First pass: only the primary suffix of each row, in row order, so a primary
                 // suffix always beats another row's secondary suffix.
-                if (SolreTec.StrEqualsCaseIgnore( fileName.Extension, fti.PrimarySuffix ))
+                if (AshUtil.StrEqualsCaseIgnore( fileName.Extension, fti.PrimarySuffix ))
                     return fti.GetFileType;
             }
 
@@ -603,7 +603,7 @@ namespace DevTool
                 // the earlier row wins.
                 foreach (string secondarySfx in fti.Suffixes)
                 {
-                    if (SolreTec.StrEqualsCaseIgnore( fileName.Extension, secondarySfx ))
+                    if (AshUtil.StrEqualsCaseIgnore( fileName.Extension, secondarySfx ))
                         return fti.GetFileType;
                 }
             }
@@ -632,7 +632,7 @@ namespace DevTool
                 {
                     // Skips the primary suffix, already written above, comparing without regard to
                     // case so it is not listed twice.
-                    if (!SolreTec.StrEqualsCaseIgnore( sfx, suffix ))
+                    if (!AshUtil.StrEqualsCaseIgnore( sfx, suffix ))
                         retVal += ";*." + sfx;
                 }
             }
@@ -812,17 +812,17 @@ namespace DevTool
         public static string FileTypeTextFromFileSuffix( FileName fileName )
         {
             string retVal = "Unknown";
-            if (SolreTec.StrEqualsCaseIgnore( "STA", fileName.Extension ))
+            if (AshUtil.StrEqualsCaseIgnore( "STA", fileName.Extension ))
                 retVal = "ETpu Assembly";
-            else if (SolreTec.StrEqualsCaseIgnore( "c", fileName.Extension ))
+            else if (AshUtil.StrEqualsCaseIgnore( "c", fileName.Extension ))
                 retVal = "'c' Source:";
-            else if (SolreTec.StrEqualsCaseIgnore( "SMC", fileName.Extension ))
+            else if (AshUtil.StrEqualsCaseIgnore( "SMC", fileName.Extension ))
                 retVal = "State Machine";
-            else if (SolreTec.StrEqualsCaseIgnore( "DFI", fileName.Extension ))
+            else if (AshUtil.StrEqualsCaseIgnore( "DFI", fileName.Extension ))
                 retVal = "Direct Fuel Injection";
-            else if (SolreTec.StrEqualsCaseIgnore( "PSC", fileName.Extension ))
+            else if (AshUtil.StrEqualsCaseIgnore( "PSC", fileName.Extension ))
                 retVal = "Programmable Solenoid Controller Assembly";
-            else if (SolreTec.StrEqualsCaseIgnore( "H", fileName.Extension ))
+            else if (AshUtil.StrEqualsCaseIgnore( "H", fileName.Extension ))
                 retVal = "Header";
             return retVal;
         }
@@ -914,11 +914,11 @@ namespace DevTool
             // on FAIL the caller gets this fresh object, not the name it passed in.
             devToolFileName = new FileName();
             string suffix = legacyFileName.Extension;
-            if (SolreTec.StrEqualsCaseIgnore( suffix, "Sim32Project" ))
+            if (AshUtil.StrEqualsCaseIgnore( suffix, "Sim32Project" ))
                 devToolFileName.MakeNewExtension( legacyFileName, "Cpu32IdeProj" );
-            else if (SolreTec.StrEqualsCaseIgnore( suffix, "ETpuSimProject" ))
+            else if (AshUtil.StrEqualsCaseIgnore( suffix, "ETpuSimProject" ))
                 devToolFileName.MakeNewExtension( legacyFileName, "ETpuIdeProj" );
-            else if (SolreTec.StrEqualsCaseIgnore( suffix, "ETpuSysSimProject" ))
+            else if (AshUtil.StrEqualsCaseIgnore( suffix, "ETpuSysSimProject" ))
                 devToolFileName.MakeNewExtension( legacyFileName, "FullSysIdeProj" );
             else
                 retVal = PASSFAIL.FAIL;

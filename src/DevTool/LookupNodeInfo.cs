@@ -7,7 +7,6 @@
  * the first match. RunDiagnostics checks every NODE_NUM against the table, the tooltip names and a
  * name round trip, and reports problems only through Gasket.Warning.
  */
-using EtpuController;
 using System;
 using System.Collections.Generic;
 
@@ -86,11 +85,11 @@ namespace DevTool
                 // MC33816_IRQB_NODE belongs to GTT_MC33816.
                 if (sigName.StartsWith("ETPU_"))
                 {
-                    target = GasketTargetType.GTT_ETPU;
+                    target = GasketTargetType.GTT_SIM_ETPU;
                 }
                 else if (sigName.StartsWith("CPU32_"))
                 {
-                    target = GasketTargetType.GTT_CPU32;
+                    target = GasketTargetType.GTT_SIM32;
                 }
                 else if (sigName.StartsWith("MC33816_"))
                 {
@@ -102,9 +101,9 @@ namespace DevTool
                 }
                 else
                 {
-                    target = GasketTargetType.GTT_NONE;
+                    target = GasketTargetType.GTT_INVALID;
                     // INVALID_NODE is the one unprefixed member skipped silently; any other
-                    // unprefixed member gets a warning and is still checked under GTT_NONE.
+                    // unprefixed member gets a warning and is still checked under GTT_INVALID.
                     if (nodeNum == NODE_NUM.INVALID_NODE)
                     {
                         continue;

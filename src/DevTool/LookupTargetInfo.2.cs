@@ -121,12 +121,12 @@ namespace DevTool
             // Enum.GetValues yields the values sorted by numeric value, so the loop visits indexes
             // in the order the tables were filled, and count ends as the number of enum members.
             // Each target except GTT_INVALID must also yield declarations text that
-            // SolreTec.IsValidStr accepts; GetScriptDeclarationsStr returns empty text when its
+            // AshUtil.IsValidStr accepts; GetScriptDeclarationsStr returns empty text when its
             // resource cannot be read.
             foreach(GasketTargetType targetType in Enum.GetValues(typeof(GasketTargetType)))
             {
                 // Does this target have enough text to pass to the reader?
-                if (!SolreTec.IsValidStr(GetScriptDeclarationsStr(targetType)) && targetType != GasketTargetType.GTT_INVALID)
+                if (!AshUtil.IsValidStr(GetScriptDeclarationsStr(targetType)) && targetType != GasketTargetType.GTT_INVALID)
                     Gasket.FatalBug("LookupTargetType(), unable to read the script reader: " + targetType.ToString());
 
                 // has it been inserted into the tables in the correct order?
@@ -275,11 +275,11 @@ namespace DevTool
 
         public static GasketTargetType GetTargetTypeFromTagStr(string tagStr)
         {
-            // Compares through SolreTec.StrEqualsCaseIgnore, e.g. "GTM" matches the row tagged
+            // Compares through AshUtil.StrEqualsCaseIgnore, e.g. "GTM" matches the row tagged
             // "Gtm" and returns GTT_GTM. When no row matches, the result is GTT_INVALID.
             foreach (TargetTypeInfo_C info in _targetTypeInfoList_C)
             {
-                if (SolreTec.StrEqualsCaseIgnore(tagStr, info.TargetTag))
+                if (AshUtil.StrEqualsCaseIgnore(tagStr, info.TargetTag))
                     return info.GetTargetType;
             }
             return GasketTargetType.GTT_INVALID;

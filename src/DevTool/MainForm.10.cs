@@ -192,7 +192,7 @@ namespace DevTool
                 // failing line lookup skips the definition search. The line returned is passed on
                 // incremented, so a line value of 41 is searched for as 42.
                 if (this._symbolToken != "" &&
-                    editableFile.GetCurrentFileLine(out tok, out line) == GasketReturnCodes.GR_OKAY &&
+                    editableFile.GetCurrentFileLine(out tok, out line) == PASSFAIL.PASS &&
                     ProjectFile.GetCodeDefinition(tok, line + 1, this._symbolToken, out def, out _symbolDefFile, out _symbolDefLine, out _symbolTargetNode, out this._symbolMacroDef, out this._symbolDef))
                 {
                     // Both options start on together once a definition is found; a dummy
@@ -1099,7 +1099,7 @@ namespace DevTool
             if (Gasket.GetSetSymbolByName(targetIndex, ref name, out symUnclickedName, ref val, ref type, ref err, channelIndex, ref channelNum, ref lineNum,
                                           out expandedNames, out dfpFrame,
                                           ((hex) ? GasketSymbolDisplayType.GSDT_DevTool_Hex : GasketSymbolDisplayType.GSDT_DevTool_default), ref val100pregs,
-                                          GasketSymbolGetSet.GSGS_READ, GasketSymbolTypeHint.GSTH_None, -1, false) == GasketReturnCodes.GR_OKAY)
+                                          GasketSymbolGetSet.GSGS_READ, GasketSymbolTypeHint.GSTH_None, -1, false) == PASSFAIL.PASS)
             {
                 return (true);
             }
@@ -1137,7 +1137,7 @@ namespace DevTool
                 {
                     string tn = "";
                     GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                    if (Gasket.GetTarget(i, ref tn, ref targetType) != GasketReturnCodes.GR_OKAY)
+                    if (Gasket.GetTarget(i, ref tn, ref targetType) != PASSFAIL.PASS)
                         break;
                     if (tn == targetName)
                     {
@@ -1191,7 +1191,7 @@ namespace DevTool
                 {
                     string tn = "";
                     GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                    if (Gasket.GetTarget(i, ref tn, ref targetType) != GasketReturnCodes.GR_OKAY)
+                    if (Gasket.GetTarget(i, ref tn, ref targetType) != PASSFAIL.PASS)
                         break;
                     if (tn == targetName)
                     {
@@ -1213,7 +1213,7 @@ namespace DevTool
             int lineInfo = 0;
             // The script symbol is read in default display form; only the return code decides
             // success.
-            if (Gasket.GetSetScriptSymbolByName(targetIndex, ref fileName, ref name, ref err, ref allowedVals, ref val, ref type, ref lineInfo, GasketSymbolDisplayType.GSDT_DevTool_default, GasketSymbolGetSet.GSGS_READ) == GasketReturnCodes.GR_OKAY)
+            if (Gasket.GetSetScriptSymbolByName(targetIndex, ref fileName, ref name, ref err, ref allowedVals, ref val, ref type, ref lineInfo, GasketSymbolDisplayType.GSDT_DevTool_default, GasketSymbolGetSet.GSGS_READ) == PASSFAIL.PASS)
             {
                 // Enum literals get a short tooltip without a TYPE line; every other type gets the
                 // TYPE line added below.

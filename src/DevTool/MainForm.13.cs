@@ -12,16 +12,8 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
-using DevTool.WatchWindows;
-using BelreZa.SharedControls;
-using BelreZa.MemoryEditor;
-using BelreZa.RegisterWatch;
-using DevTool.FrmWindows;
-using DevTool.channelframes;
 using DevTool.Properties;
-using DevTool.changelist;
 using Resources = DevTool.Properties.Resources;
-using DevTool.FrmWindows.Model;
 using System.Drawing.Drawing2D;
 
 namespace DevTool

@@ -10,10 +10,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using AshBase;
 
 // These DevTool files are shared with the Standalone tools
-using FT_Global;
 
 namespace DevTool
 {

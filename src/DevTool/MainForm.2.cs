@@ -12,8 +12,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Threading;
-using AshEditorInterface;
-using RenesasDebugInterface;
 using System.Diagnostics;
 using System.Management;
 using System.IO;

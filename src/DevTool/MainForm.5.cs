@@ -639,8 +639,8 @@ namespace DevTool
             // Only the source file name, the two line numbers and the executable image name are
             // used below; the remaining outputs are discarded.
             Gasket.GetActiveInfo(targetName, out isValid, out activeSourceFileNameStr, out activeLineNum, out mixedActiveLineNum, out pcMappedActiveLineNumsStr, out activeProgramCounter,
-                out activeExeImageFileNameStr, out tempActivePosSeq, 
-                out activeExeDevName, out activeExeSubName, out cursorExeImageFileNameStr, out cursorSourceFileNameStr, out exeImageMappedLineNumsStr, out cobraPopType, out tempCobraScriptExit);
+                out activeExeImageFileNameStr, 
+                out activeExeDevName, out activeExeSubName, out cursorExeImageFileNameStr, out cursorSourceFileNameStr, out cobraPopType, out tempCobraScriptExit);
 
             // Each open state-machine view is invalidated so it repaints against the new active
             // position.
@@ -655,14 +655,14 @@ namespace DevTool
                 UniversalFileType activeExeImageFileType = ProjectFile.GetFileType(activeExeImageFileName);
                 // The executable image tab is popped before the source tab, so the source tab is
                 // popped last.
-                BasePageInfo bpi = TabPageMgr.PopFile(activeExeImageFileName, activeExeImageFileType);
+                TabPage bpi = TabPageMgr.PopFile(activeExeImageFileName, activeExeImageFileType);
             }
 
             if (AshUtil.IsValidStr(activeSourceFileNameStr))
             {
                 FileName activeSourceFileName = new FileName(activeSourceFileNameStr);
                 UniversalFileType activeSourceFileType = ProjectFile.GetFileType(activeSourceFileName);
-                BasePageInfo bpi = TabPageMgr.PopFile(activeSourceFileName, activeSourceFileType);
+                TabPage bpi = TabPageMgr.PopFile(activeSourceFileName, activeSourceFileType);
 
                 // The marker is set only when the popped page is an EditableFile; other page kinds
                 // just stay popped.

@@ -642,7 +642,7 @@ namespace DevTool
                     item.Enabled = (isEnabled);
 
                     int sortKey;
-                    uint index = Gasket.GetMemWinInfo(targetType, functionCode, out dummy1,
+                    PASSFAIL index = Gasket.GetMemWinInfo(targetType, functionCode, out dummy1,
                         out dummy2, out dummy3, out sortKey, out dummy4, out name);
                     // Visible items take their display name from GetMemWinInfo. Hidden items still
                     // join the sort list, so the submenu keeps one order.

@@ -245,7 +245,7 @@ namespace DevTool
                             // one, popType falls back to GPT_SourceFile, which makes the PC code
                             // below pop the PC source file instead.
                             bool haveStateMachine = false;
-                            if (SolreTec.IsValidStr(stateMachineFileNameStr))
+                            if (AshUtil.IsValidStr(stateMachineFileNameStr))
                             {
                                 FileName stateMachineFileName = new FileName(stateMachineFileNameStr);
                                 stateMachineFileName.MakeAbsolutePath();
@@ -266,7 +266,7 @@ namespace DevTool
                         EditableFile pcEditableFile = null;
 
                         // Highlight the PC of the active target.
-                        if (SolreTec.IsValidStr(pcFileNameStr) && isActiveTarget)
+                        if (AshUtil.IsValidStr(pcFileNameStr) && isActiveTarget)
                         {
                             // Only the active target's PC is re-marked; other targets end this
                             // pass with no PC marker, since theirs were deleted above.
@@ -327,7 +327,7 @@ namespace DevTool
                         bool skip_fixupCurrentScriptHightlight = true;
 
                         // When the target has no script of its own, use the only script that hit.
-                        if (popType == GasketPopType.GPT_ScriptFile && !SolreTec.IsValidStr(currentScriptFileNameStr))
+                        if (popType == GasketPopType.GPT_ScriptFile && !AshUtil.IsValidStr(currentScriptFileNameStr))
                         {
                             // GetHitScriptFileAndLine overwrites the three refs only when exactly
                             // one target is stopped in a script. Otherwise
@@ -343,7 +343,7 @@ namespace DevTool
                             validScriptTargetIndex = targetIndex;
                         }
 
-                        if (SolreTec.IsValidStr(currentScriptFileNameStr))
+                        if (AshUtil.IsValidStr(currentScriptFileNameStr))
                         {
                             FileName currentScriptFileName = new FileName(currentScriptFileNameStr);
                             currentScriptFileName.MakeAbsolutePath();
@@ -522,7 +522,7 @@ namespace DevTool
                         // values keep the last such target. If targets 0 and 2 both qualify, the
                         // count is 2 and the result is FAIL; if only target 1 qualifies, its file,
                         // line and index are returned with PASS.
-                        if (SolreTec.IsValidStr(currentScriptFileNameStr) && currentScriptLineNum >= 0)
+                        if (AshUtil.IsValidStr(currentScriptFileNameStr) && currentScriptLineNum >= 0)
                         {
                             numValidScriptsFound++;
                             tempValidScriptFileNameStr = currentScriptFileNameStr;
@@ -622,7 +622,7 @@ namespace DevTool
                     {
                         // A source-file halt activates the target directly, without going through
                         // doMakeActive, but only with a valid PC file and a non-negative line.
-                        if (SolreTec.IsValidStr(pcFileNameStr) && pcLineNum >= 0)
+                        if (AshUtil.IsValidStr(pcFileNameStr) && pcLineNum >= 0)
                         {
 							Gasket.SetActiveTarget( targetIndex );
 						}
@@ -630,7 +630,7 @@ namespace DevTool
 
                     if (popType == GasketPopType.GPT_StateMachine)
                     {
-                        if (SolreTec.IsValidStr(stateMachineFileNameStr) && SolreTec.IsValidStr(stateMachineProcessStr))
+                        if (AshUtil.IsValidStr(stateMachineFileNameStr) && AshUtil.IsValidStr(stateMachineProcessStr))
                         {
                             doMakeActive = true;
                         }
@@ -638,7 +638,7 @@ namespace DevTool
 
                     if (popType == GasketPopType.GPT_ScriptFile)
                     {
-                        if (SolreTec.IsValidStr(currentScriptFileNameStr) && currentScriptLineNum >= 0) 
+                        if (AshUtil.IsValidStr(currentScriptFileNameStr) && currentScriptLineNum >= 0) 
                         {
                             // A script-file halt switches the active target only when the project
                             // has several targets with primary script files; otherwise the active

@@ -424,7 +424,7 @@ namespace DevTool
                 // start carries on.
                 if (CmdLine.AutoRun)
                 {
-                    ExitWithErrorCode("Unable to load project file with 'AutoRun' set", "Fatal Error", (int) ASH_ERR_CODE.ASH_ERR_CODE_UNABLE_TO_LOAD_PROJ, GasketMsgFont.GMT_FontDefault);
+                    ExitWithErrorCode("Unable to load project file with 'AutoRun' set", "Fatal Error", (int) PASSFAIL.FAIL, GasketMsgFont.GMT_FontDefault);
                 }
             }
             MasterLog.Delta(LogType.Startup, "DONE  running Project");
@@ -619,7 +619,7 @@ namespace DevTool
             if (CmdLine.AutoBuild && CmdLine.NoBuild)
             {
                 ExitWithErrorCode(@"It is illegal to specify both the '-AutoBuild' and '-NoBuild' command line options together.",
-                          @"Auto-Build Failed", (int) ASH_ERR_CODE.ASH_ERR_CODE_UNABLE_TO_LOAD_PROJ, GasketMsgFont.GMT_FontDefault);
+                          @"Auto-Build Failed", (int) PASSFAIL.FAIL, GasketMsgFont.GMT_FontDefault);
             }
             else
             if(CmdLine.AutoBuild)
@@ -644,7 +644,7 @@ namespace DevTool
                     ExitWithErrorCode(@"The Auto-Build of the code" + Environment.NewLine +
                             @"which was specified via the '-AutoBuild' on the command line has failed" + Environment.NewLine + Environment.NewLine +
                             @"See file '" + outputWindowDumpLogFile + "'",
-                              @"Auto-Build Failed", (int) ASH_ERR_CODE.ASH_ERR_CODE_AUTO_BUILD_FAILED, GasketMsgFont.GMT_FontDefault);
+                              @"Auto-Build Failed", (int) PASSFAIL.FAIL, GasketMsgFont.GMT_FontDefault);
                 }
                 else
                 {

@@ -526,8 +526,8 @@ namespace DevTool
             }
             Screen SCREEN = Screen.FromPoint(_LOC);
             Rectangle RECT_WORKING = SCREEN.Bounds;
-            _LOC.X = SolreTec.MinMaxInt(RECT_WORKING.Left, _LOC.X, RECT_WORKING.Right);
-            _LOC.Y = SolreTec.MinMaxInt(RECT_WORKING.Top, _LOC.Y, RECT_WORKING.Bottom);
+            _LOC.X = AshUtil.MinMaxInt(RECT_WORKING.Left, _LOC.X, RECT_WORKING.Right);
+            _LOC.Y = AshUtil.MinMaxInt(RECT_WORKING.Top, _LOC.Y, RECT_WORKING.Bottom);
             return _LOC;
         }
 
@@ -656,7 +656,7 @@ namespace DevTool
 
 		void OpenHelpOnInstructionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-			if (SolreTec.IsValidStr(_helpTopic)) {
+			if (AshUtil.IsValidStr(_helpTopic)) {
 				var _HTOPIC = "";
 				// Only topics from SourceAsm816 files get the underscore prefix; the others pass
 				// through unchanged.
@@ -672,7 +672,7 @@ namespace DevTool
 
 		void CopyInstructionExampleToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (SolreTec.IsValidStr(_helpTopic)) {
+			if (AshUtil.IsValidStr(_helpTopic)) {
 				string _EXAMPLE_STR;
 				// The example always comes from the _mc33816Asm table, whatever the file type, and
 				// nothing is copied if the lookup fails. The text is set as Unicode, then read
@@ -696,7 +696,7 @@ namespace DevTool
 
 		void GotoDefinitionToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (SolreTec.IsValidStr(_symbolToken)) {
+			if (AshUtil.IsValidStr(_symbolToken)) {
 				// Opens the definition file with the stored line reduced by one, and highlights it
 				// in the info color.
 				TabPageMgr.PopFileHighlightLine(_symbolDefFile, _symbolDefLine - 1, -1, Lookup.ColorInfo);

@@ -18,10 +18,8 @@ namespace DevTool
     using System.Text;
     using System.Timers;
     using System.Windows.Forms;
-    using GalagoIDE.Commands;
+    using DevToolEx;
     using Microsoft.Win32;
-    using Outils;
-    using watlib;
     using Timer = System.Timers.Timer;
 
     /// <summary>
@@ -162,7 +160,7 @@ namespace DevTool
         /// the status-bar explanation label through one method instead of touching the control
         /// itself.
         /// </summary>
-        public class UpdateIdeDelegate
+        public class UpdateIdeHolder
         {
             /// <summary>
             /// The field is readonly, so the form a helper works on is fixed at construction and
@@ -173,7 +171,7 @@ namespace DevTool
             /// No null check is made here, so a null form is stored as is and only fails later,
             /// when UpdatetStatusBar dereferences it.
             /// </summary>
-            public UpdateIdeDelegate(MainForm mainForm)
+            public UpdateIdeHolder(MainForm mainForm)
             {
                 _mainForm = mainForm;
             }
@@ -194,10 +192,10 @@ namespace DevTool
         /// that a worker thread may call, because that path moves its own work onto the UI thread
         /// before showing anything.
         /// </summary>
-        public class ScreenMessageHandlerDelegate
+        public class ScreenMessageHandlerHolder
         {
             readonly MainForm _mainForm;
-            public ScreenMessageHandlerDelegate(MainForm mainForm)
+            public ScreenMessageHandlerHolder(MainForm mainForm)
             {
                 _mainForm = mainForm;
             }
@@ -222,9 +220,9 @@ namespace DevTool
                 // shows the box.
                 if (_mainForm.InvokeRequired)
                 {
-                    // A fresh ScreenMessageHandlerDelegate is built for the call; it holds the
+                    // A fresh ScreenMessageHandlerHolder is built for the call; it holds the
                     // same form, so it behaves exactly like this instance.
-                    _mainForm.Invoke(new Action<string>(new ScreenMessageHandlerDelegate(_mainForm).DisplayWithMessageBox), text);
+                    _mainForm.Invoke(new Action<string>(new ScreenMessageHandlerHolder(_mainForm).DisplayWithMessageBox), text);
                     return;
                 }
                 // Passing the form as owner makes the box modal to the main window and keeps it in

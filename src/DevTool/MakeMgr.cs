@@ -44,7 +44,7 @@ namespace DevTool {
       // while a foreach walks it throws InvalidOperationException.
       List<BufferedPreprocess> delList = new List<BufferedPreprocess>();
       foreach (BufferedPreprocess proc in _bufferedProcesses) {
-        if (SolreTec.StrEqualsCaseIgnore(proc.TargetStr, delTargetStr)) {
+        if (AshUtil.StrEqualsCaseIgnore(proc.TargetStr, delTargetStr)) {
           delList.Add(proc);
         }
       }
@@ -422,7 +422,7 @@ namespace DevTool {
       foreach (BufferedPreprocess bufferedProc in _bufferedProcesses) {
         string curTargetStr = bufferedProc.TargetStr;
         // Include only the specified target, if requested (or all)
-        if (targetNameStr==null || SolreTec.StrEqualsCaseSensitive(targetNameStr, curTargetStr)) {
+        if (targetNameStr==null || AshUtil.StrEqualsCaseSensitive(targetNameStr, curTargetStr)) {
           // A target string that no longer names a target leaves both flags at their defaults, so
           // records for it are still merged.
           TargetRootTreeNode target = ProjectFile.FindTargetStructure(curTargetStr);
@@ -479,7 +479,7 @@ namespace DevTool {
         matchFileTime = thisFileTime;
       }
       // All mismatches are gathered into one Gasket.Bug message instead of one message per file.
-      if (SolreTec.IsValidStr(mismatch)) {
+      if (AshUtil.IsValidStr(mismatch)) {
         Gasket.Bug(
           Environment.NewLine
           + "Build Dependency List Mismatch:" + Environment.NewLine
@@ -516,7 +516,7 @@ namespace DevTool {
         return false;
       }
       foreach (BufferedPreprocess proc in _bufferedProcesses) {
-        if (targetName==null || SolreTec.StrEqualsCaseSensitive(targetName, proc.TargetStr)) {
+        if (targetName==null || AshUtil.StrEqualsCaseSensitive(targetName, proc.TargetStr)) {
           List<FileAndTime> depList = proc.DependentFileAndTimes;
           if (depList != null) {
             if (depList.Find(chk => fileName.IsSameName(chk.GetFileName)) != null) {
@@ -535,7 +535,7 @@ namespace DevTool {
       // Compares against each record's created file, not its dependencies; a null targetName
       // matches records of every target.
       foreach (BufferedPreprocess proc in _bufferedProcesses) {
-        if (targetName == null || SolreTec.StrEqualsCaseSensitive(targetName, proc.TargetStr)) {
+        if (targetName == null || AshUtil.StrEqualsCaseSensitive(targetName, proc.TargetStr)) {
           if (fileName.IsSameName(proc.GetFileAndTime.GetFileName)) {
             return true;
           }
@@ -961,10 +961,10 @@ namespace DevTool {
       foreach (FileAndTime fileTime in _dependentFilesAndTimes) {
         // The first dependency opens the bracket and later ones are joined with commas, giving
         // text such as " [adc.c,a.h]" after the created file's time.
-        depNames = SolreTec.IsValidStr(depNames) ? depNames + "," : " [";
+        depNames = AshUtil.IsValidStr(depNames) ? depNames + "," : " [";
         depNames += fileTime.GetFileName.Name;
       }
-      depNames = SolreTec.IsValidStr(depNames) ? (depNames + "]") : "";
+      depNames = AshUtil.IsValidStr(depNames) ? (depNames + "]") : "";
       str += depNames;
       return (str);
     }
@@ -973,9 +973,9 @@ namespace DevTool {
     /// Test if the target and the created file name match.
     /// </summary>
     public bool IsTargetAndFileMatch(string targetStr, FileName createdFileName) {
-      // The target is matched with SolreTec.StrEqualsCaseIgnore and the file with IsSameName, so
+      // The target is matched with AshUtil.StrEqualsCaseIgnore and the file with IsSameName, so
       // the created file need not be spelled exactly as it was when saved.
-      if (SolreTec.StrEqualsCaseIgnore(_targetStr,targetStr) && _createdFileAndTime.GetFileName.IsSameName(createdFileName)) {
+      if (AshUtil.StrEqualsCaseIgnore(_targetStr,targetStr) && _createdFileAndTime.GetFileName.IsSameName(createdFileName)) {
         return true;
       }
       return false;

@@ -70,7 +70,7 @@ namespace DevTool
                 // The target attribute is written only when the target index resolves without
                 // error. It comes before any child element, because XmlTextWriter accepts
                 // attributes only while the start tag is still open.
-                if (Gasket.GetTarget(iTarget, ref strTarget, ref gasketTargetType) == GasketResult.NOERROR)
+                if (Gasket.GetTarget(iTarget, ref strTarget, ref gasketTargetType) == PASSFAIL.PASS)
                 {
                     writer.WriteAttributeString("target", strTarget);
                 }

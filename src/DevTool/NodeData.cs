@@ -2,7 +2,6 @@
  * An immutable row of the digital signal table, pairing a target, a signal name and its NODE_NUM;
  * the constructor sets the readonly fields once, and the lookups in LookupNodeInfo read them.
  */
-using EtpuController;
 
 namespace DevTool
 {

@@ -18,11 +18,6 @@ using System.Threading;
 
 namespace DevTool
 {
-    /// <summary>
-    /// Outcome of the version check and of the e-mail send.
-    /// </summary>
-    enum PASSFAIL { PASS, FAIL };
-
     static class Program
     {
         /// <summary>

@@ -45,8 +45,8 @@ namespace DevTool
             foreach (GlobalBuildScriptDefinePickList def in gbsds)
             {
                 string str = def.Options[def.OptionIndex];
-                if (!SolreTec.StrEqualsCaseIgnore(str, NO_BUILD_OPTIONS_AVAILABLE) &&
-                    !SolreTec.StrEqualsCaseIgnore(str, NO_BUILD_OPTIONS_SELECTED))
+                if (!AshUtil.StrEqualsCaseIgnore(str, NO_BUILD_OPTIONS_AVAILABLE) &&
+                    !AshUtil.StrEqualsCaseIgnore(str, NO_BUILD_OPTIONS_SELECTED))
                 {
                     Gasket.AddBuildDefine(str + " 1");
                     _buildScriptDefines.Add(str);
@@ -80,8 +80,8 @@ namespace DevTool
             // A register-definition file is passed on only when one is set and it differs from the
             // fixed default name compared below.
             string gtmRegDefFileName = _globalBuildScriptGtmConfig._gtmRegDefFileName.Read();
-            if (SolreTec.IsValidStr(gtmRegDefFileName) &&
-                !SolreTec.StrEqualsCaseIgnore(gtmRegDefFileName, "zzz_renesasIp305MemMap.GtmRegDef"))
+            if (AshUtil.IsValidStr(gtmRegDefFileName) &&
+                !AshUtil.StrEqualsCaseIgnore(gtmRegDefFileName, "zzz_renesasIp305MemMap.GtmRegDef"))
             {
                 // Doubles each backslash so the path survives as a quoted string define. For
                 // example, C:\a\b.GtmRegDef becomes GTM_REG_DEF_FILE "C:\\a\\b.GtmRegDef".
@@ -125,7 +125,7 @@ namespace DevTool
             string mtdtBuildFileName = fileName.Read();
             // Reads the script, or saves its report, depending on the save-report option.
             GasketFileAction gfa = GetReportFileAction();
-            if (Gasket.DoFile("", ref mtdtBuildFileName, GasketFileType.GFT_MtdtBuild, gfa) != GasketRC.GRC_SUCCESS)
+            if (Gasket.DoFile("", ref mtdtBuildFileName, GasketFileType.GFT_MtdtBuild, gfa, -1) != PASSFAIL.PASS)
             {
                 // On a read failure the project is marked clean before the error box is shown.
                 ChangeDirty(DirtyState.Clean);
@@ -186,14 +186,14 @@ namespace DevTool
             {
                 string targetName = null;
                 GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                if (Gasket.GetTarget(targetIndx, ref targetName, ref targetType) != GasketRC.GRC_SUCCESS)
+                if (Gasket.GetTarget(targetIndx, ref targetName, ref targetType) != PASSFAIL.PASS)
                     break;
 
                 if (targetType == GasketTargetType.GTT_SIM_ETPU)
                 {
                     bool source482;
                     int codeSize;
-                    if (Gasket.GetLoadedETpuInfo(targetName, out source482, out codeSize) != GasketRC.GRC_SUCCESS)
+                    if (Gasket.GetLoadedETpuInfo(targetName, out source482, out codeSize) != PASSFAIL.PASS)
                         break;
 
                     TargetRootTreeNode targetRootTNC = FindTargetStructure(targetName);
@@ -261,7 +261,7 @@ namespace DevTool
             {
                 string targetName = "";
                 GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                if (Gasket.GetTarget(targetIndx, ref targetName, ref targetType) != GasketRC.GRC_SUCCESS)
+                if (Gasket.GetTarget(targetIndx, ref targetName, ref targetType) != PASSFAIL.PASS)
                     break;
 
                 NodeType projNodeType = LookupTargetInfo.GetProjectNodeType(targetType);
@@ -274,7 +274,7 @@ namespace DevTool
                 string targetName = "";
                 GasketTargetType targetType = GasketTargetType.GTT_INVALID;
 
-                if (Gasket.GetTarget(targetIndx, ref targetName, ref targetType) != GasketRC.GRC_SUCCESS)
+                if (Gasket.GetTarget(targetIndx, ref targetName, ref targetType) != PASSFAIL.PASS)
                     break;
 
                 if (targetType == GasketTargetType.GTT_SIM_ETPU)
@@ -298,7 +298,7 @@ namespace DevTool
                 {
                     bool source482;
                     int codeSize;
-                    if (Gasket.GetLoadedETpuInfo(targetName, out source482, out codeSize) == GasketRC.GRC_SUCCESS)
+                    if (Gasket.GetLoadedETpuInfo(targetName, out source482, out codeSize) == PASSFAIL.PASS)
                     {
                         string[] codeSizeOptions = targetRootTN._targetLinkCodeSize.Options;
                         foreach (string option in codeSizeOptions)
@@ -467,7 +467,7 @@ namespace DevTool
             FileName prFileName = GetProjectFileName();
             // When MakeRelativePath succeeds, prFileName holds the relative result that is
             // returned.
-            if (prFileName.MakeRelativePath(prFileName, fullyQualifiedFileName) == GasketRC.GRC_SUCCESS)
+            if (prFileName.MakeRelativePath(prFileName, fullyQualifiedFileName) == PASSFAIL.PASS)
                 return prFileName.Read(); // Project file relative
             return fullyQualifiedFileName.Read(); // Fully qualified ...
         }

@@ -449,7 +449,7 @@ namespace DevTool
                 buildTool = codeNode.BuildTool;
 
             // Set pre-defines for this node or node tool-type (if primary script or startup script).
-            StringListProperty compilerDefs = (StringListProperty)codeNode._ccDefines;
+            LocalSetting compilerDefs = (LocalSetting)codeNode._ccDefines;
             // Each unique define becomes its own -d= argument, placed before the tool-specific
             // arguments.
             List<string> compilerDefList = compilerDefs.GetUniqueStringList();
@@ -871,7 +871,7 @@ namespace DevTool
                     }
 
                     // Do in this order to leave -i toolsinclude path first if explicit include "<xx>" specified.
-                    StringListProperty compilerIncPaths = (StringListProperty)codeNode._ccIncHeaderSearchPaths;
+                    LocalSetting compilerIncPaths = (LocalSetting)codeNode._ccIncHeaderSearchPaths;
                     List<string> compilerIncList = compilerIncPaths.GetUniqueStringList();
                     foreach (string sT in compilerIncList)
                     {
@@ -889,7 +889,7 @@ namespace DevTool
                     }
                     
                     // Set pre-defines for this node or node tool-type (if primary script or startup script).
-                    StringListProperty compilerDefs = (StringListProperty)codeNode._ccDefines;
+                    LocalSetting compilerDefs = (LocalSetting)codeNode._ccDefines;
                     List<string> compilerDefList = compilerDefs.GetUniqueStringList();
                     foreach (string sT in compilerDefList)
                         AddOneArgument(psi, "-d=" + sT);
@@ -1019,7 +1019,7 @@ namespace DevTool
                 }
                 
                 // Do in this order to leave -i toolsinclude path first if explicit include "<xx>" specified.
-                StringListProperty compilerIncPaths = (StringListProperty)targetNode._linkTreeNode._ccIncHeaderSearchPaths;
+                LocalSetting compilerIncPaths = (LocalSetting)targetNode._linkTreeNode._ccIncHeaderSearchPaths;
                 List<string> compilerIncList = compilerIncPaths.GetUniqueStringList();
                 foreach (string sT in compilerIncList)
                 {
@@ -1034,7 +1034,7 @@ namespace DevTool
                 }
                 
                 // Set pre-defines for this node or node tool-type (if primary script or startup script).
-                StringListProperty compilerDefs = (StringListProperty)targetNode._linkTreeNode._ccDefines;
+                LocalSetting compilerDefs = (LocalSetting)targetNode._linkTreeNode._ccDefines;
                 List<string> compilerDefList = compilerDefs.GetUniqueStringList();
                 foreach (string sT in compilerDefList)
                     AddOneArgument(psi, "-d=" + sT);

@@ -38,7 +38,7 @@ namespace DevTool
         /// If necessary, this function will prompt the msg box given if the project doesn't exist
         /// It will also handle old version re-writes
         /// </summary>
-        public PASSFAIL RestoreFromFile(ProjectFile.XmlType xmlType)
+        public PASSFAIL RestoreFromFile(XmlType xmlType)
         {
             // Stays PASS unless the loop or the outer catch records a failure; the early returns
             // below report FAIL before any project state has been touched.
@@ -123,7 +123,7 @@ namespace DevTool
                 // The root's version attribute is split into major, minor and build numbers; if it
                 // does not parse, both version strings and the newer-tool flag keep their current
                 // values.
-                if (MkRetval.SUCCESS == AshUtil.GetProductVersionFromString(strVer, out devMajor, out devMinor, out devBuild))
+                if (PASSFAIL.PASS == AshUtil.GetProductVersionFromString(strVer, out devMajor, out devMinor, out devBuild))
                 {
                     // The string pairs the file path with a verbose version text;
                     // ProjFileVersionStr and EnvFileVersionStr are quoted later in the
@@ -137,7 +137,7 @@ namespace DevTool
                     // When the running tool's version can be read and VerifyVersion does not
                     // return PASS for the file version against it, the flag is cleared; no line
                     // here ever sets it back to true.
-                    if ((MkRetval.SUCCESS == AshUtil.GetProductVersion(out userMajor, out userMinor, out userBuild)) &&
+                    if ((PASSFAIL.PASS == AshUtil.GetProductVersion(out userMajor, out userMinor, out userBuild)) &&
                             PASSFAIL.PASS != AshUtil.VerifyVersion(devMajor, devMinor, devBuild, userMajor, userMinor, userBuild))
                         _isNewerDevToolThanProjectOrEnvFile = false;
                 }
@@ -185,7 +185,7 @@ namespace DevTool
                         else
                             file = RemoveProjectRelative(file.Read());
                         // now create the lovely project dir
-                        if (MkRetval.SUCCESS != RunBuildScriptCreateTargetStructure(file))
+                        if (PASSFAIL.PASS != RunBuildScriptCreateTargetStructure(file))
                         {   // on error, we must totally return
                             // Target structure creation failing ends the whole loop with FAIL, so
                             // nothing stored after the build file is restored.
@@ -199,8 +199,8 @@ namespace DevTool
                         // fix up any build filename macros that are below 'general settings' in xml file
                         CmdLine.DoMiddleProjectOverrides();
                     }
-                    else if (MkRetval.SUCCESS != GetFromTargetList(strElemName, reader) && // try the targets
-                        MkRetval.SUCCESS != GetFromList(_globalSettings, strElemName, reader, true)) // then try the global settings
+                    else if (PASSFAIL.PASS != GetFromTargetList(strElemName, reader) && // try the targets
+                        PASSFAIL.PASS != GetFromList(_globalSettings, strElemName, reader, true)) // then try the global settings
                     {
                         #region TARGET
                         // Reached only when GetFromTargetList and then GetFromList on
@@ -614,7 +614,7 @@ namespace DevTool
                                 // read.
                                 string strVersion = "Version ???";
                                 int major, minor, build;
-                                if (MkRetval.SUCCESS == AshUtil.GetProductVersion(out major, out minor, out build))
+                                if (PASSFAIL.PASS == AshUtil.GetProductVersion(out major, out minor, out build))
                                     strVersion = AshUtil.MakeVersionStringVerbose(major, minor, build);
                                 // When the file came from a build this tool does not accept as
                                 // older or equal, the user gets an information notice quoting both

@@ -698,7 +698,7 @@ namespace DevTool
                 TabPageMgr.SaveAllDirtyFiles(overwrite, DirtyState.Weak);
                 TabPageInfo tpi = TabPageMgr.FindTabPageInfo(TabPageMgr.GetActiveTabPage());
                 // if it is the project file???
-                if (tpi != null && tpi.Type == StartFilePropTypes.YDoc_SETTINGS_FILE)
+                if (tpi != null && tpi.Type == TabPageMgr.TabType.Project)
                 {
                     bool doCompile = false;
                     try

@@ -88,7 +88,7 @@ namespace DevTool
                 // further down adds the same switch for eTPU, and the two targets never coincide,
                 // so the switch is never emitted twice.
                 string mnemonic = node._linkMnemonic.TextVal;
-                if (SolreTec.IsValidStr(mnemonic))
+                if (AshUtil.IsValidStr(mnemonic))
                 {
                         AddOneArgument(CCpsi, "-GM=" + mnemonic);
                 }
@@ -122,7 +122,7 @@ namespace DevTool
                 if (!node._cmdArgString.IsDefault())
                 {
                     string args = node._cmdArgString.TextVal;
-                    if (SolreTec.IsValidStr(args))
+                    if (AshUtil.IsValidStr(args))
                     {
                         // The user's free-form text is appended unquoted, so a string such as "-a
                         // -b" reaches the tool as two separate switches; AddOneArgument would have
@@ -478,7 +478,7 @@ namespace DevTool
 
                 // The SysConfig file is passed only when a non-empty name is set and the choice is
                 // non-default. There is no "turned off" form for it.
-                if (SolreTec.IsValidStr(node._linkWclFileName.LocalFileName) &&
+                if (AshUtil.IsValidStr(node._linkWclFileName.LocalFileName) &&
                      !node._linkWclFileChoice.IsDefault())
                 {
                     AddFileArgument(CCpsi, node._linkWclFileName, toDir, "-SysConfig=");
@@ -500,7 +500,7 @@ namespace DevTool
                 if (!node._linkMnemonic.IsDefault())
                 {
                     String mnemonic = node._linkMnemonic.TextVal;
-                    if (SolreTec.IsValidStr(mnemonic))
+                    if (AshUtil.IsValidStr(mnemonic))
                     {
                         AddOneArgument(CCpsi, "-GM=" + mnemonic);
                     }
@@ -740,7 +740,7 @@ namespace DevTool
 
             // The option index is checked against the bounds 0 and the last option before it
             // indexes Options. When the check fails, the empty FileName is returned.
-            if (optionIndex == SolreTec.MinMaxInt(0, optionIndex, lastOption))
+            if (optionIndex == AshUtil.MinMaxInt(0, optionIndex, lastOption))
             {
                 toFolder = ETecDirectory.GetNamedDirectory(localSetting.Options[optionIndex], LookupBuildToolInfo.IsBuildETpuEtec(buildTool), LookupBuildToolInfo.IsAnyMc33816(buildTool));                
             }
@@ -765,7 +765,7 @@ namespace DevTool
             // enabled before the loop ends.
             foreach (string nodeName in GetTargetNameList())
             {
-                if (SolreTec.StrEqualsCaseIgnore(enableTargetName, nodeName))
+                if (AshUtil.StrEqualsCaseIgnore(enableTargetName, nodeName))
                 {
                     TargetRootTreeNode nodei = FindTargetStructure(nodeName);
                     nodei.GetTargetNodeTypeFromParentage();

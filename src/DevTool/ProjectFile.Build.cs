@@ -113,13 +113,13 @@ namespace DevTool
 
 					// A node matches when it is the cursor's file or when any of its macro
 					// definitions came from that file.
-					if (SolreTec.StrEqualsCaseIgnore(fn, ptnFullFName))
+					if (AshUtil.StrEqualsCaseIgnore(fn, ptnFullFName))
 						fileMatched = true;
 					else if (ptn.CodeReferenceMacroDefList != null)
 					{
 						foreach (MacroDefinition md in ptn.CodeReferenceMacroDefList)
 						{
-							if (SolreTec.StrEqualsCaseIgnore(fn, md._filename))
+							if (AshUtil.StrEqualsCaseIgnore(fn, md._filename))
 							{
 								fileMatched = true;
 								break;
@@ -136,12 +136,12 @@ namespace DevTool
 
 							foreach (MacroDefinition md in ptn.CodeReferenceMacroDefList)
 							{
-								if (SolreTec.StrEqualsCaseIgnore(fn, md._filename))
+								if (AshUtil.StrEqualsCaseIgnore(fn, md._filename))
 									validForFileLine = md._fileline;
 
 								if (validForFileLine > ln)
 									break;
-								else if (SolreTec.StrEqualsCaseSensitive(token, md._name))
+								else if (AshUtil.StrEqualsCaseSensitive(token, md._name))
 								{
 									bool isGood = false;
 
@@ -150,7 +150,7 @@ namespace DevTool
 									// ln.
 									if (md._endfileline < 0)
 										isGood = true;
-									else if (SolreTec.StrEqualsCaseIgnore(fn, md._filename))
+									else if (AshUtil.StrEqualsCaseIgnore(fn, md._filename))
 									{
 										if (md._endfileline > ln)
 											isGood = true;
@@ -171,10 +171,10 @@ namespace DevTool
 										{
 											MacroDefinition md2 = ptn.CodeReferenceMacroDefList[mi];
 
-											if (SolreTec.StrEqualsCaseIgnore(fn, md2._filename) && md2._fileline > ln)
+											if (AshUtil.StrEqualsCaseIgnore(fn, md2._filename) && md2._fileline > ln)
 												sawDefineFile = true;
 
-											if (SolreTec.StrEqualsCaseIgnore(md._endfilename, md2._filename) && md2._fileline > md._endfileline)
+											if (AshUtil.StrEqualsCaseIgnore(md._endfilename, md2._filename) && md2._fileline > md._endfileline)
 												sawEndMacroFile = true;
 
 											if (sawDefineFile && !sawEndMacroFile)
@@ -217,7 +217,7 @@ namespace DevTool
 
 								foreach (ScopeReference sr2 in s._childscopes)
 								{
-									if (((sr2._startline <= ln && ((sr2._endline >= ln || sr2._endline < 0) && SolreTec.StrEqualsCaseIgnore(fn, sr2._filename)))) || (s._isdummyscope || s._filename.Contains("STDIN")))
+									if (((sr2._startline <= ln && ((sr2._endline >= ln || sr2._endline < 0) && AshUtil.StrEqualsCaseIgnore(fn, sr2._filename)))) || (s._isdummyscope || s._filename.Contains("STDIN")))
 									{
 										s = sr2;
 										goodToGo = false;
@@ -254,7 +254,7 @@ namespace DevTool
 
 							foreach (SymbolDefinition sd in s._symbols)
 							{
-								if (SolreTec.StrEqualsCaseIgnore(fn, sd._filename))
+								if (AshUtil.StrEqualsCaseIgnore(fn, sd._filename))
 									validForFileLine = sd._fileline;
 
 								// Only the text after the last colon is compared, so "ns::count"
@@ -262,7 +262,7 @@ namespace DevTool
 								string[] frags = sd._name.Split(new char[] { ':' });
 								string justSymbolName = frags[frags.Length - 1];
 
-								if (SolreTec.StrEqualsCaseSensitive(token, justSymbolName))
+								if (AshUtil.StrEqualsCaseSensitive(token, justSymbolName))
 								{
 									// A match seen before any root symbol from fn ends the root
 									// scan unless the root is a dummy scope, and the search moves
@@ -366,7 +366,7 @@ namespace DevTool
 			{
 				if (fileNameList.Find(delegate (string chk)
 				{
-					return SolreTec.StrEqualsCaseIgnore(chk, sr._filename);
+					return AshUtil.StrEqualsCaseIgnore(chk, sr._filename);
 				}) == null)
 					fileNameList.Add(sr._filename);
 			}
@@ -391,12 +391,12 @@ namespace DevTool
 
 					// When a project-relative name exists, it replaces the full path in the
 					// printed rows.
-					if (SolreTec.IsValidStr(relName))
+					if (AshUtil.IsValidStr(relName))
 						sourceFileName.Open(relName);
 					
 					foreach (SymbolReference sr in matchingSymRefList)
 					{
-						if (SolreTec.StrEqualsCaseIgnore(fileName, sr._filename) && sr._fileline <= sourceLines.Length && sr._fileline > 0)
+						if (AshUtil.StrEqualsCaseIgnore(fileName, sr._filename) && sr._fileline <= sourceLines.Length && sr._fileline > 0)
 							OutputWindow.OutputLines(sourceFileName.Read() + ":" + sr._fileline.ToString() + ": " + sourceLines[sr._fileline - 1].TrimEnd(new char[] { '\r', '\n', '\t', ' ' }));
 					}
 				}
@@ -479,7 +479,7 @@ namespace DevTool
 			{
 				if (fileNameList.Find(delegate (string chk)
 				{
-					return SolreTec.StrEqualsCaseIgnore(chk, mr._filename);
+					return AshUtil.StrEqualsCaseIgnore(chk, mr._filename);
 				}) == null)
 					fileNameList.Add(mr._filename);
 			}
@@ -500,12 +500,12 @@ namespace DevTool
 					string[] sourceLines = srcCodeText.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
 					string relName = MakeProjectRelative(sourceFileName);
 
-					if (SolreTec.IsValidStr(relName))
+					if (AshUtil.IsValidStr(relName))
 						sourceFileName.Open(relName);
 					
 					foreach (MacroReference mr in matchingMacRefList)
 					{
-						if (SolreTec.StrEqualsCaseIgnore(fileName, mr._filename) && mr._fileline <= sourceLines.Length && mr._fileline > 0)
+						if (AshUtil.StrEqualsCaseIgnore(fileName, mr._filename) && mr._fileline <= sourceLines.Length && mr._fileline > 0)
 							OutputWindow.OutputLines(sourceFileName.Read() + ":" + mr._fileline.ToString() + ": " + sourceLines[mr._fileline - 1].TrimEnd(new char[] { '\r', '\n' }));
 					}
 				}
@@ -573,17 +573,17 @@ namespace DevTool
 
 				// Records executable names for the fixed core and engine targets so each pair can
 				// be compared below.
-				if (SolreTec.StrEqualsCaseIgnore(targetName, "Ch1_Core0"))
+				if (AshUtil.StrEqualsCaseIgnore(targetName, "Ch1_Core0"))
 					primCoreFileName = exeFileName;
-				else if (SolreTec.StrEqualsCaseIgnore(targetName, "Ch1_Core1"))
+				else if (AshUtil.StrEqualsCaseIgnore(targetName, "Ch1_Core1"))
 					secCoreFileName = exeFileName;
-				else if (SolreTec.StrEqualsCaseIgnore(targetName, "Ch2_Core0"))
+				else if (AshUtil.StrEqualsCaseIgnore(targetName, "Ch2_Core0"))
 					primCore2FileName = exeFileName;
-				else if (SolreTec.StrEqualsCaseIgnore(targetName, "Ch2_Core1"))
+				else if (AshUtil.StrEqualsCaseIgnore(targetName, "Ch2_Core1"))
 					secCore2FileName = exeFileName;
-				else if (SolreTec.StrEqualsCaseIgnore(targetName, "eTPU_A"))
+				else if (AshUtil.StrEqualsCaseIgnore(targetName, "eTPU_A"))
 					etpu1FileName = exeFileName;
-				else if (SolreTec.StrEqualsCaseIgnore(targetName, "eTPU_B"))
+				else if (AshUtil.StrEqualsCaseIgnore(targetName, "eTPU_B"))
 					etpu2FileName = exeFileName;
 
 				// Counts the isSlaveExe targets that share this file, including this one. Example:
@@ -684,7 +684,7 @@ namespace DevTool
 				}
 			}
 
-			PASSFAIL rtnVal = (numMatches == 1 && SolreTec.IsValidStr(rtnMasterTargetName)) ? PASSFAIL.PASS : PASSFAIL.FAIL;
+			PASSFAIL rtnVal = (numMatches == 1 && AshUtil.IsValidStr(rtnMasterTargetName)) ? PASSFAIL.PASS : PASSFAIL.FAIL;
 
 			if (rtnVal == PASSFAIL.FAIL)
 				rtnMasterTargetName = "";

@@ -3414,10 +3414,10 @@ namespace DevTool
               int simVer3;
               AshUtil.GetProductVersion(out simVer1, out simVer2, out simVer3);
 
-              VersionValue versionValue = AshUtil.VerifyVersion(fileVers1, fileVers2, fileVers3, simVer1, simVer2, simVer3);
+              PASSFAIL versionValue = AshUtil.VerifyVersion(fileVers1, fileVers2, fileVers3, simVer1, simVer2, simVer3);
 
-              // Any result other than TheSame triggers the warning.
-              if ( versionValue != VersionValue.TheSame )
+              // Any result other than PASS triggers the warning.
+              if ( versionValue != PASSFAIL.PASS )
               {
                 string toolStr = AshUtil.MakeVersionStringMiddling(simVer1, simVer2, simVer3);
                 string fileStr = AshUtil.MakeVersionStringMiddling(fileVers1, fileVers2, fileVers3);

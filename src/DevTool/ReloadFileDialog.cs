@@ -13,15 +13,6 @@ using System.IO;
 
 namespace DevTool
 {
-	public enum ReloadFileResult
-	{
-		Yes = 0,
-		YesAll = 1,
-		No = 2,
-		NoAll = 3,
-		Invalid = 4,
-	}
-
 	public class ReloadFileDialog : Form
 	{
 		#region controls

@@ -829,7 +829,7 @@ namespace DevTool
             if (_editableFile.MixedAssemblyView)
             {
                 String s = "This function is not available with the window in 'Mixed-Assembly View" + Environment.NewLine;
-                Gasket.Message(s, "", GasketMsgMake.GMM_MESSAGE);
+                Gasket.Info(s);
                 return PASSFAIL.FAIL;
             }
             return PASSFAIL.PASS;

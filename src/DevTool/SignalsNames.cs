@@ -357,9 +357,9 @@ namespace DevTool
                 List<Gasket.DigitalNodeDataHolder> digitalNodeData = Gasket.GetDigitalNodeData(targetIndex);
                 foreach (Gasket.DigitalNodeDataHolder nh in digitalNodeData)
                 {
-                    // Names are compared through SolreTec.StrEqualsCaseIgnore, and the first
+                    // Names are compared through AshUtil.StrEqualsCaseIgnore, and the first
                     // matching node stops the search.
-                    if (SolreTec.StrEqualsCaseIgnore(findName, nh.Name))
+                    if (AshUtil.StrEqualsCaseIgnore(findName, nh.Name))
                     {
                         nodeNum = (int)nh.NodeNum;
                         break;
@@ -371,7 +371,7 @@ namespace DevTool
                 List<AnalogNodeData> analogNodeData = AnalogDataStorageMgr.GetAnalogSignalData(targetIndex);
                 foreach (AnalogNodeData nh in analogNodeData)
                 {
-                    if (SolreTec.StrEqualsCaseIgnore(findName, nh.DefaultName))
+                    if (AshUtil.StrEqualsCaseIgnore(findName, nh.DefaultName))
                     {
                         nodeNum = (int)nh.NodeNum;
                         instance = nh.Instance;

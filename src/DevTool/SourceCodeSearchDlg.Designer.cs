@@ -195,9 +195,9 @@ namespace DevTool
             {
                 string targetName = "";
                 GasketTargetType gasketType = GasketTargetType.GTT_INVALID;
-                GasketStatus gasketStatus = Gasket.GetTarget(gasketTargetIndex, ref targetName, ref gasketType);
+                PASSFAIL gasketStatus = Gasket.GetTarget(gasketTargetIndex, ref targetName, ref gasketType);
 
-                if (gasketStatus != GasketStatus.GS_SUCCESS)
+                if (gasketStatus != PASSFAIL.PASS)
                 {
                     break;
                 }
@@ -217,7 +217,7 @@ namespace DevTool
                     string localTargetName = globalSearchPathsRetrieved ? targetName : null;
                     gasketStatus = Gasket.DoSourceCodeSearch(localTargetName, ref fileName, GasketFileAction.GFA_GetName, index, ref ignoredSearchIndex, ref ignoredIsProject);
 
-                    if (gasketStatus == GasketStatus.GS_SUCCESS)
+                    if (gasketStatus == PASSFAIL.PASS)
                     {
                         searchPathList.Add(new SearchPath(localTargetName, fileName, ignoredSearchIndex, ignoredIsProject));
                         index++;

@@ -564,8 +564,8 @@ namespace DevTool
         public static Point GetCenterXml(XmlReader reader, string idStr)
         {
             Point anchor;
-            AnchorMode am = ZoomTextBox.ReadAnchor(reader, out anchor);
-            if (am != default(AnchorMode))
+            PASSFAIL am = ZoomTextBox.ReadAnchor(reader, out anchor);
+            if (am != default(PASSFAIL))
             {
                 int x = ProjectFile.ReadXmlInt(reader, -1, "x");
                 int y = ProjectFile.ReadXmlInt(reader, -1, "y");

@@ -200,7 +200,7 @@ namespace DevTool
 			int k = 0; // index into _udsControls and _sg._sm._stateConditionals
 
 			// Checkbox k takes the k-th machine state conditional name; RefreshStateEvents and
-			// UdscCheckBox_CheckedChanged map checkbox k to Conditional.usdc_a + k.
+			// UdscCheckBox_CheckedChanged map checkbox k to Conditional.s_cond_a + k.
 			foreach (string condName in _sg._sm._stateConditionals)
 			{
 				if (k >= UDSC_CNT)
@@ -562,8 +562,8 @@ namespace DevTool
 			{
 				if (ConditionalTest.IsStateConditional(c))
 				{
-					// The offset from usdc_a picks the checkbox: usdc_a + 2 checks the third box.
-					int n = c - Conditional.usdc_a;
+					// The offset from s_cond_a picks the checkbox: s_cond_a + 2 checks the third box.
+					int n = c - Conditional.s_cond_a;
 					_udscControls[n].Checked = true;
 				}
 			}
@@ -1136,7 +1136,7 @@ namespace DevTool
 			}
 
 			// Finds the sender's position in _udscControls, which ties checkbox k to conditional
-			// usdc_a + k.
+			// s_cond_a + k.
 			int index = 0;
 			foreach (CheckBox cb in _udscControls)
 			{
@@ -1154,9 +1154,9 @@ namespace DevTool
 				return;
 			}
 
-			// Relies on the state conditionals being consecutive enum values starting at usdc_a,
+			// Relies on the state conditionals being consecutive enum values starting at s_cond_a,
 			// the same mapping RefreshStateEvents uses.
-			Conditional c = (Conditional.usdc_a + index);
+			Conditional c = (Conditional.s_cond_a + index);
 
 			if (((CheckBox)sender).Checked)
 			{

@@ -127,10 +127,10 @@ namespace DevTool
                     {
                         // general help
                         string explanation;
-                        // The tooltip is set only when SolreTec.IsValidStr accepts the returned
+                        // The tooltip is set only when AshUtil.IsValidStr accepts the returned
                         // explanation; otherwise the node has none.
                         Gasket.LookupSpd816Explanation(conditionalString, out explanation);
-                        if (SolreTec.IsValidStr(explanation))
+                        if (AshUtil.IsValidStr(explanation))
                         {
                             node.ToolTipText = explanation;
                         }
@@ -412,7 +412,7 @@ namespace DevTool
             // sanity check
             int selected= transitionListBox.SelectedIndex;
             int finalIndex = transitionListBox.Items.Count;
-            if (selected != SolreTec.MinMaxInt(0, selected, finalIndex - 1))
+            if (selected != AshUtil.MinMaxInt(0, selected, finalIndex - 1))
             {
                 Gasket.Bug("No initial transition selected for raising/lowering the priority?");
                 return;
@@ -426,7 +426,7 @@ namespace DevTool
 
             // insert it
             int newSelection = (sender == lowerPriorityBtn) ? (selected + 1) : (selected - 1);
-            if (newSelection != SolreTec.MinMaxInt(0, newSelection, finalIndex - 1))
+            if (newSelection != AshUtil.MinMaxInt(0, newSelection, finalIndex - 1))
             {
                 Gasket.Bug("Out of bounds index for raising/lowering the priority?");
                 return;

@@ -241,7 +241,7 @@ namespace DevTool {
                         var result = Gasket.GetTarget(tidx, ref targetName, ref targetType);
                         // Only successful lookups count. The loop keeps overwriting, so with
                         // simulation targets at indexes 1 and 3 the result is 3.
-                        if ((result == GasketResult.SUCCESS) && (targetType == GasketTargetType.GTT_SIM_ETPU)) {
+                        if ((result == PASSFAIL.PASS) && (targetType == GasketTargetType.GTT_SIM_ETPU)) {
                             targetIndex = tidx;
                         }
                     }

@@ -194,7 +194,7 @@ namespace DevTool
                 return PASSFAIL.FAIL;
             }
             GasketFileType gft = LookupFileInfo.UFTToGasket(uft);
-            if (gft == GasketFileType.GFT_Invalid)
+            if (gft == GasketFileType.GFT_INVALID)
             {
                 Gasket.Bug("Unable to get the project node's GasketFileType");
                 return PASSFAIL.FAIL;

@@ -182,9 +182,9 @@ namespace DevTool
 				uint chanMask = enabledInfo.ChanMask;
 				bool chanMaskSupported;
 				IsDeviceWide isDeviceWide;
-				GasketReturnCode grc = Gasket.GetSetTrace(get, enabledInfo.TargetIndex, enabledInfo.TraceType,
+				PASSFAIL grc = Gasket.GetSetTrace(get, enabledInfo.TargetIndex, enabledInfo.TraceType,
 					ref isEnabled, ref setEnabled, ref chanMask, out chanMaskSupported, out isDeviceWide);
-				if (grc != GasketReturnCode.GRC_SUCCESS && firstTime == false)
+				if (grc != PASSFAIL.PASS && firstTime == false)
 				{
 					Gasket.Bug("Unable to restore trace type: " + enabledInfo.TraceType.ToString() + ".");
 					// Only the first failing trace type is reported in each call; the loop still
@@ -379,11 +379,11 @@ namespace DevTool
 						IsDeviceWide isDeviceWide;
 						// The query depends only on target and type, so all channels of one type
 						// are either included or left out together.
-						GasketReturnCode grc = Gasket.GetSetTrace(get,
+						PASSFAIL grc = Gasket.GetSetTrace(get,
 							traceTargetList.TargetIndex, traceTypeList.TraceType,
 							ref isEnabled, ref set, ref chanMask,
 							out chanMaskSupported,out isDeviceWide);
-						if (grc == GasketReturnCode.GRC_SUCCESS)
+						if (grc == PASSFAIL.PASS)
 						{
 							if (isEnabled) enabledLogList.Add(traceChannelList);
 						}
@@ -549,7 +549,7 @@ namespace DevTool
 				// For example, 500,000 logs give 25%, shown as "0.5 megs of the 2.0 megs".
 				double usagePercentDouble = (100.0 * numLogs) / MAX_LOGS;
 				usagePercent = usagePercentDouble;
-				SolreTec.GetPercentStr(numLogs, MAX_LOGS,
+				AshUtil.GetPercentStr(numLogs, MAX_LOGS,
 					out percentUsageStr);
 
 				double usageMeg = numLogs / (double)MEG;
@@ -567,8 +567,8 @@ namespace DevTool
 				verboseTimeStr = "unavailable";
 
 				BrateRen.U96 displayedTime;
-				Result result = Gasket.GetCurrentTime(out displayedTime);
-				if (result == Result.OK && traceData != null)
+				PASSFAIL result = Gasket.GetCurrentTime(out displayedTime);
+				if (result == PASSFAIL.PASS && traceData != null)
 				{
 					BrateRen.U96 amountReceived = traceData.GetTime();
 					double timeImportance;
@@ -585,7 +585,7 @@ namespace DevTool
 					// If GetRatio gives 0.25, then 75% of the run is still covered; the clamp
 					// keeps the result within 0..100.
 					timePercent = 100 * (1 - timeImportance);
-					timePercent = SolreTec.MinMaxDouble(0, timePercent, 100);
+					timePercent = AshUtil.MinMaxDouble(0, timePercent, 100);
 					percentTimeStr = timePercent.ToString("0.0") + "%";
 
 					string oldestTimeStr = amountReceived.ReadDefaultTimeStr(IncludeUnits.TimeUnitsYes);
@@ -612,7 +612,7 @@ namespace DevTool
 		{
 			int numLogs = GetNumLogs(enabledLogList);
 			// Returns null when logNum is outside 0..numLogs-1.
-			if (logNum != SolreTec.MinMaxInt(0, logNum, numLogs - 1)) return null;
+			if (logNum != AshUtil.MinMaxInt(0, logNum, numLogs - 1)) return null;
 			long newerIndex = _uniqueOrderedLogIndex;
 			long olderIndex = _oldestOrderedLogIndex;
 			long midIndex = -1;
@@ -840,7 +840,7 @@ namespace DevTool
 				// since the returned result is between the caller's log
 				// indexes, it must be within the hit test target width
 				// and ... return it
-				if (result >= 0 && result == SolreTec.MinMaxInt64(minLogIndex, result, maxLogIndex))
+				if (result >= 0 && result == AshUtil.MinMaxInt64(minLogIndex, result, maxLogIndex))
 				{
 					foundLogIndex = result;
 					returnStatus = PASSFAIL.PASS;

@@ -400,12 +400,12 @@ namespace DevTool {
                 bool enable = false;
                 bool deviceDuplicate;
                 IsDeviceWide isDevice1;
-                uint retVal = Gasket.GetSetTrace(get, targetIndex, traceType,
+                PASSFAIL retVal = Gasket.GetSetTrace(get, targetIndex, traceType,
                                     ref storingData, ref enable, ref idleUs, out deviceDuplicate, out isDevice1);
 
                 // A failed read is reported and that trace type gets no node; the rest of the
                 // target is still built.
-                if (retVal != (int)Gasket.RetCode.RET_SUCCESS) {
+                if (retVal != PASSFAIL.PASS) {
                     Gasket.Bug("Unable to get trace info, Trace Dialog.AddOneTarget()");
                     continue;
                 }
@@ -503,7 +503,7 @@ namespace DevTool {
                     if (topNode != null) {
                         string tmpDesc;
                         // If GetPercentStr does not pass, 0% is shown instead.
-                        if (SolreTec.GetPercentStr(currentTargetUsage, totalLogs, out tmpDesc) != PASSFAIL.PASS) {
+                        if (AshUtil.GetPercentStr(currentTargetUsage, totalLogs, out tmpDesc) != PASSFAIL.PASS) {
                             tmpDesc = "0%";
                         }
                         string desc = tmpDesc + " of the trace buffer is taken up by target  '" + topNode.GetName();
@@ -1103,9 +1103,9 @@ namespace DevTool {
             if (_inInit) {
                 return;
             }
-            // The digit count comes from SolreTec using the sender's text, and the window is
+            // The digit count comes from AshUtil using the sender's text, and the window is
             // refreshed on every text change.
-            _traceWindow.LeadingDigits = SolreTec.TimeLeadingDigits_TextChanged(sender);
+            _traceWindow.LeadingDigits = AshUtil.TimeLeadingDigits_TextChanged(sender);
             _traceWindow.RefreshEnablementAndScrollToView(_originalView);
         }
 
@@ -1114,7 +1114,7 @@ namespace DevTool {
                 return;
             }
             // Same pattern as the leading digits; Cancel restores _savedTrailingDigits.
-            _traceWindow.TrailingDigits = SolreTec.TimeTrailingDigits_TextChanged(sender);
+            _traceWindow.TrailingDigits = AshUtil.TimeTrailingDigits_TextChanged(sender);
             _traceWindow.RefreshEnablementAndScrollToView(_originalView);
         }
 

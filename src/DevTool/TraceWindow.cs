@@ -10,8 +10,6 @@
  * menu enablement, and IsDo.Yes also performs it. Rerun actions reset the simulation when the
  * target time is not later than the current time, then set a goto time and run.
  */
-using Source.Lib;
-using Source.Lib.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -20,10 +18,7 @@ using System.Drawing;
 using System.IO;
 using System.Security;
 using System.Windows.Forms;
-using BelreZaTime;
-using BelreZaTlb;
 using DevTool.Source.Forms;
-using DevTool.Utility;
 
 namespace DevTool
 {

@@ -6,7 +6,6 @@
  * expands or collapses the matched ones. Save must run before Restore for Restore to change
  * anything, and Clear discards the snapshot.
  */
-using ZalteNor;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

@@ -7,7 +7,6 @@
  * checks once to choose the tree image. The IsOverriden methods compare current values with fixed
  * values or SignalsNames defaults, so callers can tell which settings differ.
  */
-using A2lLibrary.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

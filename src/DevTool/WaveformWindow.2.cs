@@ -644,7 +644,7 @@ namespace DevTool
                     int placeHolder;
                     // The flags text gets its leading space only when the lookup returns
                     // STATUS_OK.
-                    if (GetSmallETpuFlagsString(node, eventTime, ref etpuETPUFlags, out placeHolder) == GET_ETPU_SMALL_FLAGS_STRING.STATUS_OK)
+                    if (GetSmallETpuFlagsString(node, eventTime, ref etpuETPUFlags, out placeHolder) == PASSFAIL.PASS)
                     {
                         etpuETPUFlags = " " + etpuETPUFlags;
                     }

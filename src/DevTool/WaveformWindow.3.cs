@@ -15,8 +15,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using AshData;
 using BrateRen;
-using DevTool.AshControls;
-using DevTool.tpuChannels;
 using Timer = System.Windows.Forms.Timer;
 
 namespace DevTool
@@ -287,7 +285,7 @@ namespace DevTool
                 {
                     // Runs to the context time only when the tab page manager reports one;
                     // otherwise the button does nothing.
-                    if (TabPageMgr.GetContextTime(out U96 contextTime) == Gasket.STATUS_SUCCESS) DoGotoTime(contextTime);
+                    if (TabPageMgr.GetContextTime(out U96 contextTime) == PASSFAIL.PASS) DoGotoTime(contextTime);
                 }
                 else if (prox == MOUSE_PROXIMITY.BTN_RUN_TO_RIGHT_VERT_CURSOR)
                 {
@@ -359,11 +357,11 @@ namespace DevTool
                         {
                             waveform.GridLines.GetEffectiveMinMax(out bool effIsCoarse, out _amplitudeDragMin, out _amplitudeDragMax);
 
-                            if (GetValueByTime(waveform, mouseTime, out _amplitudeDragVal) == Gasket.STATUS_SUCCESS)
+                            if (GetValueByTime(waveform, mouseTime, out _amplitudeDragVal) == PASSFAIL.PASS)
                             {
                                 bool isAboveMiddle = true;
                                 U96 viewRightTime = _lftSideTime + _timeWidth;
-                                if (IsValueAboveVisibleMedian(waveform, _amplitudeDragVal, ref isAboveMiddle) == Gasket.STATUS_SUCCESS)
+                                if (IsValueAboveVisibleMedian(waveform, _amplitudeDragVal, ref isAboveMiddle) == PASSFAIL.PASS)
                                 {
                                     // Pressing on a value above the visible median selects
                                     // zoom-out, and pressing on one at or below it selects
@@ -658,7 +656,7 @@ namespace DevTool
                             }
                             else if (prox == WaveformWindow.MOUSE_PROXIMITY.TEXT_CONTEXT_TIME_TEXT)
                             {
-                                if (TabPageMgr.GetContextTime(out contextTime) == Gasket.STATUS_SUCCESS)
+                                if (TabPageMgr.GetContextTime(out contextTime) == PASSFAIL.PASS)
                                 {
                                     newTime = contextTime;
                                 }
@@ -843,9 +841,9 @@ namespace DevTool
                     float analogValue = 0.0f;
                     BrateRen.U96 returnTime = null;
                     var status = AnalogDataStorageMgr.GetAnalogNodeByTime( waveform.TargetIndex, mouseTime,
-                        GN_RoundTime.GN_RoundExtrapolate, waveform.GetNodeNum(),  waveform.Instance, 
+                        GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, waveform.GetNodeNum(),  waveform.Instance, 
                         ref returnTimeIndex, ref analogValue, ref returnTime); 
-                    if( status == Gasket.STATUS_SUCCESS )
+                    if( status == PASSFAIL.PASS )
                     {
                         ANALOG_UNIT unit = waveform.GetUnit();
                         // Example: an analog value of 3.14159 is shown with two decimals as "3.14"
@@ -867,10 +865,10 @@ namespace DevTool
                     // below.
                     bool isMktimeEnum = (waveform.GetVariableDataType() == DISCRETE_NODE_DATA_TYPES.DN_Enumerated);
                     string enumText;
-                    var status = Gasket.GetVariableStateByTime(waveform.TargetIndex, mouseTime, GN_RoundTime.GN_RoundEarlier,
+                    var status = Gasket.GetVariableStateByTime(waveform.TargetIndex, mouseTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER,
                         waveform.GetNodeNum(), ref returnTimeIndex, ref variableValue, ref returnTime,
                         isMktimeEnum, out enumText);
-                    if (status == Gasket.STATUS_SUCCESS)
+                    if (status == PASSFAIL.PASS)
                     {
                         DISCRETE_NODE_DATA_TYPES type = waveform.GetVariableDataType();
                         // The invalid-value marker is checked before any formatting, so it never
@@ -940,8 +938,8 @@ namespace DevTool
                 AshData.NodeState newNode = new AshData.NodeState(waveform.GetNodeNum ());
                 // Digital waveforms add the pulse or level description only when a node exists at
                 // or before the pointer time and that time is before the current time.
-                if (mouseTime < currentTime && Gasket.GetDigitalNodeByTime(waveform.TargetIndex, GN_DataType.GN_Real,
-                    GN_RoundTime.GN_RoundEarlier, true, ref mouseTime, ref newNode) == Gasket.STATUS_SUCCESS)
+                if (mouseTime < currentTime && Gasket.GetDigitalNodeByTime(waveform.TargetIndex, GasketNodeDataType.GNDT_REAL,
+                    GasketNodeRoundTime.GNRT_ROUND_EARLIER, true, ref mouseTime, ref newNode) == PASSFAIL.PASS)
                 {
                     // Override string to include pin state
                     toolTipStr = toolTipStr + ": " +    GetPulseWidthStr(waveform, mouseTime, true);
@@ -994,7 +992,7 @@ namespace DevTool
             string toolTipStr = "";
 
             // Find the up or down pulse widths
-            GN_DataType dataType = GN_DataType.GN_Real;
+            GasketNodeDataType dataType = GasketNodeDataType.GNDT_REAL;
             // The value 0 is passed as the direction argument of each GetNodeByIndex call below.
             int direction = 0;  // Previous
             AshData.NodeState node = new AshData.NodeState(waveform.GetNodeNum ());
@@ -1011,8 +1009,8 @@ namespace DevTool
 
             // Finds the node at or before the pointer time; its pin state is the level being
             // measured and its time is the starting left edge.
-            if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, dataType, GN_RoundTime.GN_RoundEarlier,
-                false, ref mouseTime, ref node) == Gasket.STATUS_SUCCESS)
+            if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, dataType, GasketNodeRoundTime.GNRT_ROUND_EARLIER,
+                false, ref mouseTime, ref node) == PASSFAIL.PASS)
             {
                 uint pinState = node.ReadPinState();
                 lftTime = node.ReadTime();
@@ -1024,7 +1022,7 @@ namespace DevTool
                 // Peek to the left time to see if its the same pinState.
                 // If same state, then it must not be an initial state.
                 if (Gasket.GetNodeByIndex(waveform.TargetIndex,
-                    dataType, GN_NextIndex.GN_Prev, direction, ref node) == Gasket.STATUS_SUCCESS)
+                    dataType, GasketNodeNextIndex.GNNI_PREVIOUS, direction, ref node) == PASSFAIL.PASS)
                 {
                     uint testPinState = node.ReadPinState();
                     // Moves the left edge back only when the previous node has the same pin state.
@@ -1044,8 +1042,8 @@ namespace DevTool
                     // that reset value and reported as a level rather than a pulse.
                     tickAwayTime.ResetU96();
 
-                    if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, dataType, GN_RoundTime.GN_RoundEarlier, false,
-                        ref tickAwayTime, ref tickAwayNode) == Gasket.STATUS_SUCCESS)
+                    if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, dataType, GasketNodeRoundTime.GNRT_ROUND_EARLIER, false,
+                        ref tickAwayTime, ref tickAwayNode) == PASSFAIL.PASS)
                     {
                         uint tickAwayPinState = tickAwayNode.ReadPinState();
                         if( tickAwayPinState == pinState)
@@ -1060,11 +1058,11 @@ namespace DevTool
                 // current time can be read, the current time is used and the result becomes a
                 // level.
                 if (Gasket.GetNodeByIndex(waveform.TargetIndex,
-                    dataType, GN_NextIndex.GN_Next, direction, ref prevValidNode) == Gasket.STATUS_SUCCESS)
+                    dataType, GasketNodeNextIndex.GNNI_NEXT, direction, ref prevValidNode) == PASSFAIL.PASS)
                 {
                     rhtTime = prevValidNode.ReadTime();
                 }
-                else if (Gasket.GetCurrentTime(out rhtTime) != Gasket.STATUS_SUCCESS)
+                else if (Gasket.GetCurrentTime(out rhtTime) != PASSFAIL.PASS)
                 {
                     rhtTime.SetToMax();
                 }
@@ -1130,8 +1128,8 @@ namespace DevTool
 
                 AshData.NodeState newNode = new AshData.NodeState(waveform.GetNodeNum());
                 if (mouseTime < currentTime &&
-                    Gasket.GetDigitalNodeByTime(waveform.TargetIndex,GN_DataType.GN_Real,
-                    GN_RoundTime.GN_RoundEarlier, true, ref mouseTime, ref newNode) == Gasket.STATUS_SUCCESS &&
+                    Gasket.GetDigitalNodeByTime(waveform.TargetIndex,GasketNodeDataType.GNDT_REAL,
+                    GasketNodeRoundTime.GNRT_ROUND_EARLIER, true, ref mouseTime, ref newNode) == PASSFAIL.PASS &&
                     waveform.IsChanMaskSupported())
                 {
                     // Keeps only the flags enabled in the waveform's mask before the names are

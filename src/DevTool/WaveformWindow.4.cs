@@ -9,12 +9,7 @@
  * SeparateHorizontally and VerticalFindOpenRect before drawing it.
  */
 using AshData;
-using AshEnums;
-using AshGUIbase;
-using AshModeless;
-using AshStringUtil;
 using BrateRen;
-using AshUtility;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -22,22 +17,8 @@ using System.Windows.Forms;
 
 using VScrollBar = System.Windows.Forms.VScrollBar;
 
-using GN_DataType = AshEnums.GN_DataType;
-using GN_RoundTime = AshEnums.GN_RoundTime;
-using GN_NextIndex = AshEnums.GN_NextIndex;
 
-using DISCRETE_NODE_DATA_TYPES = AshEnums.DISCRETE_NODE_DATA_TYPES;
-using TARGET = ProjectFileUtility.TARGET;
-using EmuHandling = AshEmuUtil.EmuHandling;
-using AN_TraceType = AshEnums.AN_TraceType;
-using DN_TraceType = AshEnums.DN_TraceType;
 
-using AC_CommandMode = AshEnums.AC_CommandMode;
-using AN_DataType = AshEnums.AN_DataType;
-using AN_Subtype = AshEnums.AN_Subtype;
-using AN_ScopeType = AshEnums.AN_ScopeType;
-using MainMenuState = AshEnums.MainMenuState;
-using BaseWindow = AshGUIbase.BaseWindow;
 
 using NodeState = AshData.NodeState;
 
@@ -79,7 +60,7 @@ namespace DevTool
                 NodeState ns = new NodeState(waveform.GetNodeNum());
                 // Rounding earlier gives the pin state at or before the requested time, which is
                 // the level a digital trace holds between transitions.
-                if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, GN_DataType.GN_Real, GN_RoundTime.GN_RoundEarlier, true, ref time, ref ns) == PASSFAIL.PASS)
+                if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, true, ref time, ref ns) == PASSFAIL.PASS)
                 {
                     value = (float)ns.ReadPinState();
                     retVal = PASSFAIL.PASS;
@@ -91,7 +72,7 @@ namespace DevTool
                 BrateRen.U96 retCalcTime = null;
                 // Analog data is looked up with extrapolation instead of rounding earlier, so a
                 // time between two samples still yields a value.
-                if (AnalogDataStorageMgr.GetAnalogNodeByTime(waveform.TargetIndex, time, GN_RoundTime.GN_RoundExtrapolate, waveform.GetNodeNum(), waveform.Instance, ref chan, ref value, ref retCalcTime) == PASSFAIL.PASS)
+                if (AnalogDataStorageMgr.GetAnalogNodeByTime(waveform.TargetIndex, time, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, waveform.GetNodeNum(), waveform.Instance, ref chan, ref value, ref retCalcTime) == PASSFAIL.PASS)
                 {
                     retVal = PASSFAIL.PASS;
                 }
@@ -105,7 +86,7 @@ namespace DevTool
                 // the numeric value is returned here.
                 bool isEnum = waveform.GetVariableDataType() == DISCRETE_NODE_DATA_TYPES.DN_Enumerated;
                 string strValue;
-                if (Gasket.GetVariableStateByTime(waveform.TargetIndex, time, GN_RoundTime.GN_RoundEarlier, waveform.GetNodeNum(), ref chan, ref value, ref retCalcTime, isEnum, out strValue) == PASSFAIL.PASS)
+                if (Gasket.GetVariableStateByTime(waveform.TargetIndex, time, GasketNodeRoundTime.GNRT_ROUND_EARLIER, waveform.GetNodeNum(), ref chan, ref value, ref retCalcTime, isEnum, out strValue) == PASSFAIL.PASS)
                 {
                     // A sample equal to DN_INVALID_VALUE is reported as FAIL even though the
                     // lookup itself passed, so no label is drawn for it.
@@ -237,7 +218,7 @@ namespace DevTool
                     bool haveValue = false;
                     if (waveform.IsAnalog && isBeforeSimEndTime)
                     {
-                        if (AnalogDataStorageMgr.GetAnalogNodeByTime(waveform.TargetIndex, cursorTime, GN_RoundTime.GN_RoundExtrapolate, waveform.GetNodeNum(), waveform.Instance, ref chan, ref val, ref calcTime) == PASSFAIL.PASS)
+                        if (AnalogDataStorageMgr.GetAnalogNodeByTime(waveform.TargetIndex, cursorTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, waveform.GetNodeNum(), waveform.Instance, ref chan, ref val, ref calcTime) == PASSFAIL.PASS)
                         {
                             haveValue = true;
                         }
@@ -245,7 +226,7 @@ namespace DevTool
                     else if (waveform.IsVariable && isBeforeSimEndTime)
                     {
                         string strValue;
-                        if (Gasket.GetVariableStateByTime(waveform.TargetIndex, cursorTime, GN_RoundTime.GN_RoundEarlier, waveform.GetNodeNum(), ref chan, ref val, ref calcTime, false, out strValue) != PASSFAIL.FAIL)
+                        if (Gasket.GetVariableStateByTime(waveform.TargetIndex, cursorTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, waveform.GetNodeNum(), ref chan, ref val, ref calcTime, false, out strValue) != PASSFAIL.FAIL)
                         {
                             haveValue = true;
                         }
@@ -254,7 +235,7 @@ namespace DevTool
                     else if (waveform.IsDigital && isBeforeSimEndTime)
                     {
                         NodeState ns = new NodeState(waveform.GetNodeNum());
-                        if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, GN_DataType.GN_Real, GN_RoundTime.GN_RoundEarlier, false, ref cursorTime, ref ns) != PASSFAIL.FAIL)
+                        if (Gasket.GetDigitalNodeByTime(waveform.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, false, ref cursorTime, ref ns) != PASSFAIL.FAIL)
                         {
                             bool isHigh = ns.ReadPinState() != 0;
                             // Digital traces snap to the waveform's max-value Y when the pin is
@@ -334,13 +315,13 @@ namespace DevTool
                 // The walk starts from the state at or before the left edge; when there is none it
                 // falls back to the first state after it, so a variable whose data begins inside
                 // the window still gets a start point.
-                if (Gasket.GetVariableStateByTime(waveform.TargetIndex, leftTime, GN_RoundTime.GN_RoundEarlier, targetNum, ref chan, ref val, ref calcTime, false, out strValue) == PASSFAIL.PASS)
+                if (Gasket.GetVariableStateByTime(waveform.TargetIndex, leftTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, targetNum, ref chan, ref val, ref calcTime, false, out strValue) == PASSFAIL.PASS)
                 {
                     getStartTimeVar = true;
                 }
                 else
                 {
-                    if (Gasket.GetVariableStateByTime(waveform.TargetIndex, leftTime, GN_RoundTime.GN_RoundLater, targetNum, ref chan, ref val, ref calcTime, false, out strValue) == PASSFAIL.PASS)
+                    if (Gasket.GetVariableStateByTime(waveform.TargetIndex, leftTime, GasketNodeRoundTime.GNRT_ROUND_LATER, targetNum, ref chan, ref val, ref calcTime, false, out strValue) == PASSFAIL.PASS)
                     {
                         getStartTimeVar = true;
                     }
@@ -348,7 +329,7 @@ namespace DevTool
 
                 if (getStartTimeVar)
                 {
-                    while (Gasket.GetVariableState(waveform.TargetIndex, GN_NextIndex.GN_Next, targetNum, ref chan, ref val, ref calcTime) == PASSFAIL.PASS)
+                    while (Gasket.GetVariableState(waveform.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, targetNum, ref chan, ref val, ref calcTime) == PASSFAIL.PASS)
                     {
                         // only count the value if it's within the vertical max/min values
                         if (val == AshUtil.MinMaxFloat(min, val, max))
@@ -367,7 +348,7 @@ namespace DevTool
                             sum += val;
                             ++count;
                         }
-                        // States are followed with GN_Next until one at or past the right edge has
+                        // States are followed with GNNI_NEXT until one at or past the right edge has
                         // been processed, so the last counted state may lie just beyond the
                         // window.
                         if (calcTime >= rightTime)
@@ -1136,7 +1117,7 @@ namespace DevTool
                     int chan = -1;
                     float frameVal = 0.0f;
                     BrateRen.U96 calcTime = null;
-                    if ((Gasket.GetVariableStateByTime(waveform.TargetIndex, time, GN_RoundTime.GN_RoundEarlier, waveform.GetNodeNum(), ref chan, ref frameVal, ref calcTime, true, out string strValue) == PASSFAIL.PASS) && AshUtil.IsValidStr(strValue))
+                    if ((Gasket.GetVariableStateByTime(waveform.TargetIndex, time, GasketNodeRoundTime.GNRT_ROUND_EARLIER, waveform.GetNodeNum(), ref chan, ref frameVal, ref calcTime, true, out string strValue) == PASSFAIL.PASS) && AshUtil.IsValidStr(strValue))
                     {
                         // When the variable lookup returns this marker string, frameVal is treated
                         // as a channel number: -1 shows INACTIVE and other values are turned into

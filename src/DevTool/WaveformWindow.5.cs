@@ -8,10 +8,6 @@
  * helpers. Restore resets every displayed waveform slot first, fills fields and buttons from the
  * file, and calls Reset and BuildWindow once at the end.
  */
-using Cobra;
-using Cobra.Common;
-using Cobra.EmbeddedDevice;
-using Cobra.EmbeddedDeviceDetailsTemplate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,9 +110,9 @@ namespace DevTool
                 {
                     String targetName = "";
                     GasketTargetType targetType = GasketTargetType.GTT_INVALID;
-                    GasketResult gasketResult = Gasket.GetTarget(targIndex, ref targetName, ref targetType);
+                    PASSFAIL gasketResult = Gasket.GetTarget(targIndex, ref targetName, ref targetType);
 
-                    if (gasketResult != GasketResult.GR_OK)
+                    if (gasketResult != PASSFAIL.PASS)
                     {
                         break;
                     }
@@ -256,7 +252,7 @@ namespace DevTool
                         // sym_base_name is written only when it is valid and differs from RawName.
                         // Restore falls back to the name when it is absent, which gives the same
                         // base name either way.
-                        if (wfButton.RawName != wfButton.VarBaseName && SolreTec.IsValidStr(wfButton.VarBaseName))
+                        if (wfButton.RawName != wfButton.VarBaseName && AshUtil.IsValidStr(wfButton.VarBaseName))
                         {
                             writer.WriteAttributeString("sym_base_name", wfButton.VarBaseName);
                         }
@@ -349,7 +345,7 @@ namespace DevTool
                                     _selWaveformIndex = Int32.Parse(reader.GetAttribute("selected_channel"));
                                     // The index is clamped into 0..29, so a saved 42 becomes 29
                                     // and -3 becomes 0.
-                                    _selWaveformIndex = SolreTec.MinMaxInt(0, _selWaveformIndex, 29);
+                                    _selWaveformIndex = AshUtil.MinMaxInt(0, _selWaveformIndex, 29);
                                     int cursorVal = Int32.Parse(reader.GetAttribute("selected_cursor"));
                                     _selVerticalCursor = (cursorVal == 0) ? VerticalCursor.LEFT_CURSOR : VerticalCursor.RIGHT_CURSOR;
                                     _autoScrollCheckBox.Checked = Boolean.Parse(reader.GetAttribute("auto_scroll"));
@@ -643,7 +639,7 @@ namespace DevTool
                                                     string varBaseName = reader.GetAttribute("sym_base_name");
                                                     // This mirrors SaveProject, which omits
                                                     // sym_base_name when it equals the name.
-                                                    if (!SolreTec.IsValidStr(varBaseName))
+                                                    if (!AshUtil.IsValidStr(varBaseName))
                                                     {
                                                         varBaseName = name;
                                                     }
@@ -682,7 +678,7 @@ namespace DevTool
                                                     bool minValStatus = Single.TryParse(reader.GetAttribute("min_value"), out minVal);
                                                     bool maxValStatus = Single.TryParse(reader.GetAttribute("max_value"), out maxVal);
                                                     bool isEnabled = minValStatus && maxValStatus;
-                                                    if (isEnabled && SolreTec.RationalizeMinMax(false, true, ref minVal, ref maxVal) != CobraErrorCode.NO_ERROR)
+                                                    if (isEnabled && AshUtil.RationalizeMinMax(false, true, ref minVal, ref maxVal) != PASSFAIL.PASS)
                                                     {
                                                         Gasket.Info("Suspicious min/max values found in environment file, fixing ...");
                                                     }
@@ -695,7 +691,7 @@ namespace DevTool
                                                     // An empty or absent alias takes the name, which is
                                                     // always the case for variables because SaveProject
                                                     // writes no alias for them.
-                                                    if (!SolreTec.IsValidStr(alias))
+                                                    if (!AshUtil.IsValidStr(alias))
                                                     {
                                                         alias = name;
                                                     }
@@ -711,7 +707,7 @@ namespace DevTool
                                                     // used with channel 0. A negative result prevents a
                                                     // hidden entry with index < 0 from being restored at
                                                     // all.
-                                                    if (SignalsNames.GetTargetsNodeNumFromName(targetIndex, name, isVariable, isAnalog, out nodenum, out chanNum) != CobraErrorCode.NO_ERROR)
+                                                    if (SignalsNames.GetTargetsNodeNumFromName(targetIndex, name, isVariable, isAnalog, out nodenum, out chanNum) != PASSFAIL.PASS)
                                                     {
                                                         nodenum = nodenum_HINT;
                                                         chanNum = 0;

@@ -804,7 +804,7 @@ namespace DevTool
             int nodeNum = w.GetNodeNum();
             // Left snaps round toward earlier samples and right snaps toward later ones, for both
             // the variable and the discrete searches.
-            GN_RoundTime roundDir = (snapDir == SnapDir.Left) ? GN_RoundTime.GN_RoundEarlier: GN_RoundTime.GN_RoundLater;
+            GasketNodeRoundTime roundDir = (snapDir == SnapDir.Left) ? GasketNodeRoundTime.GNRT_ROUND_EARLIER: GasketNodeRoundTime.GNRT_ROUND_LATER;
             
             // Moving right from at or past the current time does no search. The left cursor hands
             // off to the right cursor and selects it; the right and context cursors keep their
@@ -834,7 +834,7 @@ namespace DevTool
                 {	//Let's try again at earlier since the node state is up-to-date even though we are beyond the write cursor.
                     if (snapDir == SnapDir.Left)
                     {
-                        Gasket.GetVariableStateByTime(w.TargetIndex, currentCursorTime, GN_RoundTime.GN_RoundEarlier, nodeNum, ref index, ref uselessValue, ref timeHit, false, out useless);
+                        Gasket.GetVariableStateByTime(w.TargetIndex, currentCursorTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref index, ref uselessValue, ref timeHit, false, out useless);
                     }
                 }
                 if (snapDir == SnapDir.Right)
@@ -844,7 +844,7 @@ namespace DevTool
                     // us. If nothing later exists, the cursor moves to the current time.
                     while (timeHit <= currentCursorTime)
                     {   //We haven't found the time yet
-                        if (Gasket.GetVariableState(w.TargetIndex, GN_NextIndex.GN_Next, nodeNum, ref index, ref uselessValue, ref timeHit) == PASSFAIL.FAIL)
+                        if (Gasket.GetVariableState(w.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeNum, ref index, ref uselessValue, ref timeHit) == PASSFAIL.FAIL)
                         {
                             break;  //end of the line...
                         }
@@ -866,7 +866,7 @@ namespace DevTool
                     // off the start sets foundEnd, and the cursor is then reset by ResetU96 below.
                     while (currentCursorTime <= timeHit)
                     {
-                        if (Gasket.GetVariableState(w.TargetIndex, GN_NextIndex.GN_Prev, nodeNum, ref index, ref uselessValue, ref timeHit) == PASSFAIL.FAIL)
+                        if (Gasket.GetVariableState(w.TargetIndex, GasketNodeNextIndex.GNNI_PREVIOUS, nodeNum, ref index, ref uselessValue, ref timeHit) == PASSFAIL.FAIL)
                         {
                             foundEnd = true;
                             break;  //end of the line...
@@ -889,7 +889,7 @@ namespace DevTool
                 BrateRen.U96 searchTime = currentCursorTime;
                 // On success both currentCursorTime and nodeLocal are replaced with the matched
                 // edge, so searchTime keeps the original time for the fallback.
-                bool foundStuff = (Gasket.GetDigitalNodeByTime(w.TargetIndex, GN_DataType.GN_Real, roundDir, isSnapToETpuFrame, ref currentCursorTime, ref nodeLocal) == PASSFAIL.PASS);
+                bool foundStuff = (Gasket.GetDigitalNodeByTime(w.TargetIndex, GasketNodeDataType.GNDT_REAL, roundDir, isSnapToETpuFrame, ref currentCursorTime, ref nodeLocal) == PASSFAIL.PASS);
                 bool resetStateIterator = false;
                 if (!foundStuff)
                 {//didn't find it even though we are pretty sure there is something there...
@@ -897,7 +897,7 @@ namespace DevTool
                     currentCursorTime = searchTime;
                     if (snapDir == SnapDir.Left)
                     {
-                        if (Gasket.GetDigitalNodeByTime(w.TargetIndex, GN_DataType.GN_Real, GN_RoundTime.GN_RoundEarlier, isSnapToETpuFrame, ref currentCursorTime, ref nodeLocal) == PASSFAIL.FAIL)
+                        if (Gasket.GetDigitalNodeByTime(w.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeRoundTime.GNRT_ROUND_EARLIER, isSnapToETpuFrame, ref currentCursorTime, ref nodeLocal) == PASSFAIL.FAIL)
                         {   //We are at the LEFT end of the line!
                             // Even the earlier-rounded search failed, so there is no edge to the
                             // left and the cursor is left exactly where it was.
@@ -913,7 +913,7 @@ namespace DevTool
                     // edges sets foundEnd, which moves the cursor to the current time.
                     while (nodeLocal.ReadTime() <= currentCursorTime)
                     {//We haven't found the time yet
-                        if (Gasket.GetNodeByIndex(w.TargetIndex, GN_DataType.GN_Real, GN_NextIndex.GN_Next, flags, ref nodeLocal) == PASSFAIL.FAIL)
+                        if (Gasket.GetNodeByIndex(w.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeNextIndex.GNNI_NEXT, flags, ref nodeLocal) == PASSFAIL.FAIL)
                         {   //We are at the RIGHT end of the line!
                             foundEnd = true;
                             break;
@@ -930,7 +930,7 @@ namespace DevTool
                     while (currentCursorTime <= nodeLocal.ReadTime() || !foundStuff)
                     {   //currentCursorTime has not been found
                         foundStuff = true;
-                        if (Gasket.GetNodeByIndex(w.TargetIndex, GN_DataType.GN_Real, GN_NextIndex.GN_Prev, flags, ref nodeLocal) == PASSFAIL.FAIL)
+                        if (Gasket.GetNodeByIndex(w.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeNextIndex.GNNI_PREVIOUS, flags, ref nodeLocal) == PASSFAIL.FAIL)
                         {   //We may be at the LEFT end of the line!
                             foundEnd = true;
                             break;
@@ -939,9 +939,9 @@ namespace DevTool
                     // After a fallback search, one forward step is taken. If it lands on the
                     // fallback edge, nodeLocal stays there; otherwise it steps back to the edge
                     // the walk ended on. && ensures no step is taken without the fallback.
-                    if (resetStateIterator && (Gasket.GetNodeByIndex( w.TargetIndex, GN_DataType.GN_Real, GN_NextIndex.GN_Next, flags, ref nodeLocal) == PASSFAIL.PASS) && earlierTimeCheck != nodeLocal.ReadTime()  )
+                    if (resetStateIterator && (Gasket.GetNodeByIndex( w.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeNextIndex.GNNI_NEXT, flags, ref nodeLocal) == PASSFAIL.PASS) && earlierTimeCheck != nodeLocal.ReadTime()  )
                     {
-                        Gasket.GetNodeByIndex(w.TargetIndex, GN_DataType.GN_Real, GN_NextIndex.GN_Prev, flags, ref nodeLocal);
+                        Gasket.GetNodeByIndex(w.TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeNextIndex.GNNI_PREVIOUS, flags, ref nodeLocal);
                     }
                 } 
                 if (!foundEnd)

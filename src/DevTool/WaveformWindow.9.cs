@@ -321,7 +321,9 @@ namespace DevTool
         {
             None,
             Top,
-            Bottom
+            Bottom,
+            ZoomIn,
+            ZoomOut
         }
 
         /// <summary>
@@ -619,7 +621,7 @@ namespace DevTool
 
                 // If the context time lookup does not succeed, nothing changes, so the unchanged
                 // check below beeps.
-                if (target == (int)ReturnCodes.SUCCESS)
+                if (target == (int)PASSFAIL.PASS)
                 {
                     _timeWidth = GetZoomedTimeWidth(isZoomIn, delta);
                     U96 remain = _timeWidth - (_timeWidth / 2);

@@ -373,38 +373,6 @@ namespace DevTool {
 
     #region structures
 
-    /// <summary>
-    /// One row of the proximity table: the hover and drag cursors, clip type, control state name
-    /// and tooltip text for a single MOUSE_PROXIMITY value.
-    /// </summary>
-    private struct MouseLookup {
-
-      public MOUSE_PROXIMITY Proximity;                  // token related to various mouse proximities (mouse over icons, times, etc)
-      public string CtrlStateName;                       // control state name related to the proximity
-      public Cursor Cursor;                              // cursor used for mouse prox indication
-      public Cursor CursorDragging;                      // cursor used to indicate 'dragging in process'
-
-      public ClipType Cliptype;                          // clip type used for the proximity
-      public string ToolTip;                             // tool-tip text
-
-      public MouseLookup(MOUSE_PROXIMITY proximity, string ctrlStateName, Cursor cursor, Cursor cursorDragging, ClipType cliptype, string toolTip) {
-        Proximity = proximity;
-        CtrlStateName = ctrlStateName;
-        Cursor = cursor;
-        CursorDragging = cursorDragging;
-        Cliptype = cliptype;
-        ToolTip = toolTip;
-      }
-
-    }
-
-    /// <summary>
-    /// Pairs a waveform button with a pixel height for an amplitude drag.
-    /// </summary>
-    private struct AmplitudeDrag {
-      public WaveformWindowButton WaveformUi;
-      public int MinMaxPixelHeight;
-    }
 
     #endregion // structures
 

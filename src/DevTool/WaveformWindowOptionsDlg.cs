@@ -96,8 +96,8 @@ namespace DevTool
 			{
 				string name = "";
 				GasketTargetType type = GasketTargetType.GTT_INVALID;
-				GAStatus status = Gasket.GetTarget(targetIndex, ref name, ref type);
-				if(status != GAStatus.SUCCESS)
+				PASSFAIL status = Gasket.GetTarget(targetIndex, ref name, ref type);
+				if(status != PASSFAIL.PASS)
 					break;
 				ClockTarget.Items.Add(name);
 				if(WaveformWindow.ClkTargetIndex == targetIndex)
@@ -132,8 +132,8 @@ namespace DevTool
 			{
 				string name = "";
 				GasketTargetType type = GasketTargetType.GTT_INVALID;
-				GAStatus status = Gasket.GetTarget(targetIndex, ref name, ref type);
-				if (status != GAStatus.SUCCESS)
+				PASSFAIL status = Gasket.GetTarget(targetIndex, ref name, ref type);
+				if (status != PASSFAIL.PASS)
 					break;
 				ThreadTarget.Items.Add(name);
 				if (targetIndex == 0)
@@ -236,8 +236,8 @@ namespace DevTool
 				++threadGroup)
 			{
 				UInt32 mask;
-				GAStatus status = _logicAnalyzerWindow.GetThreadGroupMask(targetIndex, threadGroup, out mask);
-				if(status == GAStatus.SUCCESS)
+				PASSFAIL status = _logicAnalyzerWindow.GetThreadGroupMask(targetIndex, threadGroup, out mask);
+				if(status == PASSFAIL.PASS)
 				{
 					SetThreadGroupText(threadGroup, etpuChannelNameList, mask);
 				}
@@ -292,11 +292,11 @@ namespace DevTool
 			// group is edited.
 			int targetIndex = ThreadTarget.SelectedIndex;
 			UInt32 mask;
-			GAStatus status = _logicAnalyzerWindow.OpenThreadGroupDialog(targetIndex, threadGroup, out mask);
+			PASSFAIL status = _logicAnalyzerWindow.OpenThreadGroupDialog(targetIndex, threadGroup, out mask);
 			// On any status other than success, the button keeps its old text. On success, it is
 			// rebuilt from the mask the dialog returned, using the Standard name list, while the
 			// full refresh uses Thin.
-			if (status == GAStatus.SUCCESS)
+			if (status == PASSFAIL.PASS)
 			{
 				List<string> channelNameList = ETpuChannelNames.GetETpuChanNameList(targetIndex, ETpuChannelNames.Flavor.Standard);
 				SetThreadGroupText(threadGroup, channelNameList, mask);
@@ -317,12 +317,12 @@ namespace DevTool
 
 		private void LeadingDigitsTextBox_TextChanged(object sender, EventArgs e)
 		{
-			SolreTec.TimeLeadingDigits_TextChanged(sender);
+			AshUtil.TimeLeadingDigits_TextChanged(sender);
 		}
 
 		private void TrailingDigitsTextBox_TextChanged(object sender, EventArgs e)
 		{
-			SolreTec.TimeTrailingDigits_TextChanged(sender);
+			AshUtil.TimeTrailingDigits_TextChanged(sender);
 		}
 
 		protected override void Dispose(bool disposing)

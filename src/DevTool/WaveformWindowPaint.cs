@@ -16,9 +16,9 @@ using System.Linq;
 namespace DevTool
 {
     using static Gasket;
-    using static SolreTec;
+    using static AshUtil;
     using U96 = BrateRen.U96;
-    using NodeState = ObbeVio.NodeState;
+    using NodeState = AshData.NodeState;
 
     public partial class WaveformWindow : TabPageInfo, IDisposable
     {
@@ -283,7 +283,7 @@ namespace DevTool
                             _displayedWaveforms[chanNum],
                             effectiveLftX, 
                             effectiveRhtX, 
-                            GN_DataType.GN_Behavior
+                            GasketNodeDataType.GNDT_BEHAVIOR
                         );
                     }
 
@@ -293,7 +293,7 @@ namespace DevTool
                         _displayedWaveforms[chanNum],
                         effectiveLftX, 
                         effectiveRhtX, 
-                        GN_DataType.GN_Real
+                        GasketNodeDataType.GNDT_REAL
                     );
                 }
                 else {
@@ -316,13 +316,13 @@ namespace DevTool
         /// channel-state bits are drawn as coloured horizontal bars, each in its own band of the
         /// row, from the node where the bit rises to the node where it falls.
         /// </summary>
-        public void DrawOneDigitalWaveform(Graphics g, Pen pen, WaveformWindowButton waveform, int startX, int stopX, GN_DataType gndt)
+        public void DrawOneDigitalWaveform(Graphics g, Pen pen, WaveformWindowButton waveform, int startX, int stopX, GasketNodeDataType gndt)
         {
             int nodeNum = waveform.GetNodeNum();
             int etpuChanMask = (int)waveform.ETpuChanStateMask;
             // Channel-state bars need real data (never behaviour data), support on the row, and a
             // non-zero mask.
-            bool doDrawEtpuBits = (gndt != GN_DataType.GN_Behavior) && waveform.IsETpuChanStateSupported && (etpuChanMask != 0);
+            bool doDrawEtpuBits = (gndt != GasketNodeDataType.GNDT_BEHAVIOR) && waveform.IsETpuChanStateSupported && (etpuChanMask != 0);
 
             NodeState currNs = new NodeState(nodeNum);
             NodeState tmpNs = new NodeState(nodeNum);
@@ -333,7 +333,7 @@ namespace DevTool
             U96 stratTime = GetTimeFromX((uint)startX);
             // A failed lookup is tolerated as long as some node index was found; a negative index
             // means the channel has no nodes at all, so nothing is drawn.
-            if (GetDigitalNodeByTime(waveform.TargetIndex, gndt, GN_RoundTime.GN_RoundEarlier, doDrawEtpuBits, ref stratTime, ref currNs) == PASSFAIL.FAIL)
+            if (GetDigitalNodeByTime(waveform.TargetIndex, gndt, GasketNodeRoundTime.GNRT_ROUND_EARLIER, doDrawEtpuBits, ref stratTime, ref currNs) == PASSFAIL.FAIL)
             {
                 if (currNs.ReadIndex() < 0)
                 {
@@ -342,15 +342,15 @@ namespace DevTool
                 }
             }
             // go back one because we're always searching for changes
-            GetNodeByIndex(waveform.TargetIndex, gndt, GN_NextIndex.GN_Prev, etpuChanMask, ref currNs);
+            GetNodeByIndex(waveform.TargetIndex, gndt, GasketNodeNextIndex.GNNI_PREVIOUS, etpuChanMask, ref currNs);
             // marge it forward if we don't have the next edge
             U96 stopTime = GetTimeFromX((uint)stopX);
             // On success prevNs is stepped once more, so the walk also consumes the first node
             // past the window and the last level reaches the right edge.
-            if (GetDigitalNodeByTime(waveform.TargetIndex, gndt, GN_RoundTime.GN_RoundLater, doDrawEtpuBits, ref stopTime, ref prevNs) == PASSFAIL.PASS)
+            if (GetDigitalNodeByTime(waveform.TargetIndex, gndt, GasketNodeRoundTime.GNRT_ROUND_LATER, doDrawEtpuBits, ref stopTime, ref prevNs) == PASSFAIL.PASS)
             {
                 // success means not final value, move ahead
-                GetNodeByIndex(waveform.TargetIndex, gndt, GN_NextIndex.GN_Next, etpuChanMask, ref prevNs);
+                GetNodeByIndex(waveform.TargetIndex, gndt, GasketNodeNextIndex.GNNI_NEXT, etpuChanMask, ref prevNs);
             }
 
             GetCurrentTime(out U96 curTime);
@@ -413,7 +413,7 @@ namespace DevTool
             {
                 // The result is only tested at the bottom of the loop, so the node just reached is
                 // still processed before the loop exits.
-                e = GetNodeByIndex(waveform.TargetIndex, gndt, GN_NextIndex.GN_Next, etpuChanMask, ref tmpNs);
+                e = GetNodeByIndex(waveform.TargetIndex, gndt, GasketNodeNextIndex.GNNI_NEXT, etpuChanMask, ref tmpNs);
                 // A node later than now ends the walk without being drawn.
                 if (curTime < tmpNs.ReadTime())
                 {
@@ -582,11 +582,11 @@ namespace DevTool
             bool FKA_ST = false;
             // lo receives the start node's index and anonTime its time; the index walk below
             // begins from lo.
-            PASSFAIL result = Gasket.GetVariableStateByTime(waveform.TargetIndex, curTime, GN_RoundTime.GN_RoundEarlier, variableNum, ref lo, ref value, ref anonTime, false, out string ignored);
+            PASSFAIL result = Gasket.GetVariableStateByTime(waveform.TargetIndex, curTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, variableNum, ref lo, ref value, ref anonTime, false, out string ignored);
             if (result == PASSFAIL.FAIL)
             {
                 // The fallback writes the found node's time straight into curTime.
-                result = Gasket.GetVariableStateByTime(waveform.TargetIndex, curTime, GN_RoundTime.GN_RoundLater, variableNum, ref lo, ref value, ref curTime, false, out ignored);
+                result = Gasket.GetVariableStateByTime(waveform.TargetIndex, curTime, GasketNodeRoundTime.GNRT_ROUND_LATER, variableNum, ref lo, ref value, ref curTime, false, out ignored);
                 if (result == PASSFAIL.FAIL)
                 {
                     // true for state machine discrete, when the model is not running, is OK
@@ -610,10 +610,10 @@ namespace DevTool
             bool fakeFutureEdge = false;
 
             // hi receives the end node's index; the walk below runs until currIdx reaches it.
-            if (Gasket.GetVariableStateByTime(waveform.TargetIndex, tmpTime, GN_RoundTime.GN_RoundLater, variableNum, ref hi, ref v2, ref t2, false, out ignored) != PASSFAIL.PASS)
+            if (Gasket.GetVariableStateByTime(waveform.TargetIndex, tmpTime, GasketNodeRoundTime.GNRT_ROUND_LATER, variableNum, ref hi, ref v2, ref t2, false, out ignored) != PASSFAIL.PASS)
             {
                 // fail means final value
-                result = Gasket.GetVariableStateByTime(waveform.TargetIndex, tmpTime, GN_RoundTime.GN_RoundEarlier, variableNum, ref hi, ref v2, ref t2, false, out ignored);
+                result = Gasket.GetVariableStateByTime(waveform.TargetIndex, tmpTime, GasketNodeRoundTime.GNRT_ROUND_EARLIER, variableNum, ref hi, ref v2, ref t2, false, out ignored);
                 if (result == PASSFAIL.FAIL)
                 {
                     return;
@@ -665,7 +665,7 @@ namespace DevTool
                 float prev_val = value;
                 // Each step advances currIdx and returns the next value and time; a failure inside
                 // the known bounds is reported and ends the walk.
-                if (Gasket.GetVariableState(waveform.TargetIndex, GN_NextIndex.GN_Next, variableNum, ref currIdx, ref value, ref iterTime) == PASSFAIL.FAIL)
+                if (Gasket.GetVariableState(waveform.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, variableNum, ref currIdx, ref value, ref iterTime) == PASSFAIL.FAIL)
                 {
                     Bug("Scope's analog paint loop entered with invalid bounds???");
                     break;
@@ -793,16 +793,6 @@ namespace DevTool
             }
             Gasket.GetNodeBehaviorAvailable(_displayedWaveforms[scopeChanNum].TargetIndex, (NODE_NUM)nodeNum, out bool isAvail);
             return isAvail;
-        }
-
-        /// <summary>
-        /// Pairs one pen and one brush per enum colour in _enumPenAndBrush, so both come from a
-        /// single index.
-        /// </summary>
-        struct PenAndBrush
-        {
-            public Pen Pen;
-            public Brush Brush;
         }
 
         // same legend as before, but we don't need to "unpack" new Pen or Brush every time its used

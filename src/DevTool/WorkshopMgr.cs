@@ -383,7 +383,7 @@ namespace DevTool
             // by the call's signature.
             Gasket.GetActiveInfo(key_str, out isChannel, out abs_path, out lineIndex,
                                  out mixedAssemblyLineIndex, out function, 
-                                 out address, out csasmSourceFilename, out csasmSourceLine, 
+                                 out address, out csasmSourceFilename, 
                                  out entryPoint, out methodCsasm, out label1, out label2,
                                  out popType, out exitType);
             if (AshUtil.IsValidStr(abs_path))

@@ -6,6 +6,17 @@ namespace DevTool
 	public enum XmlType
 	{
 		Env,
-		Proj
+		Proj,
+
+		// Other names the window and setting files use for the environment file, where the open
+		// windows (each tab page's SaveProject/RestoreProject) and the environment settings go.
+		Reg = Env,
+		GlobalIni = Env,
+		Project = Env,
+		Custom = Env,
+		TEMPLATE = Env,
+		XML_TAB_INFO = Env,
+		FileRestore = Env,
+		SAVE_PROJECT_XML = Env,
 	}
 }

@@ -1217,7 +1217,7 @@ namespace DevTool
         /* this is the way to go for keywords and code tips - had some problems with constructor inside constructor - resetting values */
 
         #region Get Source Helpers
-        public string[] GetKeywordList(UniversalFileType type)
+        public virtual string[] GetKeywordList(UniversalFileType type)
         {
             // The branch depends on this tab's EditFileType, not on type, which is only passed
             // through to the chosen helper.

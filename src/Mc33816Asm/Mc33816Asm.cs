@@ -17,13 +17,15 @@ using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml;
+using AsmGtm;
+using DevTool;
 
-namespace Mc33816Asm
+namespace AsmMc33816
 {
 	/// <summary>
-	/// Summary description for Mc33816Asm.
+	/// Summary description for AsmMc33816.
 	/// </summary>
-	public class Mc33816Asm
+	public class AsmMc33816
 	{
 		/// <summary>
 		/// Starting value that DiagnosticCheck2 puts in its opcode variable; GetOpcodeVal always
@@ -736,7 +738,7 @@ namespace Mc33816Asm
 
 							// The extended flag is set by the attribute's presence alone, so any
 							// value, including "false", marks the instruction as extended.
-							Instruction newInstruction = new Instruction(instructionNameStr, instructionOpcodeStr, instructionParameters, instructionfullNameStr, isExtendedInstruction != null);
+							Instruction newInstruction = new Instruction(instructionNameStr, instructionOpcodeStr, null, instructionParameters, instructionfullNameStr, null, isExtendedInstruction != null);
 							// The instruction is added before its children are read, so its place
 							// in the list follows the XML order even if reading the children
 							// throws.
@@ -837,7 +839,7 @@ namespace Mc33816Asm
 							string parStrNum  = reader.GetAttribute("stringNumber");
 							string parAlways  = reader.GetAttribute("alwaysBits");
 							string parSyntax  = reader.GetAttribute("syntax");
-							Parameter newParameter = new Parameter(parType, parOffset, parName, parStrNum, parAlways);
+							Parameter newParameter = new Parameter(parType, parOffset, null, null, null, null, null, parName, parStrNum, parAlways);
 							instr.AddParameter(newParameter);
 							ReadOneParameterFromXml(reader, newParameter);
 
@@ -1033,7 +1035,7 @@ namespace Mc33816Asm
 							// warning-prefixed description is stored together with the duplicate
 							// flag, which is true when the duplicate attribute has any non-empty
 							// value.
-							StringCombination curStringCombination = new StringCombination(stringCombinationNameStr, stringCombinationCodeStr, stringCombinationDescriptionStr, stringCombinationWarningStr, isDuplicate);
+							StringCombination curStringCombination = new StringCombination(stringCombinationNameStr, stringCombinationCodeStr, stringCombinationDescriptionStr, stringCombinationWarningStr, isDuplicate, new Architecture());
 							parameter.AddStringCombination(curStringCombination);
 
 						}
@@ -1503,7 +1505,7 @@ namespace Mc33816Asm
 		/// <summary>
 		/// Constructor.. 
 		/// </summary>
-		public Mc33816Asm(string syntaxStreamName)
+		public AsmMc33816(string syntaxStreamName)
 		{
 			// The table loads immediately; ParseSyntax's PASS/FAIL is not kept, so a load problem
 			// shows only through Gasket.Bug and a short or empty InstructionList.

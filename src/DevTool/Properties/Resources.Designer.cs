@@ -1103,6 +1103,16 @@ namespace DevTool.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap ScopeFind {
+            get {
+                object obj = ResourceManager.GetObject("ScopeFind", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap ScopeFindCursors {
             get {
                 object obj = ResourceManager.GetObject("ScopeFindCursors", resourceCulture);
@@ -1186,6 +1196,16 @@ namespace DevTool.Properties {
         internal static System.Drawing.Bitmap ScopeZoomBack {
             get {
                 object obj = ResourceManager.GetObject("ScopeZoomBack", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ScopeZoomCursors {
+            get {
+                object obj = ResourceManager.GetObject("ScopeZoomCursors", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
