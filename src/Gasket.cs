@@ -449,6 +449,38 @@ internal class Gasket
 
 
     /// <summary>
+    /// Fetches the text block of one fast text window (target, channel and window type). A lock
+    /// failure, a failed call or an exception leave text unchanged.
+    /// </summary>
+    public static PASSFAIL GetFastTextWin(int targetIndex, int chanIndex, DevTool.FAST_TEXT_WIN_TYPE winType, ref string text)
+    {
+        if (Lock("GetFastTextWin") != PASSFAIL.PASS) return PASSFAIL.FAIL;     // always release in finally below
+
+        PASSFAIL retVal = PASSFAIL.FAIL;
+        try
+        {
+            const int BUF_LENGTH = (8*4096);
+            byte[] textByteArray = AshUtil.ConvertStringToByteArray("", BUF_LENGTH + 1);
+
+            retVal = SafeNativeMethods.get_fast_text_win(targetIndex, chanIndex, (int)winType, textByteArray, BUF_LENGTH);
+            if (retVal == PASSFAIL.PASS)
+            {
+                text = AshUtil.ConvertByteArrayToString(textByteArray);
+            }
+        }
+        catch
+        {
+            ScreenMessageHandlerInternalBug("failure in GetFastTextWin()");
+        }
+        finally
+        {
+            UnLock();
+        }
+
+        return retVal;
+    }
+
+    /// <summary>
     /// Fills memory-window parameters for a target type and function code. Every output except pnt
     /// goes to the library by ref, so the library sees the starting values set below and may leave
     /// them in place.

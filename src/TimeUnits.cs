@@ -1,6 +1,6 @@
 /// <summary>
 /// Time units Us, Ns, Ps and Ms are 0 to 3, not in order of size; NUMBER_OF_BASE_TIMES is 4, and
-/// Default, Min and Max alias existing members.
+/// Default, Min, Max and Invalid alias existing members.
 /// </summary>
 public enum TimeUnits
 {
@@ -12,7 +12,8 @@ public enum TimeUnits
 
 	TimeUnitsDefault = TimeUnitsUs,
 	TimeUnitsMin = TimeUnitsUs,
-	TimeUnitsMax = TimeUnitsMs
+	TimeUnitsMax = TimeUnitsMs,
+	TimeUnitsInvalid = NUMBER_OF_BASE_TIMES
 }
 
 //////////////////////// Trailing Digits

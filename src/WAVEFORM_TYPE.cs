@@ -13,4 +13,14 @@ public enum WAVEFORM_TYPE
 	VariableScript,
 	VariableInternal,
 	Off,
+
+	// Other names callers use for the variable kinds above.
+	Variable = VariableNormal,
+	StateMachine = VariableStateMachine,
+	Script = VariableScript,
+	Internal = VariableInternal,
+	DiscreteNormal = VariableNormal,
+	DiscreteStateMachine = VariableStateMachine,
+	DiscreteScript = VariableScript,
+	DiscreteInternal = VariableInternal,
 }

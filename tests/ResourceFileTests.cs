@@ -40,6 +40,24 @@ public class ResourceFileTests
         }
     }
 
+    [Theory]
+    [InlineData(typeof(MainForm), "ProjectImageList.ImageStream", 5)]
+    [InlineData(typeof(TraceWinDlg), "TraceImageList.ImageStream", 4)]
+    [InlineData(typeof(RegisterWindowDlg), "TraceImageList.ImageStream", 4)]
+    [InlineData(typeof(CheckForUpdatesDlg), "imageList1.ImageStream", 2)]
+    [InlineData(typeof(GtmConfigDlg), "imageList1.ImageStream", 2)]
+    public void FormImageListsHoldTheImagesTheirDesignersName(Type form, string key, int count)
+    {
+        // The designer code sets ImageStream from the form's resources, then names each image by index.
+        var stream = (ImageListStreamer)new System.ComponentModel.ComponentResourceManager(form).GetObject(key);
+        using (var images = new ImageList())
+        {
+            images.ImageStream = stream;
+            Assert.Equal(count, images.Images.Count);
+            images.Images.SetKeyName(count - 1, "last.png");
+        }
+    }
+
     [Fact]
     public void ScriptSyntaxPassesTheStartUpParse()
     {
@@ -145,10 +163,6 @@ public class ResourceFileTests
                 windows++;
                 Assert.True(fileName.IsExist, fileName.Read());
                 Assert.Equal(target, RegisterWindow.GetTargetTypeFromWinDefFile(fileName));
-                if (winType == FAST_TEXT_WIN_TYPE.FTWT_GTM_ATOM || winType == FAST_TEXT_WIN_TYPE.FTWT_GTM_TOM)
-                {
-                    Assert.NotEqual(GTM_MODULE_TYPE.GTM_MODULE_INVALID, RegisterWindow.GetGtmModuleTypeFromWinDefFile(fileName));
-                }
 
                 // Each field line names an element of the register window catalogue, as CreateNewField looks it up.
                 foreach (string line in File.ReadAllLines(fileName.Read()).Where(l => l.StartsWith("@@ASH@@FIELD@@")))

@@ -230,9 +230,8 @@ namespace DevTool
             // makes GetAnalogNode return null, so the pattern match fails and FAIL is returned.
             if (GetAnalogNode((ANALOG_NODE_NUM)nodeNum, instance) is AnalogNodeData adata)
             {
-                // Only the FIND_ON_A_TIME result counts as success; every other FIND_TIME result
-                // leaves retVal at FAIL.
-                if (adata.FindNodeStateByTime(findTime, roundType, out int outIndex, out BrateRen.U96 foundTimeStamp, out float foundValue) == FIND_TIME.FIND_ON_A_TIME)
+                // A failed lookup leaves retVal at FAIL.
+                if (adata.FindNodeStateByTime(findTime, roundType, out int outIndex, out BrateRen.U96 foundTimeStamp, out float foundValue) == PASSFAIL.PASS)
                 {
                     index = outIndex;
                     value = foundValue;
@@ -245,6 +244,43 @@ namespace DevTool
         }
 
 
+
+        /// <summary>
+        /// Steps from index to the next or previous stored sample; on PASS, index, value and
+        /// timeStamp describe that sample, and on FAIL all three keep the caller's values.
+        /// </summary>
+        public static PASSFAIL GetAnalogNodeByIndex(int targetIndex, GasketNodeNextIndex nextType, int nodeNum, int instance, ref int index, ref float value, ref BrateRen.U96 timeStamp)
+        {
+            PASSFAIL retVal = PASSFAIL.FAIL;
+            if (GetAnalogNode((ANALOG_NODE_NUM)nodeNum, instance) is AnalogNodeData adata)
+            {
+                int newIndex = index;
+                if (adata.GetNodeStateByIndex(nextType, ref newIndex, out BrateRen.U96 foundTimeStamp, out float foundValue) == PASSFAIL.PASS)
+                {
+                    index = newIndex;
+                    value = foundValue;
+                    timeStamp = foundTimeStamp;
+                    retVal = PASSFAIL.PASS;
+                }
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// The newest stored sample; on FAIL value and timeStamp keep the caller's values.
+        /// </summary>
+        public static PASSFAIL GetAnalogNodeLastData(int targetIndex, int nodeNum, int instance, ref float value, ref BrateRen.U96 timeStamp)
+        {
+            PASSFAIL retVal = PASSFAIL.FAIL;
+            if (GetAnalogNode((ANALOG_NODE_NUM)nodeNum, instance) is AnalogNodeData adata
+                && adata.GetLastReportedTimeAndValue(out BrateRen.U96 lastTime, out float lastValue) == PASSFAIL.PASS)
+            {
+                value = lastValue;
+                timeStamp = lastTime;
+                retVal = PASSFAIL.PASS;
+            }
+            return retVal;
+        }
 
         public static PASSFAIL IsValueAboveVisibleMedian(int targetIndex, ANALOG_NODE_NUM nodeNum, int instance, float chkValue, float visibleMin, float visibleMax, BrateRen.U96 startTime, BrateRen.U96 stopTime, out bool isAbove)
         {

@@ -838,7 +838,19 @@ namespace DevTool
             return (PASSFAIL.PASS);
         }
 
-        private PASSFAIL GetLastReportedTimeAndValue(out U96 time, out float value)
+        /// <summary>
+        /// Steps index one sample forward or back as GetNextIndex and GetPreviousIndex do, then
+        /// reports the sample at the resulting index.
+        /// </summary>
+        public PASSFAIL GetNodeStateByIndex(GasketNodeNextIndex nextType, ref int index, out U96 time, out float value)
+        {
+            PASSFAIL pf = (nextType == GasketNodeNextIndex.GNNI_NEXT) ? GetNextIndex(ref index) : GetPreviousIndex(ref index);
+            time = _analogDataPoints[index]._time;
+            value = _analogDataPoints[index]._value;
+            return pf;
+        }
+
+        public PASSFAIL GetLastReportedTimeAndValue(out U96 time, out float value)
         {
             PASSFAIL pf = PASSFAIL.PASS;
 

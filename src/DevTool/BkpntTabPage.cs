@@ -317,7 +317,7 @@ namespace DevTool {
         // Index 0 is passed to the name lookup; a name missing from the list gives -1 and clears
         // the selection.
         AnalogDataStorageMgr.LookupNameFromAnalogNode(bkpnt._voltageNode, index, out name);
-        int signalIndex = dlg.voltageSignalListBox.Items.IndexOf(name);
+        int signalIndex = dlg.voltageSignalListBox.FindStringExact(name);
         dlg.voltageSignalListBox.SelectedIndex = signalIndex;
       }
 
@@ -331,7 +331,7 @@ namespace DevTool {
         int index = 0;
         // Same lookup as for voltage, using the current node.
         AnalogDataStorageMgr.LookupNameFromAnalogNode(bkpnt._currentNode, index, out name);
-        int signalIndex = dlg.currentSignalListBox.Items.IndexOf(name);
+        int signalIndex = dlg.currentSignalListBox.FindStringExact(name);
         dlg.currentSignalListBox.SelectedIndex = signalIndex;
       }
 

@@ -517,7 +517,7 @@ namespace DevTool
             AddColumnHeader(_listView, "Type", 70, HorizontalAlignment.Center);
             AddColumnHeader(_listView, "Explanation", 200, HorizontalAlignment.Left);
             AddColumnHeader(_listView, "Hit Count", 65, HorizontalAlignment.Center);
-            if (isETpu == IsAnyETpu.True)
+            if (isETpu == IsAnyETpu.Yes)
             {
                 AddColumnHeader(_listView, "Channel", 75, HorizontalAlignment.Center);
             }
@@ -585,7 +585,7 @@ namespace DevTool
 
         /// <summary>
         /// Hit-tests the cursor position with ListViewEx.GetSubItemAt and opens the modify dialog
-        /// only when the returned index is nonzero.
+        /// only when the returned index is positive (-1 is no row).
         /// </summary>
         private void HandleDoubleClick(object sender, EventArgs e)
         {
@@ -593,7 +593,7 @@ namespace DevTool
             ListViewItem subItem;
             int itemIndex = _listView.GetSubItemAt(clientPoint.X, clientPoint.Y, out subItem, true);
             Breakpoint bkpnt = subItem as Breakpoint;
-            if (itemIndex != 0)
+            if (itemIndex > 0)
             {
                 /* pass the double click to the Modify function */
                 Modify(bkpnt);

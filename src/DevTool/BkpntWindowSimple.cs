@@ -325,7 +325,7 @@ namespace DevTool
                 // jump to line in code
                 UniversalFileType fileType = ProjectFile.GetFileType(bkpntSimple._lineInfo.FileName);
                 // Files with an unknown type are opened as plain text so the jump still works.
-                if (fileType == UniversalFileType.FILE_TYPE_INVALID)
+                if (fileType == UniversalFileType.Invalid)
                 {
                     fileType = UniversalFileType.Text;
                 }
@@ -436,8 +436,8 @@ namespace DevTool
         {
             // Rejects -1 (no selection) and any index past the last trigger, so only a valid enum
             // value is stored.
-            if (_bpHitTriggerListBox.SelectedIndex >= (int) LineInfo.BkpntHitTrigger.Always &&
-                _bpHitTriggerListBox.SelectedIndex < (int)LineInfo.BkpntHitTrigger.Count)
+            if (_bpHitTriggerListBox.SelectedIndex >= (int) LineInfo.BkpntHitTrigger.BHT_always &&
+                _bpHitTriggerListBox.SelectedIndex < (int)LineInfo.BkpntHitTrigger.BHT_END)
             {
                 _bpEditBkpnt._lineInfo.HitCountTrigger = (LineInfo.BkpntHitTrigger)_bpHitTriggerListBox.SelectedIndex;
             }

@@ -237,7 +237,7 @@ namespace DevTool
 
         // parameters to complicated breakpoints
 
-        // CbcFile
+        // CbcSourceLine
         public FileName _sourceCodeFileName = new FileName(@"C:\eTPUCourseLabs\0320_EventConditions\EventCon.c");
         public int _sourceCodeFileLine = 57;
 
@@ -301,7 +301,7 @@ namespace DevTool
             string str = "";
             switch (GetBkpntType())
             {
-                case ComplexBkpntType.CbcFile:
+                case ComplexBkpntType.CbcSourceLine:
                     {
                         FileName resolvedFileName = new FileName(_sourceCodeFileName.Read());
                         str = ProjectFile.MakeProjectRelative(_sourceCodeFileName) + " : " + _sourceCodeFileLine.ToString();
@@ -461,7 +461,7 @@ namespace DevTool
             string lookupStr;
             switch (type)
             {
-                case ComplexBkpntType.CbcFile:
+                case ComplexBkpntType.CbcSourceLine:
                     {
                         string path = ProjectFile.MakeProjectRelative(_sourceCodeFileName);
                         writer.WriteAttributeString("file_name", path);
@@ -576,7 +576,7 @@ namespace DevTool
 
             switch (type)
             {
-                case ComplexBkpntType.CbcFile:
+                case ComplexBkpntType.CbcSourceLine:
                     {
                         // The previous file is closed first, so a missing or invalid file_name
                         // leaves the breakpoint with no file.

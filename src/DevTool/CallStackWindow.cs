@@ -446,7 +446,7 @@ namespace DevTool
                     if (lineNumber >= 0 && decodedFileName.IsValidName())
                     {
                         UniversalFileType fileType = ProjectFile.GetFileType(decodedFileName);
-                        if (fileType == UniversalFileType.FILE_TYPE_INVALID)
+                        if (fileType == UniversalFileType.Invalid)
                         {
                             fileType = UniversalFileType.Text;
                         }

@@ -410,15 +410,15 @@ namespace DevTool
             // the message.
             if (NetworkCheckout != null)
             {
-                if (Gasket.SetCmdLineOption(GasketCmdLineOption.GCLO_Network_Checkout, NetworkCheckout, out value) == 0) MainForm.ExitWithErrorCode(value, "Network Checkout", 0);
-                else                                                                                                  MainForm.ExitWithErrorCode(value, "Network Checkout", 1);
+                if (Gasket.SetCmdLineOption(GasketCmdLineOption.GCLO_Network_Checkout, NetworkCheckout, out value) == 0) MainForm.ExitWithErrorCode(value, "Network Checkout", 0, GasketMsgFont.GMT_FontDefault);
+                else                                                                                                  MainForm.ExitWithErrorCode(value, "Network Checkout", 1, GasketMsgFont.GMT_FontDefault);
             }
             // Check-in follows the same pattern with the fixed value "1", with code 0 on a zero
             // return and 1 otherwise.
             if (NetworkCheckin)
             {
-                if (Gasket.SetCmdLineOption(GasketCmdLineOption.GCLO_Network_Checkin, "1", out value) == 0) MainForm.ExitWithErrorCode(value, "Network Checkin", 0);
-                else                                                                                       MainForm.ExitWithErrorCode(value, "Network Checkin", 1);
+                if (Gasket.SetCmdLineOption(GasketCmdLineOption.GCLO_Network_Checkin, "1", out value) == 0) MainForm.ExitWithErrorCode(value, "Network Checkin", 0, GasketMsgFont.GMT_FontDefault);
+                else                                                                                       MainForm.ExitWithErrorCode(value, "Network Checkin", 1, GasketMsgFont.GMT_FontDefault);
             }
 
             // Test for helps request (do this before bad arg test because _badArg indeterminate if help request)
@@ -596,7 +596,7 @@ namespace DevTool
         /// </summary>
         private static void InvalidCmdLineHandler(string message)
         {
-            MainForm.ExitWithErrorCode(message, "Invalid Command Line", 1);
+            MainForm.ExitWithErrorCode(message, "Invalid Command Line", 1, GasketMsgFont.GMT_FontDefault);
         }
 
         /// <summary>
@@ -1678,7 +1678,7 @@ namespace DevTool
                             FileName nameExt = new FileName(asmFile);
 
                             if (AshUtil.StrEqualsCaseIgnore(nameExt.Extension, "DFI"))
-                                MainForm.ExitWithErrorCode("Legacy '.DFI' files cannot be specified on the command line." + Environment.NewLine + "Use  '.PSC'  files instead.", "Command Line", 1);
+                                MainForm.ExitWithErrorCode("Legacy '.DFI' files cannot be specified on the command line." + Environment.NewLine + "Use  '.PSC'  files instead.", "Command Line", 1, GasketMsgFont.GMT_FontDefault);
 
                             _i._asmSourceFiles.Add(asmFile);
                             argIter._isUsed = true;

@@ -19,7 +19,7 @@ namespace DevTool
             projectTreeNode.BuildTool = buildTool;
             projectTreeNode.Change(buildTool, fileName);
             // A state-machine file produces a child with the same base name. SMC_SPD816 gives a
-            // .psc file built with PM_SPD816, and SMC_ETPU gives a .c file built with PM_GPASM.
+            // .psc file built with ASM816, and SMC_ETPU gives a .c file built with ETEC_CC.
             // Any other tool gets the extension ??? and reports a missing-support bug.
             if (projectTreeNode.IsAnyStateMachine == true)
             {
@@ -35,8 +35,8 @@ namespace DevTool
                 BuildTool child_bt;
                 switch (buildTool)
                 {
-                    case BuildTool.SMC_SPD816: child_bt = BuildTool.PM_SPD816; break;
-                    case BuildTool.SMC_ETPU: child_bt = BuildTool.PM_GPASM; break;
+                    case BuildTool.SMC_SPD816: child_bt = BuildTool.ASM816; break;
+                    case BuildTool.SMC_ETPU: child_bt = BuildTool.ETEC_CC; break;
                     default: child_bt = BuildTool.Invalid; break;
                 }
                 if (child_bt == BuildTool.Invalid)

@@ -647,10 +647,10 @@ namespace DevTool
             // The Tag was set when the category filled this button, so it always holds a
             // BuildScripts object here.
             BuildScripts buildScript = (BuildScripts) bldScriptBtn.Tag;
+            Boolean isDual = buildScript.HasDualETpu;
 
             // eTPU Device Page
             {
-                Boolean isDual = buildScript.HasDualETpu;
 
                 // Tabs are added or removed only on a change. Add appends, so the tab order
                 // follows the order in which pages came back, not the designer order.
@@ -956,7 +956,7 @@ namespace DevTool
                 }
 
                 ProductType productState = buildScript._productType;
-                if(productState == ProductType.Invalid)
+                if(productState == ProductType.Invalid___)
                 {
                     Gasket.Bug("Invalid product for the selected build script ???");
                     return;

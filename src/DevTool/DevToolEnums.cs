@@ -68,7 +68,6 @@ namespace DevTool
     public enum ComplexBkpntType
     {
         CbcSourceLine,
-        CbcFile,
         CbcExpression,
         CbcVariable,
         CbcEvent,

@@ -34,6 +34,26 @@ namespace DevTool
 		VectorNodes,
 		Garvevan,
 
-		Invalid
+		Invalid,
+
+		// Names Gasket's node holders use for the groups above.
+		VectorOverride = VectorNodes,
+		ExtPin = eTpuInputPins,
+		ExtChan = eTpuOutputPins,
+		IntCh = eTpuThreadActivity,
+		IntMcdsSub = eTpuAngleMode,
+		IntSimCntr = Mc33816TerminalCounter,
+		IntSimCh = Mc33816Control,
+		IntSimStart = Mc33816StartPins,
+		IntSimDrv = Mc33816GateDrivers,
+		IntSimCur = Mc33816CurrentSense,
+		IntSimExt = Mc33816Flags,
+		IntSimMisc = Mc33816MiscPins,
+		IntSimDcdc = Mc33816DcDcConverter,
+		InputST = GtmTim,
+		OutputStCh = GtmAtom,
+		IntCfgHw = GtmMcsThreads,
+		DsNe = Watch,
+		IntSimOnly = Garvevan,
 	}
 }

@@ -509,7 +509,7 @@ namespace DevTool
             if (charCaretIx != 0)
             {
                 //go back same relative position and highlight
-                int newCaretViewLine = _mixedAssembly.GetViewLineFromFileLine(fileLine);
+                int newCaretViewLine = _mixedAssembly.GetViewLineFromFileLine(fileLine, -1);
                 int newTopViewLine = Math.Max(0, newCaretViewLine - topSkipLineCnt);
                 charTopIndex = _richTextBox.GetFirstCharIndexFromLine(newTopViewLine);
                 _richTextBox.Select(charTopIndex, 0);
@@ -670,7 +670,7 @@ namespace DevTool
             int charIndex = _richTextBox.SelectionStart;
             int charLen = _richTextBox.SelectionLength;
             int viewLineNum = _richTextBox.GetLineFromCharIndex(charIndex);
-            ChangeLineInfo(type, viewLineNum);
+            ChangeLineInfo(type, viewLineNum, -1, -1, false);
         }
 
         /// <summary>

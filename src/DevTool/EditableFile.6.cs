@@ -754,8 +754,8 @@ namespace DevTool
 		private void HandleTextChanged(object sender, EventArgs e)
 		{
 			// When _undoRedo asks for it, the one character at the caret is deleted.
-			PASSFAIL fixup = _undoRedo.GetAndResetNewlineFixup();
-			if (fixup == PASSFAIL.PASS)
+			DoEndOfSelectonNewlineFixup fixup = _undoRedo.GetAndResetNewlineFixup();
+			if (fixup == DoEndOfSelectonNewlineFixup.Yes)
 			{
 				int i = _richTextBox.SelectionStart;
 				_richTextBox.Select(i, 1);

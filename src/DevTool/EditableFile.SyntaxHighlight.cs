@@ -123,12 +123,12 @@ namespace DevTool
             // add build arguments
             if (projectNode != null && targetRootNode != null)
             {
-                // A Default build tool maps to the compiler tool for that first target type, or
+                // A default (Invalid) build tool maps to the compiler tool for that first target type, or
                 // for the primary, startup or vector file. It maps to ASM816 for the Mc33816
                 // target and otherwise stays Invalid. An explicit tool is replaced on the Sim32
                 // target and used as is elsewhere.
                 BuildTool buildTool = BuildTool.Invalid;
-                if (projectNode.BuildTool == BuildTool.Default)
+                if (projectNode.BuildTool == BuildTool.Invalid)
                 {
                     if (targetRootNode.NodeType == ProjectFile.NodeType.TargetETpu ||
                         projectNode.IsThePrimaryScript ||
@@ -151,7 +151,7 @@ namespace DevTool
                     buildTool = projectNode.BuildTool;
                 }
 
-                ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, buildTool);
+                ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, buildTool, 0);
             }
             else
             {
@@ -168,15 +168,15 @@ namespace DevTool
                          type == UniversalFileType.SourceC ||
                          type == UniversalFileType.SourceH)
                 {
-                    ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, BuildTool.ETEC_CC);
+                    ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, BuildTool.ETEC_CC, 0);
                 }
                 else if (type == UniversalFileType.SourceAsm816)
                 {
-                    ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, BuildTool.ASM816);
+                    ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, BuildTool.ASM816, 0);
                 }
                 else if (type == UniversalFileType.SourceAsmGtm)
                 {
-                    ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, BuildTool.ASM_GTM);
+                    ProjectFile.GetCppArguments(psi, targetRootNode, projectNode, BuildTool.ASM_GTM, 0);
                 }
                 else
                 {

@@ -218,6 +218,17 @@ namespace DevTool
             _pushSuspendPaintingPushCnt--;
         }
 
+        /// <summary>
+        /// Changes HideSelection, which makes the control scroll to the caret, while the selection
+        /// and scroll position are held by the suspend-painting pair.
+        /// </summary>
+        public void SetHideSelectionNoScroll(bool hide)
+        {
+            PushSuspendPainting();
+            _richTextBox.HideSelection = hide;
+            PopSuspendPainting();
+        }
+
 
 
         /// <summary>
@@ -534,9 +545,9 @@ namespace DevTool
             bool result = false;
             string targetName = ScriptSyntax.GetScriptTargetFromFileName(_fileName);
             int numFields;
-            if (LookupFileInfo.IsMc33816AsmFile(FileType) && MainForm._mc33816Asm.GetAutoCompleteParamCount(instrName, out numFields) == ScriptSyntax.Error.None ||
-                LookupFileInfo.IsGtmAsmFile(FileType) && MainForm._gtmAsm.GetAutoCompleteParamCount(instrName, out numFields) == ScriptSyntax.Error.None ||
-                LookupFileInfo.IsPrimaryScriptFile(FileType) && MainForm._scriptSyntax.GetAutoCompleteParamCount(targetName, instrName, out numFields) == ScriptSyntax.Error.None)
+            if (LookupFileInfo.IsMc33816AsmFile(FileType) && MainForm._mc33816Asm.GetAutoCompleteParamCount(instrName, out numFields) == PASSFAIL.PASS ||
+                LookupFileInfo.IsGtmAsmFile(FileType) && MainForm._gtmAsm.GetAutoCompleteParamCount(instrName, out numFields) == PASSFAIL.PASS ||
+                LookupFileInfo.IsPrimaryScriptFile(FileType) && MainForm._scriptSyntax.GetAutoCompleteParamCount(targetName, instrName, out numFields) == PASSFAIL.PASS)
             {
                 if (MainForm._codeTipInstrField + 1 >= numFields)
                 {

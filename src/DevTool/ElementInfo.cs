@@ -12,20 +12,6 @@
 using System;
 using System.Collections.Generic;
 
-//***********************************************************************************************************
-public enum RegConvert {
-  None,
-  int10122000ToUint32_2_49StringEe,
-  DegResTimes10,
-  TimeDivX24,
-  DutyCycle
-     , MilliVolt
-     , MilliAmp
-     , LuNum
-     , LuDenom
-     , CoreBaud
-     , SignedGtmCnt24
-} // RegConvert
 
 namespace DevTool {
 /// <summary>
@@ -231,7 +217,7 @@ public class ElementInfo:IComparable<ElementInfo> {
     _toolTipStr = AshUtil.IsValidStr(toolTipStr) ? toolTipStr : menuName;
     _valueList  = valueList;
     _optionType = optionType;
-    if( fieldType == RegisterWindow.FieldType.Int && isEditable == Editable.No_ ) {
+    if( fieldType == RegisterWindow.FieldType.Int && isEditable == Editable.Yes ) {
       Gasket.Bug("Settings of type 'Int' cannot be editable.: " + settingType.ToString() );
     } // if
     // Enumeration values must be strictly ascending and lie within LimitTable's min and max for
@@ -262,19 +248,19 @@ public class ElementInfo:IComparable<ElementInfo> {
     _windowSelect = windowSelect;
   } // SetTargetAndChanSelect
   //***********************************************************************************************************
-  public ElementInfo( Editable isEditable, RegisterWindow.FieldType elementType, SETTING_ACCESS_DATA_TYPE settingType, string menuName, string toolTipStr, ValAndToolTip[] valueList, OptionType optionType) {
+  public ElementInfo( Editable isEditable, RegisterWindow.FieldType elementType, SETTING_ACCESS_DATA_TYPE settingType, string menuName, string toolTipStr = null, ValAndToolTip[] valueList = null, OptionType optionType = OptionType.Invalid) {
     List<NameAndVal> list = new List<NameAndVal>();
     CommonInit( list, settingType, elementType, isEditable, RegConvert.None, menuName, toolTipStr, valueList, optionType  );      
   } // ElementInfo
   
   //***********************************************************************************************************
-  public ElementInfo( RegisterWindow.FieldType fieldType, SETTING_ACCESS_DATA_TYPE settingType, string menuName, string toolTipStr ) {
+  public ElementInfo( RegisterWindow.FieldType fieldType, SETTING_ACCESS_DATA_TYPE settingType, string menuName, string toolTipStr = null ) {
     List<NameAndVal> list = new List<NameAndVal>();
     CommonInit( list, settingType, fieldType, Editable.No_, RegConvert.None, menuName, toolTipStr, null, OptionType.Invalid  );      
   } // ElementInfo
   
   //***********************************************************************************************************
-  public ElementInfo( Editable isEditable, RegisterWindow.FieldType elementType, RegConvert convert, FuncCode funcCode, UInt32 addr, int bitShift, string menuName, string toolTipStr, ValAndToolTip[] valueList, OptionType optionType) {
+  public ElementInfo( Editable isEditable, RegisterWindow.FieldType elementType, RegConvert convert, FuncCode funcCode, UInt32 addr, int bitShift, string menuName, string toolTipStr, ValAndToolTip[] valueList = null, OptionType optionType = OptionType.Invalid) {
     List<NameAndVal> list = new List<NameAndVal>();
     AddNameAndVal( "ashfunccode", funcCode.ToString(),    list );
     AddNameAndVal( "ashaddr",     addr.ToString(),        list );
@@ -283,7 +269,7 @@ public class ElementInfo:IComparable<ElementInfo> {
   } // ElementInfo
   
   //***********************************************************************************************************
-  public ElementInfo( Editable isEditable, RegisterWindow.FieldType elementType, RegConvert convert, int bitShift, SETTING_ACCESS_DATA_TYPE settingType, string menuName, string toolTipStr, ValAndToolTip[] valueList, OptionType optionType) {
+  public ElementInfo( Editable isEditable, RegisterWindow.FieldType elementType, RegConvert convert, int bitShift, SETTING_ACCESS_DATA_TYPE settingType, string menuName, string toolTipStr = null, ValAndToolTip[] valueList = null, OptionType optionType = OptionType.Invalid) {
     List<NameAndVal> list = new List<NameAndVal>();
     AddNameAndVal( "ashbitshift", bitShift.ToString(),list );
     CommonInit( list, settingType, elementType, isEditable, convert, menuName, toolTipStr, valueList, optionType  );      
@@ -491,9 +477,9 @@ public class ElementInfo:IComparable<ElementInfo> {
   /// </summary>
   /// <returns></returns>
   public bool IsNumber() {
-    // This relies on the numeric field types lying between Byte and Int in the enum order;
+    // This relies on the numeric field types lying between U1 and Int in the enum order;
     // GtmRegisterTooltip.Update uses the same range.
-    return FieldType >= RegisterWindow.FieldType.Byte && FieldType <= RegisterWindow.FieldType.Int;
+    return FieldType >= RegisterWindow.FieldType.U1 && FieldType <= RegisterWindow.FieldType.Int;
   } // IsNumber
 
   //***********************************************************************************************************

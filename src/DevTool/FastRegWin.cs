@@ -8,29 +8,8 @@
  */
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
-
-// Enums
-
-public enum FAST_TEXT_WIN_TYPE
-{
-	FTWT_INVALID = 0,
-	FTWT_CONFIG,
-	FTWT_REGISTER,
-	FTWT_TIMERS,
-	FTWT_GTM_TOP_LEVEL,
-	FTWT_MCS_CTRL,
-	FTWT_WAIT_ROWS,
-	FTWT_IO_PINS,
-	FTWT_DACS,
-	FTWT_OUTDRV_LIST,
-	FTWT_HOST_INTERFACE,
-	FTWT_SCHEDULER,
-	FTWT_CHANNEL,
-	FTWT_COUNTERS,
-	FTWT_PERFORMANCE_MONITOR,
-	FTWT_BUSSES,
-}
 
 namespace DevTool
 {
@@ -137,7 +116,7 @@ namespace DevTool
                 // moveDownAmount is passed in as the starting offset and updated by ref, so a
                 // channel select created next is stacked below this target select; targetIndex may
                 // also be adjusted by the call.
-                TargetChanSelect.CreateTargetSelect(_tabPage, moveDownAmount, ref targetIndex, winType, TabPageMgr.TabType.Invalid, ref _targetLabel, ref _targetComboBox, ref selectHeight, ref moveDownAmount);
+                TargetChanSelect.CreateTargetSelect(_tabPage, moveDownAmount, ref targetIndex, ((GasketTargetType[])Enum.GetValues(typeof(GasketTargetType))).Where(t => ViewMenuLookup.AllowTargetSelect(t, winType)).ToList(), false, ref _targetLabel, ref _targetComboBox, ref selectHeight, ref moveDownAmount);
 
                 if (_targetComboBox != null)
                 {

@@ -382,7 +382,7 @@ namespace DevTool {
 
             // Paste is handled entirely here, and the native paste is never used: the clipboard
             // text is parsed and formatted through SetElementTextFromValue.
-            if (isPaste == IsPaste.Yes_) {
+            if (isPaste == IsPaste.Yes) {
                 string pasteText = Clipboard.GetText(TextDataFormat.Text);
                 // Trimming lets "  0x1F \r\n" match the anchored pattern below.
                 pasteText = pasteText.Trim();
@@ -455,7 +455,7 @@ namespace DevTool {
 
             // Enter marks the field dirty before Commit, because Commit does nothing on a clean
             // field.
-            if (isEnter == IsEnter.Yes_) {
+            if (isEnter == IsEnter.Yes) {
                 SetElementDirty();
                 Commit();
                 _discardNextKeyPress = true;
@@ -709,7 +709,7 @@ namespace DevTool {
                     UInt32 val = UInt32.MaxValue;
                     // In this mode the holder already has each width split out, so the field type
                     // picks the matching data member with no shift or mask.
-                    if (RegConvert == RegConvert.REG_CONVERTED_FILE_DATA_1) {
+                    if (RegConvert == RegConvert.None) {
                         if (FieldType == RegisterWindow.FieldType.U1) {
                             val = regAccessData.data_1;
                         } else if (FieldType == RegisterWindow.FieldType.U2) {
@@ -958,7 +958,7 @@ namespace DevTool {
                 if (Gasket.SettingAccess(tgtIndex, SettingType, REG_ACCESS_TYPE.REG_ACCESS_READ, ref regAccessData) == PASSFAIL.PASS) {
                     // Same selection as AshRefresh: the split-out member for this width, with
                     // UInt32.MaxValue for any other type.
-                    if (RegConvert == RegConvert.REG_CONVERTED_FILE_DATA_1) {
+                    if (RegConvert == RegConvert.None) {
                         val = FieldType == RegisterWindow.FieldType.U1 ? regAccessData.data_1 :
                               FieldType == RegisterWindow.FieldType.U2 ? regAccessData.data_2 :
                               FieldType == RegisterWindow.FieldType.U3 ? regAccessData.data_3 :
@@ -1007,7 +1007,7 @@ namespace DevTool {
         }
 
         /// <summary>
-        /// For the U32, U24 and U16 conversions the register is read first, so bits outside the
+        /// For the U32, U24, U16 and U8 conversions the register is read first, so bits outside the
         /// field keep their device values; the write result is returned.
         /// </summary>
         public PASSFAIL WriteValueToGasket(UInt32 wrVal) {
@@ -1044,18 +1044,18 @@ namespace DevTool {
                     UInt32 newDataBits = (UInt32)((wrVal & testMask) << shift);
                     wrVal = origData & ~clearMask;
                     wrVal |= newDataBits;
-                } else if (RegConvert == RegConvert.U16) {
+                } else if (RegConvert == RegConvert.U16 || RegConvert == RegConvert.U8) {
                     // Read, modify a field and write-back.
                     Gasket.SettingAccess(tgtIndex, SettingType, 
                         REG_ACCESS_TYPE.REG_ACCESS_READ, ref regAccessData);
-                    UInt32 origData = regAccessData.data_16;
+                    UInt32 origData = (RegConvert == RegConvert.U16) ? regAccessData.data_16 : regAccessData.data_8;
                     UInt32 testMask = LimitTable.GetMask(FieldType);
                     int shift = BitShift;
                     UInt32 clearMask = (UInt32)(testMask << shift);
                     UInt32 newDataBits = (UInt32)((wrVal & testMask) << shift);
                     wrVal = origData & ~clearMask;
                     wrVal |= newDataBits;
-                } else if (RegConvert != RegConvert.REG_CONVERTED_FILE_DATA_1) {
+                } else if (RegConvert != RegConvert.None) {
                     Gasket.Bug("'RegisterWindowElement.WriteValueToGasket();', Missing data conversion handler: " +
                         RegConvert.ToString());
                 } 

@@ -158,7 +158,7 @@ namespace DevTool
             {
                 // A running simulation is paused before reset, so the reset button is always
                 // pressed on a stopped run.
-                if (RunMgr.IsSimulationRunning() == true)
+                if (RunMgr.IsSimulationRunning == true)
                 {
                     RunMgr.HandleRunCommand(MainForm.Form.toolStripBtnPause);
                 }

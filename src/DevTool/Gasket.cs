@@ -41,7 +41,7 @@ namespace DevTool
         /// </summary>
         public bool IsSeparator =>  _menuItemType == MenuItemType.Separator;
         private readonly MenuItemType _menuItemType = MenuItemType.SubItem;
-        public MenuList(string menuName, WindowSelect windowSelect, GasketTargetType[] targetTypes, object[] menuSubItemList)
+        public MenuList(string menuName, WindowSelect windowSelect, GasketTargetType[] targetTypes, params object[] menuSubItemList)
         {
             _menuName = menuName;
             _windowSelect = windowSelect;
@@ -51,7 +51,7 @@ namespace DevTool
         /// <summary>
         /// Leaves TargetSel and TargetTypes null, so callers reading them must handle null.
         /// </summary>
-        public MenuList(string menuName, object[] menuSubItemList)
+        public MenuList(string menuName, params object[] menuSubItemList)
         {
             _menuName = menuName;
             _menuSubItemList = menuSubItemList;
@@ -65,7 +65,6 @@ namespace DevTool
         {
             _menuItemType = menuItemType;
             _menuName = null;
-            _windowSelect = null;
             _menuSubItemList = null;
         }
         /// <summary>
@@ -135,7 +134,7 @@ namespace DevTool
             {
                 // Gives 33 entries: value -1 for "Active Channel", then values 0 through 31, one
                 // for each channel.
-                case OptionType.eTpuChan:
+                case OptionType.eTpuChan_A:
                     nameStr = "ashchannum";
                     vatList.Add(new ValAndToolTip(-1, "Active Channel", "Displays the information corresponding to the active channel, or the last active channel if the micro-sequencer is idle."));
                     for (int i = 0; i < 32; i++)

@@ -31,7 +31,7 @@ namespace DevTool
         /// The tooltip goes to the base constructor and the visible caption is assigned afterwards
         /// from text.
         /// </summary>
-        public FolderTreeNode(TreeNodeCollection nodes, string text, string tooltip,  ProjectFile.NodeType type, string targetName, ProjectTreeNode parentProjectTreeNode) : base(nodes, tooltip, type, BuildTool.Invalid, parentProjectTreeNode)
+        public FolderTreeNode(TreeNodeCollection nodes, string text, string tooltip,  ProjectFile.NodeType type, string targetName, ProjectTreeNode parentProjectTreeNode) : base(nodes, tooltip, type, BuildTool.Invalid, parentProjectTreeNode, true)
         {
             this.Text = text;
             this._targetName = targetName;
@@ -200,7 +200,7 @@ namespace DevTool
         /// caption at once. No settings or child nodes exist until TargetRootCompleteInitialization
         /// is called.
         /// </summary>
-        public TargetRootTreeNode(string targetName, TreeNodeCollection nodes, ProjectFile.NodeType nodeType) : base(nodes, "", nodeType, BuildTool.Invalid, null)
+        public TargetRootTreeNode(string targetName, TreeNodeCollection nodes, ProjectFile.NodeType nodeType) : base(nodes, "", nodeType, BuildTool.Invalid, null, true)
         {
             this.Text = "TBD TARGET";
             this._targetName = targetName;
@@ -355,14 +355,14 @@ namespace DevTool
             // The link node is a child of _folderBuild, not of this target. Its build tool is
             // looked up from the InternalBuildExe file type and targetType in the initializer
             // after construction.
-            _linkTreeNode = new TargetFileTreeNode(_folderBuild.Nodes, this._targetName, "Link", ProjectFile.NodeType.InternalBuildExe, _folderBuild)
+            _linkTreeNode = new TargetFileTreeNode(_folderBuild.Nodes, this._targetName, "Link", ProjectFile.NodeType.InternalBuildExe, _folderBuild, true)
             {
                 BuildTool = LookupBuildToolInfo.GetBuildToolFromFileTypeAndTarget(UniversalFileType.InternalBuildExe, targetType),
             };
             // Both external-build nodes are created even though only the internal layout is shown
             // at first; the IsInternalBuild setter below removes and re-adds them.
-            _exeTreeNode = new TargetFileTreeNode(this.Nodes, this._targetName, "Executable Image File", ProjectFile.NodeType.ExternalBuildExe, this);
-            _consoleBatNode = new TargetFileTreeNode(this.Nodes, this._targetName, "Console '.bat' File", ProjectFile.NodeType.ConsoleBat, this);
+            _exeTreeNode = new TargetFileTreeNode(this.Nodes, this._targetName, "Executable Image File", ProjectFile.NodeType.ExternalBuildExe, this, true);
+            _consoleBatNode = new TargetFileTreeNode(this.Nodes, this._targetName, "Console '.bat' File", ProjectFile.NodeType.ConsoleBat, this, true);
 
 
             _folderBuild.Expand();

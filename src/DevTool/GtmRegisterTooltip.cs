@@ -49,13 +49,13 @@ public class GtmRegisterTooltip {
     } // GetToolTip
     //......................................................................
     public void Update( RegisterWindow.FieldType fieldType, string menuName, string toolTipStr) {            // menu control passes in the fieldtype and menuname and possibly tool tip string while creating
-      // Only numeric field types from Byte to Int are considered. An empty (Invalid) record always
+      // Only numeric field types from U1 to Int are considered. An empty (Invalid) record always
       // takes the new values. A larger non-Int type replaces a smaller one, and an equal type
       // never replaces, because the comparison is strict. Int replaces the stored type only when
       // the stored type is below Int - 4 in the enum order.
-      if(   fieldType          >= RegisterWindow.FieldType.Byte 
+      if(   fieldType          >= RegisterWindow.FieldType.U1 
          && fieldType          <= RegisterWindow.FieldType.Int
-            // if the new setting is from any of the fieldTypes Byte to Int then accept it, or
+            // if the new setting is from any of the fieldTypes U1 to Int then accept it, or
          || fieldType == RegisterWindow.FieldType.Int
             // while also allowing Int to be overridden by any type of FieldType setting no matter whether it is bigger or smaller
         )  {

@@ -258,6 +258,12 @@ namespace DevTool
         /// </summary>
         IDE_IS_SETTINGS_INVALID,
         /// <summary>
+        /// 11428, above MAX like INVALID, so the messages dialog never lists it. The build script run
+        /// (RunBuildScriptCreateTargetStructure) turns it off while a script with user defines is
+        /// read and back on afterwards.
+        /// </summary>
+        IIS_SHOW_WARNINGS,
+        /// <summary>
         /// Worked value: 11426 - 11234 - 1 = 191, the number of members strictly between the
         /// brackets. Subtracting MIN_IDE_IS_SETTING + 1 from a setting gives an index from 0 to
         /// 190; for example, ON_RESET_DATA_RAM_ZERO at 11237 gives 2. The count itself is 191, far

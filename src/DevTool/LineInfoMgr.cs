@@ -399,7 +399,7 @@ namespace DevTool
                             removeList.Add(line);
                         }
                     }
-                    else if (type == LineInfo.Type.CurrentInstr)
+                    else if (type == LineInfo.Type.PC)
                     {
                         if (line.IsPc)
                         {

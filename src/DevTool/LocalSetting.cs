@@ -406,7 +406,7 @@ namespace DevTool
         /// </summary>
         public int GetIntVal()
         {
-            if (Type != SettingType.Integer)
+            if (Type != SettingType.Int)
                 Gasket.Bug("GetIntVal() call to NON Integer SettingType!");
             if (UseGlobal)
                 return GlobalIntVal;
@@ -418,13 +418,13 @@ namespace DevTool
         /// </summary>
         public int GetLocalIntVal()
         {
-            if (Type != SettingType.Integer)
+            if (Type != SettingType.Int)
                 Gasket.Bug("Call to GetLocalVal() of a NON Integer SettingType!");
             return _localIntVal;
         }
         public int GetGlobalIntVal()
         {
-            if (Type != SettingType.Integer)
+            if (Type != SettingType.Int)
                 Gasket.Bug("Call to GetLocalVal() of a NON Integer SettingType!");
             return GlobalIntVal;
         }
@@ -501,7 +501,7 @@ namespace DevTool
             //------------------------
             //  Integer
             //------------------------
-            if (Type == SettingType.Integer)
+            if (Type == SettingType.Int)
             {
                 bool isHexType = (SubType == SettingSubType.IntDecimal);
                 //------------------------
@@ -651,7 +651,7 @@ namespace DevTool
         public bool IsDefault()
         {
             bool isDefault = true;
-            if (Type == SettingType.Integer)
+            if (Type == SettingType.Int)
                 isDefault = (GetIntVal() == DefaultIntVal);
             else if (Type == SettingType.Text)
                 isDefault = !(AshUtil.IsValidStr(_textVal));
@@ -708,7 +708,7 @@ namespace DevTool
             bool returnVal = true; // Assume global paint-able, prevailing when local isn't!
 
             //  Integer, is local not matching default
-            if (Type == SettingType.Integer)
+            if (Type == SettingType.Int)
             {
                 if (isLocal)
                     returnVal = !(UseGlobal || this._localIntVal == DefaultIntVal);
@@ -818,7 +818,7 @@ namespace DevTool
             LocalIntVal = AshUtil.MinMaxInt(MinIntVal, localVal, MaxIntVal);
             UseGlobal = useGlobal;
 
-            if (Type != SettingType.Integer)
+            if (Type != SettingType.Int)
                 Gasket.Bug("Missing SettingType support, LocalSetting::WriteInt();");
         }
 
@@ -840,7 +840,7 @@ namespace DevTool
 
             // Reached only for an enabled, writable setting that is not following global, except
             // MultiList, whose local list is saved even while following global.
-            if (Type == SettingType.Integer)
+            if (Type == SettingType.Int)
             {
                 // A local value equal to its default is still written when the global value
                 // differs. Restore turns UseGlobal off only when the attribute exists, so with
@@ -954,7 +954,7 @@ namespace DevTool
                 //------------------------------
                 //  Integer restore
                 //------------------------------
-                if (Type == SettingType.Integer)
+                if (Type == SettingType.Int)
                 {
                     this.UseGlobal = false;
                     // Text that fails to parse falls back to DefaultIntVal, and the result is then

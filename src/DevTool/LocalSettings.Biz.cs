@@ -29,7 +29,7 @@ namespace DevTool
 		/// A slave already tied to another enabler is reported and still added to this list, but it
 		/// keeps its first enabler.
 		/// </summary>
-		public Enabler( LocalSetting master, int[] enabledOptionIndeces, LocalSetting[] slaves )
+		public Enabler( LocalSetting master, int[] enabledOptionIndeces, params LocalSetting[] slaves )
 		{
 			_master = master;
 			_enabledOptionIndeces = enabledOptionIndeces;

@@ -122,7 +122,7 @@ namespace DevTool
         /// and the drag handlers, and builds the SymbolTree last, once the list exists.
         /// </summary>
         private LocalVariableWindow(TabPage wtPage, TabControl defaultTabControl, int windowTargetIndex, bool isScriptVarWindow)
-            : base(wtPage, isScriptVarWindow ? TabPageMgr.TabType.SCRIPT_VARIABLE : TabPageMgr.TabType.LOCAL_VARIABLE, defaultTabControl)
+            : base(wtPage, isScriptVarWindow ? TabPageMgr.TabType.ScriptVariable : TabPageMgr.TabType.LocalVariable, defaultTabControl)
         {
             _targetIndex = windowTargetIndex;
 

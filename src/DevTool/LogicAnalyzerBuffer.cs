@@ -1,7 +1,7 @@
 /*
- * Holds captured analyzer samples in a fixed-size ring. Update pulls each new sample from the
- * driver through Gasket.GetAnalyzerData, writes it at _index, and once the ring is full wraps
- * around and overwrites the oldest. GetNodeByTime binary-searches the time-ordered samples for the
+ * Holds captured analyzer samples in a fixed-size ring. Update would write each new sample at
+ * _index, and once the ring is full wrap around and overwrite the oldest; the current library
+ * streams no such samples, so Update reads none. GetNodeByTime binary-searches the time-ordered samples for the
  * last one at or before a time, and can step one sample later. GetNodeByIndex walks from a
  * NodeState's stored index to the next or previous change of the node's bit or masked channel
  * state. Both fill the caller's NodeState with index, timestamp and pin bit, using private
@@ -64,9 +64,11 @@ namespace DevTool
             int newDllIndex = _dllIndex;
             BrateRen.U96 curStamp = null;
             AshData.U128 basicData = null, basicExtLow = null, basicExtHigh = null;
-                // Reads until the driver returns anything other than XP_OK; the cursor only
-                // advances on success, so the next Update resumes from the same place.
-                while (Gasket.GetAnalyzerData(_targetIndex, _dllIndex, ref newDllIndex, ref curStamp, ref basicData, ref basicExtLow, ref basicExtHigh) == PASSFAIL.PASS)
+                // The current library streams no analyzer samples (it hands out digital states one
+                // node at a time through Gasket.GetDigitalNodeByTime), so there is no sample to
+                // read and the ring stays as it is.
+                bool isSampleRead = false;
+                while (isSampleRead)
 
             {
                 _dllIndex = newDllIndex;

@@ -92,7 +92,7 @@ namespace DevTool
         private List<int>[] _nodeNumLists = new List<int>[MAX_TARGET_CNT];
         private List<bool>[] _overrideLists = new List<bool>[MAX_TARGET_CNT];
         /// <summary>
-        /// Per-target parallel analog tables from Gasket.GetAllAnalogNodes, filled only for
+        /// Per-target parallel analog tables from AnalogDataStorageMgr, filled only for
         /// GTT_MC33816 targets.
         /// </summary>
         private List<string>[] _analogNodeNameLists = new List<string>[MAX_TARGET_CNT];
@@ -518,8 +518,9 @@ namespace DevTool
                             // Analog nodes exist only for GTT_MC33816 targets; the analog flag
                             // makes them use the range controls instead of the behavior
                             // verification group.
-                            Gasket.GetAllAnalogNodes(i, out _analogNodeNameLists[i], out _unitNameLists[i], out _analogMinValueLists[i],
-                                out _analogMaxValueLists[i], out _analogNodeNumLists[i], out _analogOverrideLists[i]);
+                            List<AnalogNodeData> analogNodes = AnalogDataStorageMgr.GetNodeList();
+                            _analogNodeNameLists[i] = analogNodes.ConvertAll(a => a.DefaultName);
+                            _analogNodeNumLists[i] = analogNodes.ConvertAll(a => (int)a.NodeNum);
                             for (int j = 0; j < _analogNodeNameLists[i].Count; j++)
                             {
                                 WaveformTreeNode wN = new WaveformTreeNode(_analogNodeNameLists[i][j], _analogNodeNumLists[i][j]);
@@ -684,18 +685,23 @@ namespace DevTool
                 {
                     if (IsAnalogNode(tn))
                     {
-                        int nodeNum;
-                        bool analogOverride;
-                        Gasket.GetAnalogNodeByName(index, tn._rawName, out unitName,
-                            out min, out max, out nodeNum, out analogOverride);
+                        AnalogNodeData analog = AnalogDataStorageMgr.GetNodeList().Find(a => a.DefaultName == tn._rawName);
+                        if (analog != null)
+                        {
+                            unitName = LookupUnit.UnitNameShort(analog.Unit);
+                            min = analog.MinValue;
+                            max = analog.MaxValue;
+                        }
                     }
                     else
                     {
-                        int nodeNum;
-                        DISCRETE_NODE_DATA_TYPES dataType;
-
-                        Gasket.GetDiscreteNodeByName(index, tn._rawName, out nodeNum, out dataType,
-                            out min, out max, out available);
+                        Gasket.VariableDataHolder variable = Gasket.GetVariables(index).Find(v => v.Name == tn._rawName);
+                        if (variable != null)
+                        {
+                            min = variable.MinValue;
+                            max = variable.MaxValue;
+                            available = variable.IsAvailable;
+                        }
                     }
                 }
 
@@ -885,23 +891,37 @@ namespace DevTool
             if (IsAnalogNode(tn) || IsDiscreteNode(tn))
             {
                 string unitName = "";
-                float min;
-                float max;
-                int nodeNum;
-                bool analogOverride;
+                float min = 0;
+                float max = 0;
+                int nodeNum = -1;
                 DISCRETE_NODE_DATA_TYPES dataType = DISCRETE_NODE_DATA_TYPES.DN_Unknown;
                 bool available = true;
 
-                PASSFAIL retCode;
+                PASSFAIL retCode = PASSFAIL.FAIL;
                 if (IsAnalogNode(tn))
                 {
-                    retCode = Gasket.GetAnalogNodeByName(targIndex, tn._rawName, out unitName,
-                           out min, out max, out nodeNum, out analogOverride);
+                    AnalogNodeData analog = AnalogDataStorageMgr.GetNodeList().Find(a => a.DefaultName == tn._rawName);
+                    if (analog != null)
+                    {
+                        unitName = LookupUnit.UnitNameShort(analog.Unit);
+                        min = analog.MinValue;
+                        max = analog.MaxValue;
+                        nodeNum = (int)analog.NodeNum;
+                        retCode = PASSFAIL.PASS;
+                    }
                 }
                 else
                 {
-                    retCode = Gasket.GetDiscreteNodeByName(targIndex, tn._rawName, out nodeNum, out dataType,
-                        out min, out max, out available);
+                    Gasket.VariableDataHolder variable = Gasket.GetVariables(targIndex).Find(v => v.Name == tn._rawName);
+                    if (variable != null)
+                    {
+                        nodeNum = variable.NodeNum;
+                        dataType = variable.DataType;
+                        min = variable.MinValue;
+                        max = variable.MaxValue;
+                        available = variable.IsAvailable;
+                        retCode = PASSFAIL.PASS;
+                    }
                 }
                 // If the lookup fails, nothing is written and the channel keeps the snapshot
                 // values the caller restored.
@@ -932,7 +952,7 @@ namespace DevTool
                     withBlock2.IsAnalog = false;
                     withBlock2.IsDiscrete = false;
                     withBlock2.Unavailable = false;
-                    withBlock2.SetNodeNum(tn._nodeNum);
+                    withBlock2.SetNodeNum(tn.NodeNum);
                     withBlock2.SetNodeName(tn._rawName, tn._userName);
                 }
             }
@@ -1140,7 +1160,7 @@ namespace DevTool
                     // The parent is saved before removal; the node is detached from it afterwards.
                     TreeNode parentNode = tn.Parent;
 
-                    Gasket.RemoveDiscreteNodeSymbol(GetNodeTarget(tn), tn._rawName);
+                    Gasket.RemoveVariableWaveformSymbol(GetNodeTarget(tn), tn.NodeNum);
                     // Selecting [OFF] here runs AfterSelect, which restores the snapshot and
                     // applies [OFF] to the channel before the node leaves the tree.
                     treeView1.SelectedNode = _offNode;

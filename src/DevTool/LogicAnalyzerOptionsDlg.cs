@@ -640,7 +640,7 @@ namespace DevTool
                 List<string> names;
                 // The returned list's Count decides in SetThreadGroupText which mask bits are
                 // shown and whether a mask counts as all channels.
-                Gasket.GetChanNames(targetIndex, 32, out names);
+                names = ETpuChannelNames.GetETpuChanNameList(targetIndex, ETpuChannelNames.Flavor.Standard);
 
                 for (int threadGroupIndex = 0; threadGroupIndex <= 7; ++threadGroupIndex)
                 {
@@ -748,7 +748,7 @@ namespace DevTool
                 return;
 
             List<string> names;
-            Gasket.GetChanNames(targetIndex, 32, out names);
+            names = ETpuChannelNames.GetETpuChanNameList(targetIndex, ETpuChannelNames.Flavor.Standard);
             
             ChannelGroupDlg dlg = new ChannelGroupDlg(names, mask);
             mask = dlg.GetChanMask();

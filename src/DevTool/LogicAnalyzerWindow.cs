@@ -561,10 +561,10 @@ namespace DevTool
 
          // Main-form menu items are routed to HandleOptionsMenuClick, which dispatches on the
          // clicked item to the same actions as the buttons and arrow keys.
-         TabPageInfo._form.zoomInToolStripMenuItem.Click += this.HandleOptionsMenuClick;
-         TabPageInfo._form.zoomOutToolStripMenuItem.Click += this.HandleOptionsMenuClick;
-         TabPageInfo._form.zoomCursorsToolStripMenuItem.Click += this.HandleOptionsMenuClick;
-         TabPageInfo._form.autoRangeViewToolStripMenuItem.Click += this.HandleOptionsMenuClick;
+         TabPageInfo._form.zoomTimeInToolStripMenuItem.Click += this.HandleOptionsMenuClick;
+         TabPageInfo._form.zoomTimeOutToolStripMenuItem.Click += this.HandleOptionsMenuClick;
+         TabPageInfo._form.zoomTimeCursorsToolStripMenuItem.Click += this.HandleOptionsMenuClick;
+         TabPageInfo._form.autoMinMaxViewToolStripMenuItem.Click += this.HandleOptionsMenuClick;
          TabPageInfo._form.activateLeftCursorToolStripMenuItem.Click += this.HandleOptionsMenuClick;
          TabPageInfo._form.activateRightCursorToolStripMenuItem.Click += this.HandleOptionsMenuClick;
          TabPageInfo._form.selectAboveToolStripMenuItem.Click += this.HandleOptionsMenuClick;
@@ -1167,7 +1167,7 @@ namespace DevTool
                {
                SetDiscreteNodeText(_scopeChanList[i].TargetIndex, _scopeChanList[i].RawName, _scopeChanList[i].Alias, i, false);
                }
-            if (GetNodeNumFromChanNum(i) != (int)NODE_NUM.UNINITIALIZED_NODE_NUM
+            if (GetNodeNumFromChanNum(i) != (int)NODE_NUM.INVALID_NODE
              && i >= GetFirstChan()
              && i <= GetLastChan()
              && !_scopeChanList[i].Unavailable)
@@ -1215,7 +1215,7 @@ namespace DevTool
          // ok start drawing data...
          for (int i = 0; i < NUM_SCOPE_CHANNELS; i++)
             {
-            if ((GetNodeNumFromChanNum(i) != (int)NODE_NUM.UNINITIALIZED_NODE_NUM)
+            if ((GetNodeNumFromChanNum(i) != (int)NODE_NUM.INVALID_NODE)
              && (i >= GetFirstChan())
              && (i <= GetLastChan())
              && !_scopeChanList[i].Unavailable)
@@ -1244,7 +1244,7 @@ namespace DevTool
                }
             }
 
-         _lastState = RunMgr.GetIdeState();
+         _lastState = RunMgr.GetIdeState;
          }
 
       /// <summary>
@@ -1467,9 +1467,9 @@ namespace DevTool
          bool isBefore = false;
          // The starting sample is the last one at or before the left time. If there is none, the
          // first one after it is used. If neither exists, there is nothing to draw.
-         if (Gasket.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref index, ref beforeValue, ref timeOfBeforeEdge) == PASSFAIL.FAIL)
+         if (AnalogDataStorageMgr.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, 0, ref index, ref beforeValue, ref timeOfBeforeEdge) == PASSFAIL.FAIL)
             {
-            if (Gasket.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, ref index, ref beforeValue, ref timeOfFirstNode) == PASSFAIL.FAIL)
+            if (AnalogDataStorageMgr.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfFirstNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, 0, ref index, ref beforeValue, ref timeOfFirstNode) == PASSFAIL.FAIL)
                return;
             }
          else
@@ -1491,9 +1491,9 @@ namespace DevTool
          bool isAfter = false;
          {
          // determine the last valid entry
-         if (Gasket.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, ref node2Index, ref afterValue, ref timeOfAfterEdge) == PASSFAIL.FAIL)
+         if (AnalogDataStorageMgr.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_LATER, nodeNum, 0, ref node2Index, ref afterValue, ref timeOfAfterEdge) == PASSFAIL.FAIL)
             {
-            if (Gasket.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, ref node2Index, ref afterValue, ref timeOfLastNode) == PASSFAIL.FAIL)
+            if (AnalogDataStorageMgr.GetAnalogNodeByTime(scopeChannel.TargetIndex, timeOfLastNode, GasketNodeRoundTime.GNRT_ROUND_EARLIER, nodeNum, 0, ref node2Index, ref afterValue, ref timeOfLastNode) == PASSFAIL.FAIL)
                return; // a valid first node must exist to get here, so this is a bug that's ignored...
             isAfter = true;
             }
@@ -1534,7 +1534,7 @@ namespace DevTool
          // above.
          while (n != node2Index)
             {
-            if (Gasket.GetAnalogNodeByIndex(scopeChannel.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeNum, ref n, ref beforeValue, ref timeOfAfterBefore) == PASSFAIL.FAIL)
+            if (AnalogDataStorageMgr.GetAnalogNodeByIndex(scopeChannel.TargetIndex, GasketNodeNextIndex.GNNI_NEXT, nodeNum, 0, ref n, ref beforeValue, ref timeOfAfterBefore) == PASSFAIL.FAIL)
                {
                Gasket.Bug("Scope's analog paint loop entered with invalid bounds???");
                break;
@@ -1569,7 +1569,7 @@ namespace DevTool
          // for analog data it is desirable to draw the last data square to the now time
          if (isAfter)
             {
-            if (Gasket.GetAnalogNodeLastData(scopeChannel.TargetIndex, nodeNum, ref afterValue, ref timeOfAfterBefore) == PASSFAIL.PASS)
+            if (AnalogDataStorageMgr.GetAnalogNodeLastData(scopeChannel.TargetIndex, nodeNum, 0, ref afterValue, ref timeOfAfterBefore) == PASSFAIL.PASS)
                {
                int afterStopX = (int)GetXFromTime(timeOfAfterBefore);
                int drawDataY = nState_chanBtm - (int)(((afterValue - lows) / (high - lows)) * nState_chanHeight);
@@ -2124,7 +2124,7 @@ namespace DevTool
                         BrateRen.U96 timeAfterEdge = null;
                         if (mouseBeforeTime < curTime)
                            {
-                           if (Gasket.GetAnalogNodeByTime(_scopeChanList[i].TargetIndex, mouseBeforeTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, _scopeChanList[i].GetNodeNum(), ref index, ref value, ref timeAfterEdge) == PASSFAIL.PASS)
+                           if (AnalogDataStorageMgr.GetAnalogNodeByTime(_scopeChanList[i].TargetIndex, mouseBeforeTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, _scopeChanList[i].GetNodeNum(), 0, ref index, ref value, ref timeAfterEdge) == PASSFAIL.PASS)
                               {
                               string hintString = value.ToString("F2") + " " + _scopeChanList[i].UnitName;
                               _chanNodeDataTip.SetToolTip(_tabPage, hintString);
@@ -2866,19 +2866,19 @@ namespace DevTool
       /// </summary>
       private void HandleOptionsMenuClick(object sender, EventArgs e)
          {
-         if (sender == TabPageInfo._form.zoomInToolStripMenuItem)
+         if (sender == TabPageInfo._form.zoomTimeInToolStripMenuItem)
             {
             _zoomInBtn.PerformClick();
             }
-         else if (sender == TabPageInfo._form.zoomOutToolStripMenuItem)
+         else if (sender == TabPageInfo._form.zoomTimeOutToolStripMenuItem)
             {
             _zoomOutBtn.PerformClick();
             }
-         else if (sender == TabPageInfo._form.zoomCursorsToolStripMenuItem)
+         else if (sender == TabPageInfo._form.zoomTimeCursorsToolStripMenuItem)
             {
             _zoomCursorsBtn.PerformClick();
             }
-         else if (sender == TabPageInfo._form.autoRangeViewToolStripMenuItem)
+         else if (sender == TabPageInfo._form.autoMinMaxViewToolStripMenuItem)
             {
             _autoRangeViewBtn.PerformClick();
             }
@@ -2998,14 +2998,16 @@ namespace DevTool
          }
 
       /// <summary>
-      /// Spans the view from the time GetIndexTime returns for the selected channel's target (zero
-      /// on failure) to the current time. ScrollHorz(Last) then sets the left side to current -
+      /// Spans the view from the oldest data time of the selected channel (zero on failure) to the
+      /// current time. ScrollHorz(Last) then sets the left side to current -
       /// width + width/10. From 1e12 to 11e12 the width is 10e12 and the view becomes 2e12..12e12.
       /// </summary>
       private void EvFindSignalBtnHit(object sender, EventArgs e)
          {
          BrateRen.U96 firstDataTime;
-         if (Gasket.GetIndexTime(_scopeChanList[_selChanNum].TargetIndex, GasketNodeDataType.GNDT_REAL, GasketNodeNextIndex.GNNI_PREVIOUS, 50, out var index, out firstDataTime) == PASSFAIL.FAIL)
+         Scope_Chan_List sel = _scopeChanList[_selChanNum];
+         WAVEFORM_TYPE waveformType = sel.IsAnalog ? WAVEFORM_TYPE.AnalogVoltage : (sel.IsDiscrete ? WAVEFORM_TYPE.VariableNormal : WAVEFORM_TYPE.Digital);
+         if (Gasket.GetOldestDataTime(sel.TargetIndex, waveformType, sel.GetNodeNum(), 0, out firstDataTime) == PASSFAIL.FAIL || firstDataTime == null)
             {
             firstDataTime = new BrateRen.U96(0, 0, 0);
             }
@@ -3106,9 +3108,9 @@ namespace DevTool
          PASSFAIL pf = FindMyStaticTime(ref ctrl, out t, out isDraggable, out value, out unitName, out valueValid);
 
          int l, d;
-         // 0 selects microseconds, 1 nanoseconds and any other value clock ticks.
-         BASE_TIME bt = _timeUnitSelect == 0 ? BASE_TIME.MICROSECONDS
-            : (_timeUnitSelect == 1 ? BASE_TIME.NANOSECONDS : BASE_TIME.CLOCK_TICK);
+         // 0 selects microseconds, 1 nanoseconds and any other value picoseconds.
+         BASE_TIME bt = _timeUnitSelect == 0 ? BASE_TIME.BASE_US
+            : (_timeUnitSelect == 1 ? BASE_TIME.BASE_NS : BASE_TIME.BASE_PS);
          l = _timeLeadingDigits;
          d = _timeTrailingDigits;
          string timeStr;
@@ -3165,7 +3167,7 @@ namespace DevTool
                   PASSFAIL pff;
                   if (_scopeChanList[_selChanNum].IsAnalog)
                      {
-                     pff = Gasket.GetAnalogNodeByTime(_scopeChanList[_selChanNum].TargetIndex, curTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, _scopeChanList[_selChanNum].GetNodeNum(), ref index, ref curValue, ref timeAfterEdge);
+                     pff = AnalogDataStorageMgr.GetAnalogNodeByTime(_scopeChanList[_selChanNum].TargetIndex, curTime, GasketNodeRoundTime.GNRT_ROUND_EXTRAPOLATE, _scopeChanList[_selChanNum].GetNodeNum(), 0, ref index, ref curValue, ref timeAfterEdge);
                      }
                   else
                      {
@@ -3330,7 +3332,7 @@ namespace DevTool
             }
          else if (s == _contextText)
             {
-            Gasket.GetContextTime(out time, out isDraggable);
+            TabPageMgr.GetContextTime(out time);
             }
          else if (s == _currentTimeText)
             {
@@ -3391,23 +3393,16 @@ namespace DevTool
          _scopeChanList[scopeChan].Unavailable = true;
          _scopeChanList[scopeChan].TargetIndex = targetIndex;
 
-         Gasket.GetAllAnalogNodes(targetIndex, out var allNames, out var allUnitNames, out var allMinValues, out var allMaxValues, out var allNodeNums, out var isFormatted);
-
-         int index = 0;
-         for (; index < allNames.Count; index++)
+         AnalogNodeData analog = AnalogDataStorageMgr.GetNodeList().Find(a => (int)a.NodeNum == nodeNum);
+         if (analog != null)
             {
-            if (allNodeNums[index] == nodeNum)
-               break;
-            }
-         if (index != allNames.Count)
-            {
-            _scopeChanList[scopeChan].UnitName = allUnitNames[index];
+            _scopeChanList[scopeChan].UnitName = LookupUnit.UnitNameShort(analog.Unit);
             _scopeChanList[scopeChan].IsAnalog = true;
             _scopeChanList[scopeChan].Unavailable = false;
-            _scopeChanList[scopeChan].DefaultMinValue = allMinValues[index];
-            _scopeChanList[scopeChan].DefaultMaxValue = allMaxValues[index];
+            _scopeChanList[scopeChan].DefaultMinValue = analog.MinValue;
+            _scopeChanList[scopeChan].DefaultMaxValue = analog.MaxValue;
             _scopeChanList[scopeChan].SetNodeNum(nodeNum);
-            _scopeChanList[scopeChan].SetNodeName(allNames[index], alias);
+            _scopeChanList[scopeChan].SetNodeName(analog.DefaultName, alias);
             return PASSFAIL.PASS;
             }
          return PASSFAIL.FAIL;
@@ -3426,30 +3421,33 @@ namespace DevTool
          _scopeChanList[scopeChan].Unavailable = true;
          _scopeChanList[scopeChan].TargetIndex = targetIndex;
 
-         if (Gasket.GetDiscreteNodeByName(targetIndex, nodeName, out var nodeNum, out var dataType, out var valMin, out var valMax, out var availableData) == PASSFAIL.PASS)
+         Gasket.VariableDataHolder variable = Gasket.GetVariables(targetIndex).Find(v => v.Name == nodeName);
+         if (variable != null)
             {
             _scopeChanList[scopeChan].IsDiscrete = true;
-            _scopeChanList[scopeChan].Unavailable = !availableData;
-            _scopeChanList[scopeChan].DataType = dataType;
-            _scopeChanList[scopeChan].DefaultMinValue = valMin;
-            _scopeChanList[scopeChan].DefaultMaxValue = valMax;
-            _scopeChanList[scopeChan].SetNodeNum(nodeNum);
+            _scopeChanList[scopeChan].Unavailable = !variable.IsAvailable;
+            _scopeChanList[scopeChan].DataType = variable.DataType;
+            _scopeChanList[scopeChan].DefaultMinValue = variable.MinValue;
+            _scopeChanList[scopeChan].DefaultMaxValue = variable.MaxValue;
+            _scopeChanList[scopeChan].SetNodeNum(variable.NodeNum);
             _scopeChanList[scopeChan].SetNodeName(nodeName, alias);
             return PASSFAIL.PASS;
             }
 
          if (doAdd)
             {
-            if (Gasket.AddDiscreteNodeSymbol(targetIndex, _scopeChanList[scopeChan].SymbolBaseName, nodeName, _scopeChanList[scopeChan].SymbolSymPath, _scopeChanList[scopeChan].SymbolChannelHint, true) == PASSFAIL.PASS)
+            int chanHint = _scopeChanList[scopeChan].SymbolChannelHint;
+            if (Gasket.AddWaveformVariable(targetIndex, _scopeChanList[scopeChan].SymbolBaseName, nodeName, _scopeChanList[scopeChan].SymbolSymPath, ref chanHint, false, false, false, true, false, out _, out _) == PASSFAIL.PASS)
                {
-               if (Gasket.GetDiscreteNodeByName(targetIndex, nodeName, out nodeNum, out dataType, out valMin, out valMax, out availableData) == PASSFAIL.PASS)
+               variable = Gasket.GetVariables(targetIndex).Find(v => v.Name == nodeName);
+               if (variable != null)
                   {
                   _scopeChanList[scopeChan].IsDiscrete = true;
-                  _scopeChanList[scopeChan].Unavailable = !availableData;
-                  _scopeChanList[scopeChan].DataType = dataType;
-                  _scopeChanList[scopeChan].DefaultMinValue = valMin;
-                  _scopeChanList[scopeChan].DefaultMaxValue = valMax;
-                  _scopeChanList[scopeChan].SetNodeNum(nodeNum);
+                  _scopeChanList[scopeChan].Unavailable = !variable.IsAvailable;
+                  _scopeChanList[scopeChan].DataType = variable.DataType;
+                  _scopeChanList[scopeChan].DefaultMinValue = variable.MinValue;
+                  _scopeChanList[scopeChan].DefaultMaxValue = variable.MaxValue;
+                  _scopeChanList[scopeChan].SetNodeNum(variable.NodeNum);
                   _scopeChanList[scopeChan].SetNodeName(nodeName, alias);
                   return PASSFAIL.PASS;
                   }
@@ -3491,7 +3489,7 @@ namespace DevTool
          // Fails for slots that are off, unbound or on another target. Only matching slots fill
          // the out values.
          if (_scopeChanList[scopeChan].Alias == "[OFF]"
-          || _scopeChanList[scopeChan].GetNodeNum() == (int)NODE_NUM.UNINITIALIZED_NODE_NUM
+          || _scopeChanList[scopeChan].GetNodeNum() == (int)NODE_NUM.INVALID_NODE
           || _scopeChanList[scopeChan].TargetIndex != targetIndex)
             return PASSFAIL.FAIL;
 
@@ -3529,7 +3527,7 @@ namespace DevTool
                   if (!_scopeChanList[i].IsDiscrete
                    && !_scopeChanList[i].IsAnalog
                    && _scopeChanList[i].TargetIndex == targetIndex
-                   && _scopeChanList[i].GetNodeNum() == (int)NODE_NUM._PORT
+                   && _scopeChanList[i].GetNodeNum() == (int)NODE_NUM.ETPU_FIRST_INPUT_PIN_NODE
                    && _scopeChanList[i].RawName != _scopeChanList[i].Alias)
                      {
                      cnl.Add(_scopeChanList[i].Alias);
@@ -3543,7 +3541,7 @@ namespace DevTool
                   {
                   for (int i = 0; i < allNames.Count; i++)
                      {
-                     if (allPolarities[i] && allNodeNums[i] == (int)NODE_NUM._PORT)
+                     if (allPolarities[i] && allNodeNums[i] == (int)NODE_NUM.ETPU_FIRST_INPUT_PIN_NODE)
                         {
                         cnl.Add(allNames[i]);
                         hdwAligned = true;
@@ -3843,22 +3841,26 @@ namespace DevTool
          maxVal = 0;
          minVal = 0;
 
-         string temp1 = "";
-         float temp2, temp3;
-         int nodeNum;
-         bool isFormatted;
+         int numPoints = 0;
          DISCRETE_NODE_DATA_TYPES temp4 = DISCRETE_NODE_DATA_TYPES.DN_Unknown;
          bool availableData = true; // unavailable means it was in the .spo and not the delogged data
+         // All data spans from time zero to the current time; otherwise the view's times are used.
+         BrateRen.U96 timeLeft = null;
+         BrateRen.U96 timeRight = null;
+         GetScopeTimes(ref timeLeft, ref timeRight);
+         if (allData)
+            {
+            timeLeft = new BrateRen.U96();
+            Gasket.GetCurrentTime(out timeRight);
+            }
          if (isAnalog)
             {
-            if (Gasket.GetAnalogNodeByName(targetIndex, nodeName, out temp1, out temp2, out temp3, out nodeNum, out isFormatted) == PASSFAIL.PASS)
+            AnalogNodeData analog = AnalogDataStorageMgr.GetNodeList().Find(a => a.DefaultName == nodeName);
+            if (analog != null)
                {
                if (availableData)
                   {
-                  BrateRen.U96 timeLeft = null;
-                  BrateRen.U96 timeRight = null;
-                  GetScopeTimes(ref timeLeft, ref timeRight);
-                  if (Gasket.GetAnalogNodeDataRange(targetIndex, nodeNum, allData, timeLeft, timeRight, ref maxVal, ref minVal) == PASSFAIL.PASS)
+                  if (AnalogDataStorageMgr.GetAnalogNodeDataRange(targetIndex, (int)analog.NodeNum, analog.Instance, timeLeft, timeRight, out minVal, out maxVal, out numPoints) == PASSFAIL.PASS)
                      {
                      // add 5% to the data range
                      float space = maxVal - minVal;
@@ -3875,14 +3877,13 @@ namespace DevTool
             }
          else
             {
-            if (Gasket.GetDiscreteNodeByName(targetIndex, nodeName, out nodeNum, out temp4, out temp2, out temp3, out availableData) == PASSFAIL.PASS)
+            Gasket.VariableDataHolder variable = Gasket.GetVariables(targetIndex).Find(v => v.Name == nodeName);
+            if (variable != null)
                {
+               availableData = variable.IsAvailable;
                if (availableData)
                   {
-                  BrateRen.U96 timeLeft = null;
-                  BrateRen.U96 timeRight = null;
-                  GetScopeTimes(ref timeLeft, ref timeRight);
-                  if (Gasket.GetDiscreteNodeDataRange(targetIndex, nodeNum, allData, timeLeft, timeRight, ref maxVal, ref minVal) == PASSFAIL.PASS)
+                  if (Gasket.GetVariableMinMax(targetIndex, variable.NodeNum, timeLeft, timeRight, ref minVal, ref maxVal, ref numPoints, ref temp4) == PASSFAIL.PASS)
                      {
                      if (maxVal == minVal)
                         maxVal += 1;
@@ -3907,19 +3908,12 @@ namespace DevTool
          if (gotoTime < curTime)
             RunMgr.HandleRunCommand(TabPageInfo._form.toolStripBtnReset);
 
-         // set up an absolute time
-         BrateRen.Engineering_Units eu;
-         gotoTime.GetEngineeringUnits(out eu);
-         // The target time is written as its engineering-unit parts into RunMgr._gotoAbsTime. The
-         // run command issued below then continues until that time is reached.
-         RunMgr._gotoAbsTime.KS = (int)eu.ReadKilo();
-         RunMgr._gotoAbsTime.SEC = (int)eu.ReadUnits();
-         RunMgr._gotoAbsTime.MS = (int)eu.ReadMilli();
-         RunMgr._gotoAbsTime.US = (int)eu.ReadMicro();
-         RunMgr._gotoAbsTime.NS = (int)eu.ReadNano();
+         // set up an absolute time; the run command issued below then continues until that time
+         // is reached.
+         RunMgr.SetGotoAbsoluteTime(gotoTime);
 
          // run until the check performed in the run step is satisfied
-         RunMgr.HandleRunCommand(TabPageInfo._form._logicAnalyzerTabPage);
+         RunMgr.HandleRunCommand(MainForm.WaveformWindowTabPage);
          }
 
       /// <summary>
@@ -3945,12 +3939,12 @@ namespace DevTool
          }
 
       /// <summary>
-      /// An out-of-range index reports UNINITIALIZED_NODE_NUM instead of indexing the array.
+      /// An out-of-range index reports INVALID_NODE instead of indexing the array.
       /// </summary>
       private int GetNodeNumFromChanNum(int chanNum)
          {
          if (!IsValidChan(chanNum))
-            return (int)NODE_NUM.UNINITIALIZED_NODE_NUM;
+            return (int)NODE_NUM.INVALID_NODE;
          return _scopeChanList[chanNum].GetNodeNum();
          }
 

@@ -131,9 +131,9 @@ namespace DevTool
                 // _helpTopic first holds the raw word under the cursor; for script files it is
                 // replaced below by the documentation token, so afterwards it may hold either
                 // form, and _helpTopicFileType records which kind of file produced it.
-                this._helpTopic = editableFile.GetHelpToken();
+                _helpTopic = editableFile.GetHelpToken();
 
-                if (AshUtil.IsValidStr(this._helpTopic))
+                if (AshUtil.IsValidStr(_helpTopic))
                 {
                     // Script files are checked against the script syntax, keyed by the target
                     // derived from the file name; every other file type takes the instruction
@@ -141,32 +141,32 @@ namespace DevTool
                     if (LookupFileInfo.IsAnyScriptFile(editableFile.FileType))
                     {
                         // Check for a valid script command
-                        string docToken = this._scriptSyntax.GetCommandHelpTopic(ScriptSyntax.GetScriptTargetFromFileName(editableFile.GetFileName()), this._helpTopic);
+                        string docToken = _scriptSyntax.GetCommandHelpTopic(ScriptSyntax.GetScriptTargetFromFileName(editableFile.GetFileName()), _helpTopic);
                         // A null or empty documentation token means the word is not a known script
                         // command, so a script file then offers no help item at all.
                         if (docToken != null && docToken != "")
                         {
                             // We have a script command
-                            this.openHelpOnAsmPopupMenuItem.Text = "Open help on script command '" + this._helpTopic + "'";
-                            this.openHelpOnAsmPopupMenuItem.ToolTipText = "Get help on script command  '" + this._helpTopic + "'  in the DevTool manual";
+                            this.openHelpOnAsmPopupMenuItem.Text = "Open help on script command '" + _helpTopic + "'";
+                            this.openHelpOnAsmPopupMenuItem.ToolTipText = "Get help on script command  '" + _helpTopic + "'  in the DevTool manual";
                             // The menu text above is built from the clicked word before _helpTopic
                             // is overwritten with the documentation token; swapping these steps
                             // would show the token in the menu instead of the word.
-                            this._helpTopic = docToken;
-                            this._helpTopicFileType = editableFile.FileType;
+                            _helpTopic = docToken;
+                            _helpTopicFileType = editableFile.FileType;
                             haveScriptOpenHelpOption = true;
                         }
                     }
                     else
                     {
                         // We will assume we have a instruction for now since we don't have a basic syntax option.
-                        this.openHelpOnAsmPopupMenuItem.Text = "Open help on instruction '" + this._helpTopic + "'";
+                        this.openHelpOnAsmPopupMenuItem.Text = "Open help on instruction '" + _helpTopic + "'";
                         // The two help texts differ by manual: script commands point at the tool's
                         // manual, everything else at the assembler's manual.
-                        this.openHelpOnAsmPopupMenuItem.ToolTipText = "Get help on instruction  '" + this._helpTopic + "'  in the assembler's manual";
-                        this.copyExampleAsmPopupMenuItem.Text = "Copy instruction example for '" + this._helpTopic + "'";
-                        this.copyExampleAsmPopupMenuItem.ToolTipText = "Copy instruction '" + this._helpTopic + "'s example into the Windows clipboard for pasting into the source code";
-                        this._helpTopicFileType = editableFile.FileType;
+                        this.openHelpOnAsmPopupMenuItem.ToolTipText = "Get help on instruction  '" + _helpTopic + "'  in the assembler's manual";
+                        this.copyExampleAsmPopupMenuItem.Text = "Copy instruction example for '" + _helpTopic + "'";
+                        this.copyExampleAsmPopupMenuItem.ToolTipText = "Copy instruction '" + _helpTopic + "'s example into the Windows clipboard for pasting into the source code";
+                        _helpTopicFileType = editableFile.FileType;
                         // Only this branch sets haveOpenHelpOption, so "copy example" appears for
                         // non-script files only, while "open help" appears for both kinds.
                         haveOpenHelpOption = true;
@@ -185,15 +185,15 @@ namespace DevTool
             {
                 // The current token is stored in the shared field here and read again further
                 // down, so both blocks work from the same word.
-                this._symbolToken = editableFile.GetCurrentToken();
+                _symbolToken = editableFile.GetCurrentToken();
                 string tok, def;
                 int line;
                 // The condition short-circuits: an empty token skips the file-line lookup, and a
                 // failing line lookup skips the definition search. The line returned is passed on
                 // incremented, so a line value of 41 is searched for as 42.
-                if (this._symbolToken != "" &&
+                if (_symbolToken != "" &&
                     editableFile.GetCurrentFileLine(out tok, out line) == PASSFAIL.PASS &&
-                    ProjectFile.GetCodeDefinition(tok, line + 1, this._symbolToken, out def, out _symbolDefFile, out _symbolDefLine, out _symbolTargetNode, out this._symbolMacroDef, out this._symbolDef))
+                    ProjectFile.GetCodeDefinition(tok, line + 1, _symbolToken, out def, out _symbolDefFile, out _symbolDefLine, out _symbolTargetNode, out _symbolMacroDef, out _symbolDef))
                 {
                     // Both options start on together once a definition is found; a dummy
                     // definition keeps "find references" but drops "goto definition".
@@ -202,14 +202,14 @@ namespace DevTool
 
                     // A definition flagged as dummy has nowhere to navigate to, so only the goto
                     // item is suppressed.
-                    if (this._symbolDef != null && this._symbolDef._isdummydef)
+                    if (_symbolDef != null && _symbolDef._isdummydef)
                     {
                         haveGotoDefinitionOption = false;
                     }
 
                     // They clicked on a symbol such as a script variable.
-                    gotoDefinitionPopupMenuItem.Text = "Goto '" + this._symbolToken + "' Definition";
-                    findReferencesPopupMenuItem.Text = "Find All '" + this._symbolToken + "' References";
+                    gotoDefinitionPopupMenuItem.Text = "Goto '" + _symbolToken + "' Definition";
+                    findReferencesPopupMenuItem.Text = "Find All '" + _symbolToken + "' References";
                 }
             }
             // Visibility is set unconditionally so a non-editable page always hides both
@@ -229,8 +229,8 @@ namespace DevTool
             {
                 // The token is read again from the editor; the definition block above may have
                 // left the field holding the same value, but this block does not rely on it.
-                this._symbolToken = editableFile.GetCurrentToken();
-                if (this._symbolToken != "")
+                _symbolToken = editableFile.GetCurrentToken();
+                if (_symbolToken != "")
                 {
                     string tooltip, fname;
                     // Assembler and C files are resolved through the symbol tooltip lookup,
@@ -242,22 +242,22 @@ namespace DevTool
                     {
                         // Only the success flag matters here; the tooltip text itself is
                         // discarded.
-                        if (GetSymbolValTooltipFromName(editableFile.GetFileName(), this._symbolToken, out tooltip, out haveSymHint))
+                        if (GetSymbolValTooltipFromName(editableFile.GetFileName(), _symbolToken, out tooltip, out haveSymHint))
                         {
                             haveSymbolWatchOption = haveSymbolWaveOption = true;
                             // _symbolIsScriptVar records which lookup matched, and the waveform
                             // duplicate check below compares it with each variable's IsScript
                             // flag.
-                            this._symbolIsScriptVar = false;
+                            _symbolIsScriptVar = false;
                         }
                     }
                     else if (LookupFileInfo.IsPrimaryScriptFile(editableFile.FileType) &&
-                            GetScriptVarTooltipFromName(editableFile.GetFileName(), this._symbolToken, out fname))
+                            GetScriptVarTooltipFromName(editableFile.GetFileName(), _symbolToken, out fname))
                     {
                         // A script variable found in a primary script file enables both options
                         // and marks the symbol as a script variable.
                         haveSymbolWatchOption = haveSymbolWaveOption = true;
-                        this._symbolIsScriptVar = true;
+                        _symbolIsScriptVar = true;
                     }
 
                     // If we are a GTM/MCOTA target, if the defaut channel is set, then we would only want
@@ -297,7 +297,7 @@ namespace DevTool
                     {
                         // The item names the clicked symbol so the user sees exactly what will be
                         // added.
-                        this.addSymbolWatchMenuItem.Text = "Add '" + this._symbolToken + "' to Watch Window";
+                        this.addSymbolWatchMenuItem.Text = "Add '" + _symbolToken + "' to Watch Window";
                     }
             
                     // If we have the wave option make the menu display the symbol they clicked on 
@@ -305,7 +305,7 @@ namespace DevTool
                     {
                         // Waveform text is only rewritten when the symbol is not already shown on
                         // the waveform and is not a function.
-                        this.addSymbolWaveformMenuItem.Text = "Add '" + this._symbolToken + "' to Waveform Window";
+                        this.addSymbolWaveformMenuItem.Text = "Add '" + _symbolToken + "' to Waveform Window";
                     }
                 }
             }
@@ -504,7 +504,7 @@ namespace DevTool
         private void ApplicationExitHandler(out bool cancel)
         {
             // Prepare for app shutdown.
-            this._isShuttingDown = true;
+            _isShuttingDown = true;
 
             // Prepare for exit.
             cancel = false;
@@ -643,7 +643,7 @@ namespace DevTool
                     UniversalFileType type = ProjectFile.GetFileType(fileName);
                     // Files of unknown type fall back to text, so they can still be opened in an
                     // editor.
-                    if (type == UniversalFileType.Unknown)
+                    if (type == UniversalFileType.Invalid)
                         type = UniversalFileType.Text;
 
                     // Only viewable types are popped into a tab, and the main window is then
@@ -741,7 +741,7 @@ namespace DevTool
             }
 
             // Change to a new project
-            Form.ChangeProject(opening:false, loading:true, projFileName:newProjFileName, newProjDlg:null);
+            Form.ChangeProject(allowCmdLineOverride:false, isLoadExistingFile:true, fileName:newProjFileName, dlg:null);
 
             // Register window scrolls are set up only after the project switch has finished.
             TabPageMgr.DoInitialRegisterWindowScrolls();

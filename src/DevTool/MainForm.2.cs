@@ -37,7 +37,7 @@ private void HandleAppMenuViewOpening()
 
 
 	// That vector-file item
-	FileName	fn			= ProjectFile.GetVectorFileName(targetName, IsMustExist.No);
+	FileName	fn			= ProjectFile.GetVectorFileName(targetName, false);
 	// Text is reset to its base label on every opening so names from earlier openings don't pile
 	// up; a name is appended only when the lookup returned a valid name.
 	appMenuView____________Vector.Text = "Vector File";
@@ -48,7 +48,7 @@ private void HandleAppMenuViewOpening()
 
 	// fn is reused for the primary script, with the same reset-then-append pattern as the vector
 	// item.
-	fn = ProjectFile.GetPrimaryScriptFileName(targetName, IsMustExist.No);
+	fn = ProjectFile.GetPrimaryScriptFileName(targetName, false);
 	appMenuView____________Script.Text = "Script File";
 	if (fn.IsValidName())
 	{
@@ -211,10 +211,10 @@ public void HandleAppMenuViewClick2(object sender)
 		}
 		else if (sender == appMenuView____________Script)
 		{
-			// IsMustExist.Yes is used here; if the file is absent, nothing opens. Both file
+			// true is passed here (ask for the file when it is missing); if the file is absent, nothing opens. Both file
 			// branches return directly because PopFile displays the file, so they skip the shared
 			// tab-page tail.
-			FileName fn = ProjectFile.GetPrimaryScriptFileName(targetName, IsMustExist.Yes);
+			FileName fn = ProjectFile.GetPrimaryScriptFileName(targetName, true);
 			if (!fn.IsExist)
 			{
 				return;
@@ -225,7 +225,7 @@ public void HandleAppMenuViewClick2(object sender)
 		}
 		else if (sender == appMenuView____________Vector)
 		{
-			FileName fn = ProjectFile.GetVectorFileName(targetName, IsMustExist.Yes);
+			FileName fn = ProjectFile.GetVectorFileName(targetName, true);
 			if (!fn.IsExist)
 			{
 				return;
@@ -300,7 +300,7 @@ public void HandleAppMenuViewClick2(object sender)
 			TabPageInfo tpi	= TabPageMgr.FindTabPageInfo(TabPageMgr.GetActiveTabPage());
 			if (tpi != null)
 			{
-				UniversalFileType	activeFileType	 = tpi.Type;
+				TabPageMgr.TabType	activeFileType	 = tpi.Type;
 			}
 			// The View item and the toolbox popup item both lead to the same tools page in
 			// projectTabControl.
@@ -504,14 +504,14 @@ private void OpenFileMenuClick(object sender, EventArgs e)
 	GasketTargetType	targetType	= ProjectFile.GetActiveTargetType();
 	UniversalFileType	primaryFileType	= LookupTargetInfo.GetPrimaryScriptFileType(targetType);
 	UniversalFileType	startFileType	= LookupTargetInfo.GetStartupScriptFileType(targetType);
-	// Maps each Open Existing item to a file type; unlisted senders become Unknown and are
+	// Maps each Open Existing item to a file type; unlisted senders become Invalid and are
 	// reported instead of opening a dialog.
 	UniversalFileType	fileType		=	(sender == appMenuFileOpenExistingPrimaryScript) ? primaryFileType :
 											(sender == appMenuFileOpenExistingStartupScript) ? startFileType :
 											(sender == appMenuFileOpenExistingVector) ? UniversalFileType.Vector :
 											(sender == appMenuFileOpenExistingHeaderCode) ? UniversalFileType.SourceH :
-											(sender == appMenuFileOpenExistingTextFile) ? UniversalFileType.Text : UniversalFileType.Unknown;
-	if (fileType != UniversalFileType.Unknown)
+											(sender == appMenuFileOpenExistingTextFile) ? UniversalFileType.Text : UniversalFileType.Invalid;
+	if (fileType != UniversalFileType.Invalid)
 	{
 		OpenDialog(targetName, fileType, EnableWarning.Yes, IsPromptIfRefFolder.Yes);
 	}
@@ -635,13 +635,13 @@ private void AppMenuCreateTextFile_Click(object sender, EventArgs e)
 private void AppMenuWriteFile_Click(object sender, EventArgs e)
 {
 	string				targetName	= ProjectFile.GetActiveTargetStr();
-	// Maps each Write item to a report or dump file type; any other sender becomes Unknown and is
+	// Maps each Write item to a report or dump file type; any other sender becomes Invalid and is
 	// reported.
-	UniversalFileType	fileType	=	(sender == appMenuFileWriteCodeCoverageStats	) ? UniversalFileType.CodeCoverageStats	: 
+	UniversalFileType	fileType	=	(sender == appMenuFileWriteCodeCoverageStats	) ? UniversalFileType.CodeCoverageStatsReport: 
 										(sender == appMenuFileWriteCodeLoadReport		) ? UniversalFileType.CodeLoadReport		: 
-										(sender == appMenuFileWriteSymbolTable			) ? UniversalFileType.SymbolTable			: 
-										(sender == appMenuFileWriteTraceBuffer			) ? UniversalFileType.TraceBuffer			: UniversalFileType.Unknown;
-	if (fileType != UniversalFileType.Unknown)
+										(sender == appMenuFileWriteSymbolTable			) ? UniversalFileType.SymbolTableReport	: 
+										(sender == appMenuFileWriteTraceBuffer			) ? UniversalFileType.TraceLog				: UniversalFileType.Invalid;
+	if (fileType != UniversalFileType.Invalid)
 	{
 		CreateNewDialog(targetName, fileType, IsForRename.No, new FileName(), IsPromptIfRefFolder.Yes);
 	}

@@ -330,7 +330,7 @@ namespace DevTool
                     EditableFile editInfo = tabInfo as EditableFile;
                     if (editInfo != null)
                     {
-                        editInfo.DoSyntaxHighlightHandler();
+                        editInfo.DoSyntaxHighlightHandler(0, 0, true);
                     }
                 }
             }
@@ -388,7 +388,7 @@ namespace DevTool
                         EditableFile editInfo = tabInfo as EditableFile;
                         if (editInfo != null)
                         {
-                            editInfo.DoSyntaxHighlightHandler();
+                            editInfo.DoSyntaxHighlightHandler(0, 0, true);
                         }
                     }
                 }
@@ -453,7 +453,7 @@ namespace DevTool
                         EditableFile editInfo = tabInfo as EditableFile;
                         if (editInfo != null)
                         {
-                            editInfo.DoSyntaxHighlightHandler();
+                            editInfo.DoSyntaxHighlightHandler(0, 0, true);
                         }
                     }
                 }
@@ -528,25 +528,25 @@ namespace DevTool
                         UniversalFileType ft = ProjectFile.GetFileType(edInfo.GetFileName());
                         // Tests in a fixed order, so the first match wins: any script file is
                         // Script, then vector file is Vector, then assembly or C is Source, and
-                        // anything else is Run. For example, a file whose type turns into C source
-                        // becomes Source and its tab becomes SourceEdit.
+                        // anything else is Text. For example, a file whose type turns into C source
+                        // becomes Source and its tab becomes Source.
                         EditableFile.EditableFileType et = (LookupFileInfo.IsAnyScriptFile(ft) ? EditableFile.EditableFileType.Script :
                                                             LookupFileInfo.IsVectorFile(ft) ? EditableFile.EditableFileType.Vector :
                                                             (LookupFileInfo.IsAsmFile(ft) || LookupFileInfo.IsCFile(ft)) ? EditableFile.EditableFileType.Source :
-                                                            EditableFile.EditableFileType.Run);
+                                                            EditableFile.EditableFileType.Text);
                         // Acts when either the universal file type or the derived edit type
                         // differs from what the editor holds. The tab type, highlighting rules and
                         // the highlighting itself are then redone in that order.
                         if (ft != edInfo.FileType || et != edInfo.EditFileType)
                         {
-                            // Maps edit type to tab type one for one, with Run falling through to
-                            // TabPageMgr.TabType.AnyRun.
-                            edInfo.Type = (et == EditableFile.EditableFileType.Vector ? TabPageMgr.TabType.VectorEdit :
-                                           et == EditableFile.EditableFileType.Source ? TabPageMgr.TabType.SourceEdit :
-                                           et == EditableFile.EditableFileType.Script ? TabPageMgr.TabType.ScriptEdit :
-                                           TabPageMgr.TabType.AnyRun);
+                            // Maps edit type to tab type one for one, with Text falling through to
+                            // TabPageMgr.TabType.Text.
+                            edInfo.Type = (et == EditableFile.EditableFileType.Vector ? TabPageMgr.TabType.Vector :
+                                           et == EditableFile.EditableFileType.Source ? TabPageMgr.TabType.Source :
+                                           et == EditableFile.EditableFileType.Script ? TabPageMgr.TabType.Script :
+                                           TabPageMgr.TabType.Text);
                             edInfo.InitializeSyntaxHighlighting(ft, et);
-                            edInfo.DoSyntaxHighlightHandler();
+                            edInfo.DoSyntaxHighlightHandler(0, 0, true);
                             isUpdate = true;
                         }
                     }
@@ -759,10 +759,8 @@ namespace DevTool
                                     "You will need to add the source code files to the project" + Environment.NewLine +
                                     "or generate the .elf (or other) file before doing this conversion");
                             }
-                            // The executable type follows the target kind: InternalBuildCpu32Exe
-                            // for CPU32 targets, otherwise InternalBuildETpuExe.
-                            UniversalFileType _exeFileType = (gtt == GasketTargetType.GTT_SIM32) ? UniversalFileType.InternalBuildCpu32Exe :
-                                                            /*GasketTargetType.GTT_SIM_ETPU*/  UniversalFileType.InternalBuildETpuExe;
+                            // CPU32 and eTPU targets both register their image as the internal build executable.
+                            UniversalFileType _exeFileType = UniversalFileType.InternalBuildExe;
                             _projectFile.SetTargetFileName(tmpTargetName, _exeFileType, tar._codeFileName.Read());
                             // Primary script, startup script and vector files are registered and
                             // opened in tabs only when they exist on disk.
@@ -799,8 +797,8 @@ namespace DevTool
                                 foreach (int group in tar._threadGroupList)
                                 {
                                     uint tmpVal = (uint)group;
-                                    tg = (THREAD_GROUP)((int)THREAD_GROUP.TG0 + gIdx);
-                                    if (THREAD_GROUP.TG0 <= tg && tg <= THREAD_GROUP.TG7)
+                                    tg = (THREAD_GROUP)((int)THREAD_GROUP.THREAD_GROUP_A + gIdx);
+                                    if (THREAD_GROUP.THREAD_GROUP_A <= tg && tg <= THREAD_GROUP.THREAD_GROUP_H)
                                         _waveformWindow.SetThreadGroupMask(tmpTargetIndex, tg, tmpVal);
                                     gIdx += 1;
                                 }

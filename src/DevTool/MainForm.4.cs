@@ -671,7 +671,7 @@ namespace DevTool {
           // The state machine is created in edit1TabControl, saved at once and made active. Its
           // type is ETPU only for the GTT_SIM_ETPU target and MC339 otherwise.
           StateMachineGui stateMachineGui = TabPageMgr.CreateStateMachine(MainForm.Form.edit1TabControl, stateMachinFN, true, true,
-            (targetType == GasketTargetType.GTT_SIM_ETPU) ? StateMachine.StateMachineType.ETPU : StateMachine.StateMachineType.MC339);
+            (targetType == GasketTargetType.GTT_SIM_ETPU) ? StateMachine.StateMachineType.ETpuSM : StateMachine.StateMachineType.Spd816SM);
           stateMachineGui.Save();
           TabPageMgr.SetActiveStateMachine(stateMachineGui);
           stateMachineGui.EnableDisableToolBtns();

@@ -40,7 +40,7 @@ namespace DevTool
 
             // The console batch warning comes before the dialog opens, so the user sees it even if
             // they then cancel.
-            if ((fileType == UniversalFileType.ConsoleBat) && (enableWarning == EnableWarning.DoWarn))
+            if ((fileType == UniversalFileType.ConsoleBat) && (enableWarning == EnableWarning.Yes))
             {
                 Gasket.Warning("When using a 'Console .Bat' file as part as part of an 'External Build' the 'Internal Build' is disabled." + " " +
                     "It is your responsibility to make sure that the 'Executable Image' file used in this project matches the 'Executable Image' file created by the console '.Bat' file.");
@@ -453,7 +453,7 @@ namespace DevTool
                     continue;
                 }
 
-                List<string> suffixList = LookupFileInfo.GetSuffixes(tempFileType);
+                string[] suffixList = LookupFileInfo.GetSuffixes(tempFileType);
                 foreach (string suffix in suffixList)
                 {
                     filter += delemiter + "*." + suffix;
@@ -770,7 +770,7 @@ namespace DevTool
         /// named destination inside it, and starts the PDF viewer from the executable's folder.
         /// forceTopicStr and anchorStr are used only when sender has no topic of its own.
         /// </summary>
-        public void OpenHelp2(object sender, string forceTopicStr, string anchorStr)
+        public void OpenHelp2(object sender, string forceTopicStr = "", string anchorStr = "")
         {
             IsAnyETpu isAnyETpu;
             IsAnyCpu32 isAnyCpu32;

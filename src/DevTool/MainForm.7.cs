@@ -62,12 +62,12 @@ namespace DevTool
                 }
 
                 
-				// Going from not running to running gives RT_FroceRefresh, and going from running
-				// to not running gives RT_Refresh. Every other call, including steady running and
-				// switches between paused and editing, gives RT_StateChangedRefresh.
-				TabPageInfo.RefreshType refreshType = ((isSimulationRunning == true && this._wasSimulationRunning == false) ? TabPageInfo.RefreshType.RT_FroceRefresh :
-                                                      ((isSimulationRunning == false && this._wasSimulationRunning == true) ? TabPageInfo.RefreshType.RT_Refresh :
-                                                                                                                              TabPageInfo.RefreshType.RT_StateChangedRefresh));
+				// Going from not running to running gives Starting, and going from running
+				// to not running gives Stopping. Every other call, including steady running and
+				// switches between paused and editing, gives Other.
+				TabPageInfo.RefreshType refreshType = ((isSimulationRunning == true && this._wasSimulationRunning == false) ? TabPageInfo.RefreshType.Starting :
+                                                      ((isSimulationRunning == false && this._wasSimulationRunning == true) ? TabPageInfo.RefreshType.Stopping :
+                                                                                                                              TabPageInfo.RefreshType.Other));
                 foreach (TabPageInfo tabPageInfo in TabPageMgr._tabPageInfoList.ToArray())
                 {
                     tabPageInfo.Refresh(refreshType);

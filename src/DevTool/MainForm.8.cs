@@ -729,8 +729,8 @@ namespace DevTool
             _codeTipDescriptionTextBox.Height = _codeTipListBox.DisplayRectangle.Height;
 
 
-            _codeTipListBoxMessageForwarder = new MessageForwarder(_codeTipListBox, Gasket.WM_MOUSEWHEEL);
-            _codeTipDescriptionTextBoxMessageForwarder = new MessageForwarder(_codeTipDescriptionTextBox, Gasket.WM_MOUSEWHEEL);
+            _codeTipListBoxMessageForwarder = new MessageForwarder(_codeTipListBox, this);
+            _codeTipDescriptionTextBoxMessageForwarder = new MessageForwarder(_codeTipDescriptionTextBox, this);
 
             // The option is applied last, after every pane and menu exists.
             if(CmdLine.RunMimized)

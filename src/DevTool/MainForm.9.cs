@@ -120,7 +120,7 @@ namespace DevTool
                 _codeTipIsMatch = true;
                 _codeTipIsEditField = false;
             }
-            _codeTipTab.ApplyAutoComplete();
+            _codeTipTab.ApplyAutoComplete(false);
         }
 		// https://stackoverflow.com/questions/8495956/c-sharp-listbox-bold-non-selected-item
 		void CodeTipListBox_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
@@ -356,7 +356,7 @@ namespace DevTool
 				_TRACE_WIN.DeleteAllBookmarks(IsDo.Yes);
 				return;
 			}
-			LineInfoMgr.GetAndDeleteAll(LineInfo.Type.Bookmark);
+			LineInfoMgr.GetAndDeleteAll(LineInfo.Type.Bookmark, -1);
 		}
 
 		/// <summary>
@@ -440,7 +440,7 @@ namespace DevTool
 				string _PROCESS_STR = "TestBed"; 
 				int _TIMEOUT_LIMIT_SECONDS = 10;
 				WaitProcess _PROCESS = new WaitProcess();
-				if (_PROCESS.Run(_START_INFO, _TIMEOUT_LIMIT_SECONDS, _PROCESS_STR) != PASSFAIL.PASS) {
+				if (_PROCESS.Run(_START_INFO, _TIMEOUT_LIMIT_SECONDS, _PROCESS_STR, BuildTool.None) != PASSFAIL.PASS) {
 					_RESULT = PASSFAIL.FAIL;
 				}
 			} catch (Exception _FATAL) {

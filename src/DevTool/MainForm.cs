@@ -85,7 +85,7 @@ namespace DevTool
             /// here on every message the owner receives passes through WndProc below until Dispose
             /// releases it.
             /// </summary>
-            public MessageForwarder(System.Windows.Forms.Form child, System.Windows.Forms.Form owner)
+            public MessageForwarder(System.Windows.Forms.Control child, System.Windows.Forms.Form owner)
             {
                 _child = child.Handle;
                 _owner = owner.Handle;

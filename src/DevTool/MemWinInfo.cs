@@ -41,8 +41,8 @@ namespace DevTool
             // The count returned through the out parameter is not used here.
             _memoryWindow.UpdateFromMemory(out ignoreThis);
             // The memory view is always re-read, but the window is started in simulation only for
-            // a simulating refresh.
-            if (refreshType == RefreshType.Simulating)
+            // a Starting refresh.
+            if (refreshType == RefreshType.Starting)
             {
                 _memoryWindow.StartSim();
             }

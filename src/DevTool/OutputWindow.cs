@@ -990,6 +990,15 @@ namespace DevTool
 
     private enum LineResult { Invalid = 0, Error = 1, Warning = 2, Info = 3 };
 
+    /// <summary>
+    /// The expected name is held in a FileName as well, so both are compared with this system's
+    /// folder separators.
+    /// </summary>
+    private static bool IsParsedName (FileName fileName, String expected)
+    {
+        return AshUtil.StrEqualsCaseIgnore(fileName.Read(), new FileName(expected).Read());
+    }
+
     //-----------------------------------------------------------------------------
     public delegate void  OutputLinesHandlerDelegate (String output);
 
@@ -1011,7 +1020,7 @@ namespace DevTool
 
             if (ParseString("../../src/mcs00/InputDetect.c:9:1: error: unknown type name 'sint24'",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "../../src/mcs00/InputDetect.c") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "../../src/mcs00/InputDetect.c") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 8)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1020,7 +1029,7 @@ namespace DevTool
             // "AsmGtm ERROR [102] file "add.mcs" line 12: Unrecognized Text: hello world"
             if (ParseString("AsmGtm ERROR [102] file \"add.mcs\" line 12: Unrecognized Text: hello world",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "Add.mcs") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "Add.mcs") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 11)
             {
                 // File names are compared without regard to case, so the expected 'Add.mcs'
@@ -1031,7 +1040,7 @@ namespace DevTool
             // ERROR Add.mcs:109> Found undefined symbol 'CY' in argument 2.
             if (ParseString("ERROR Add.mcs:109> Found undefined symbol 'CY' in argument 2.",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "Add.mcs") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "Add.mcs") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 108)
             {
                 // generalFileLine: the name ends at the colon, and 109 becomes 108 even though '>'
@@ -1042,7 +1051,7 @@ namespace DevTool
             // "PRE_BAT	ERROR [101] file "PreBuildETpu.bat" line 1: exitted with a non-zero exit code"
             if (ParseString("PRE_BAT ERROR [101] file \"PreBuildETpu.bat\" line 1: exitted with a non-zero exit code",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "PreBuildETpu.bat") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "PreBuildETpu.bat") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 0 || errorNum != 101)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1051,7 +1060,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Hex file:          \"DcDcConverterDemo.hex\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.hex") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.hex") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 // A Creating line has no line number: 'Creating' fills the line group and fails to
@@ -1062,7 +1071,7 @@ namespace DevTool
             // "POST_BAT	ERROR [101] file "PostBuild.bat" line 1: exited with a non-zero exit code"
             if (ParseString("POST_BAT ERROR [101] file \"PostBuild.bat\" line 1: exited with a non-zero exit code",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "PostBuild.bat") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "PostBuild.bat") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 0 || errorNum != 101)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1071,7 +1080,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Hex file:          \"DcDcConverterDemo.hex\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.hex") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.hex") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1080,7 +1089,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Bin file:          \"DcDcConverterDemo.bin\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.bin") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.bin") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1089,7 +1098,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Hex file:          \"DcDcConverterDemo.hex\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.hex") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.hex") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1098,7 +1107,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Ciphered Bin file: \"DcDcConverterDemo.cip.bin\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.cip.bin") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.cip.bin") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 // The kind here has two words, 'Ciphered Bin', and the name keeps both dots of the
@@ -1109,7 +1118,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Ciphered Hex file: \"DcDcConverterDemo.cip.hex\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.cip.hex") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.cip.hex") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1118,7 +1127,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Legacy Asm file:   \"DcDcConverterDemo.asm\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.asm") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo.asm") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1127,7 +1136,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating C Code RAM file:   \"DcDcConverterDemo_code_ram.c\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo_code_ram.c") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo_code_ram.c") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1136,7 +1145,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating H Code RAM file:   \"DcDcConverterDemo_code_ram.h\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo_code_ram.h") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo_code_ram.h") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1145,7 +1154,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating C Data RAM file:   \"DcDcConverterDemo_data_ram.c\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo_data_ram.c") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo_data_ram.c") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1154,7 +1163,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("   Creating Defines file:      \"DcDcConverterDemo_defines.h\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo_defines.h") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "DcDcConverterDemo_defines.h") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1163,7 +1172,7 @@ namespace DevTool
             // CC success
             if (ParseString("   CC   Success : SetPinHi.c -> SetPinHi.eao",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi.c") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi.c") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 // ccSuccess: 'CC' fills the info group and 'Success' fills the line group, so the
@@ -1174,7 +1183,7 @@ namespace DevTool
             // "Creating map file:        "SetPinHi.map""
             if (ParseString("Creating map file:        \"SetPinHi.map\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi.map") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi.map") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1183,7 +1192,7 @@ namespace DevTool
             // "Creating lst file:        "SetPinHi.lst""
             if (ParseString("Creating lst file:        \"SetPinHi.lst\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi.lst") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi.lst") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1192,7 +1201,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("Creating Init Data files: \"SetPinHi_idata.c\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi_idata.c") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi_idata.c") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 // The plural 'files' is accepted by the (file|files) alternative in creatingFile.
@@ -1202,7 +1211,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("Creating Defines file:    \"SetPinHi_defines.h\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi_defines.h") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi_defines.h") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1211,7 +1220,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("Creating Auto-Struct file:\"SetPinHi_struct.h\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi_struct.h") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi_struct.h") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 // No space stands between 'file:' and the quote; the \s* in creatingFile allows
@@ -1222,7 +1231,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("Creating analyses file:   \"SetPinHi_ana.html\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi_ana.html") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi_ana.html") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1231,7 +1240,7 @@ namespace DevTool
             // From eTPU Assembler Info
             if (ParseString("Creating SCM array files: \"SetPinHi_scm.c\"",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SetPinHi_scm.c") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "SetPinHi_scm.c") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1254,7 +1263,7 @@ namespace DevTool
             // "C:\Mtdt\Consulting\ClientCo\dac_dma_decay\Temp (Copy)\DcDcConverterDemo.psc:47: dcdc_on:  Some Message"
             if (ParseString("C:\\Mtdt\\Consulting\\ClientCo\\dac_dma_decay\\Temp (Copy)\\DcDcConverterDemo.psc:47: dcdc_on:  Some Message",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\Consulting\\ClientCo\\dac_dma_decay\\Temp (Copy)\\DcDcConverterDemo.psc") ||
+                !IsParsedName(fileName, "C:\\Mtdt\\Consulting\\ClientCo\\dac_dma_decay\\Temp (Copy)\\DcDcConverterDemo.psc") ||
                 lineResult != OutputWindow.LineResult.Error || fileLine != 46 || errorNum != 2)
             {
                 // Parentheses and spaces are part of the file class, so 'Temp (Copy)' stays in the
@@ -1267,7 +1276,7 @@ namespace DevTool
             // "C:\Mtdt\Consulting\ClientCo\dac_dma_decay\Temp - Copy\DcDcConverterDemo.psc:47: dcdc_on:  Some Message"
             if (ParseString("C:\\Mtdt\\Consulting\\ClientCo\\dac_dma_decay\\Temp - Copy\\DcDcConverterDemo.psc:47: dcdc_on:  Some Message",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\Consulting\\ClientCo\\dac_dma_decay\\Temp - Copy\\DcDcConverterDemo.psc") ||
+                !IsParsedName(fileName, "C:\\Mtdt\\Consulting\\ClientCo\\dac_dma_decay\\Temp - Copy\\DcDcConverterDemo.psc") ||
                 lineResult != OutputWindow.LineResult.Error || fileLine != 46 || errorNum != 2)
             {
                 // Same as the previous case, with a hyphen inside the folder name.
@@ -1277,7 +1286,7 @@ namespace DevTool
             // "None found in file '..\DemoMc33816DirectInjection\DirectInjection.psc' ..."
             if (ParseString("None found in file '..\\DemoMc33816DirectInjection\\DirectInjection.psc' ...",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "..\\DemoMc33816DirectInjection\\DirectInjection.psc") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "..\\DemoMc33816DirectInjection\\DirectInjection.psc") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != -3 || errorNum != 0)
             {
                 // 'None' fills info and 'found' fills line, so the file opens with line -3; the
@@ -1287,7 +1296,7 @@ namespace DevTool
 
             if (ParseString("C:\\Documents and Settings\\jdoe\\My Documents\\BELREZA\\MC33816 DevTool IDE V0_82F\\DemoMc33816DcDcConverter\\DcDcConverterDemo.psc:47: dcdc_on:  Some Message",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Documents and Settings\\jdoe\\My Documents\\BELREZA\\MC33816 DevTool IDE V0_82F\\DemoMc33816DcDcConverter\\DcDcConverterDemo.psc") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "C:\\Documents and Settings\\jdoe\\My Documents\\BELREZA\\MC33816 DevTool IDE V0_82F\\DemoMc33816DcDcConverter\\DcDcConverterDemo.psc") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 46 || errorNum != 2)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1297,7 +1306,7 @@ namespace DevTool
             if (ParseString("   Asm816 ERROR [100] file \"DcDcConverterDemo.psc\" line 61: Too few parameters", out lineResult, 
                 out fileName, out fileLine,
                 out errorNum, out errorStr) != PASSFAIL.PASS || !AshUtil.StrEqualsCaseIgnore(errorStr, ": Too few parameters") || 
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DcDcConverterDemo.psc") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "DcDcConverterDemo.psc") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 60 || errorNum != 100)
             {
                 // Leading blanks are allowed by asmLinkerError, and the message tail must come
@@ -1308,7 +1317,7 @@ namespace DevTool
             // "Mc33816Asm ERROR [102] file \"Happy.psc\" line 7 : Unrecognized Text: asdf"
             if (ParseString("Mc33816Asm ERROR [102] file \"Happy.psc\" line 7 : Unrecognized Text: asdf",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "Happy.psc") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "Happy.psc") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 6 || errorNum != 102)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1317,7 +1326,7 @@ namespace DevTool
             // "ERROR   C:\\Mtdt\\Uploads/Entry On Output Pin\\HiLo.c 20:6:ILLEGAL OR UNDEFINED ARGUMENT asdf"
             if (ParseString("ERROR   C:\\Mtdt\\Uploads/Entry On Output Pin\\HiLo.c 20:6:ILLEGAL OR UNDEFINED ARGUMENT asdf",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\Uploads/Entry On Output Pin\\HiLo.c") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "C:\\Mtdt\\Uploads/Entry On Output Pin\\HiLo.c") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 19 || errorNum != 2)
             {
                 // asm816File: the name may mix slash kinds and contain spaces; the blanks before
@@ -1328,7 +1337,7 @@ namespace DevTool
             // "WARNING   \\\\buildhost.example\\norway\\ETpu Code\\ETecDbg\\Angle.c 375:16"
             if (ParseString("WARNING   \\\\buildhost.example\\norway\\ETpu Code\\ETecDbg\\Angle.c 375:16",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "\\\\buildhost.example\\norway\\ETpu Code\\ETecDbg\\Angle.c") || lineResult != OutputWindow.LineResult.Warning ||
+                !IsParsedName(fileName, "\\\\buildhost.example\\norway\\ETpu Code\\ETecDbg\\Angle.c") || lineResult != OutputWindow.LineResult.Warning ||
                 fileLine != 374 || errorNum != 2)
             {
                 // A name starting with a '\\' host prefix is accepted by the file pattern, and
@@ -1339,7 +1348,7 @@ namespace DevTool
             // "../Common Source/main.c:12: numeric constant contains digits beyond the radix"
             if (ParseString("../Common Source/main.c:12: numeric constant contains digits beyond the radix",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "../Common Source/main.c") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "../Common Source/main.c") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 11 || errorNum != 2)
             {
                 // With no severity word and only 'name:12: ', the line falls to smcWarning and
@@ -1357,7 +1366,7 @@ namespace DevTool
             // "ASSEMBLER ERROR (0013) : C:\\Mtdt\\TestsHigh\\Mc33816\\DcDcConverter\\DcDcConverterDemo.psc LINE 24 : Overflow. Expression value has been truncated."
             if (ParseString("ASSEMBLER ERROR (0013) : C:\\Mtdt\\TestsHigh\\Mc33816\\DcDcConverter\\DcDcConverterDemo.psc LINE 24",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\TestsHigh\\Mc33816\\DcDcConverter\\DcDcConverterDemo.psc") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "C:\\Mtdt\\TestsHigh\\Mc33816\\DcDcConverter\\DcDcConverterDemo.psc") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 23 || errorNum != 13)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1366,7 +1375,7 @@ namespace DevTool
             // ASSEMBLER ERROR (0012) : C:\Program Files\BELREZA\MC33816 Development Tool V0_10A\DemosMc33816\DcDcConverter\DcDcConverterDemo.psc LINE 49 : Instructions must be terminated by a ';'. Instruction ignored
             if (ParseString("ASSEMBLER ERROR (0012) : C:\\Program Files\\BELREZA\\MC33816 Development Tool V0_10A\\DemosMc33816\\DcDcConverter\\DcDcConverterDemo.psc LINE 49 : Instructions must be terminated by a ';'. Instruction ignored",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Program Files\\BELREZA\\MC33816 Development Tool V0_10A\\DemosMc33816\\DcDcConverter\\DcDcConverterDemo.psc") ||
+                !IsParsedName(fileName, "C:\\Program Files\\BELREZA\\MC33816 Development Tool V0_10A\\DemosMc33816\\DcDcConverter\\DcDcConverterDemo.psc") ||
                 lineResult != OutputWindow.LineResult.Error || fileLine != 48 || errorNum != 12)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1375,7 +1384,7 @@ namespace DevTool
             // "LINK ERROR [41720] line 7, file ..\..\StateMachine\Uart.c: Duplicate Entry, also a duplicate class?"
             if (ParseString("LINK ERROR [41720] line 7, file ..\\..\\StateMachine\\Uart.c: Duplicate Entry, also a duplicate class?",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "..\\..\\StateMachine\\Uart.c") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "..\\..\\StateMachine\\Uart.c") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 6 || errorNum != 41720)
             {
                 // cppError takes the line before the file; the name ends at the colon that
@@ -1387,7 +1396,7 @@ namespace DevTool
             // 'LINK ERROR [13774] file "TimeSlotTransition.sta" line 58:  Cannot resolve reference TimeSlotTransition::RdMerAndAluWrErtBTest'
             if (ParseString("LINK ERROR [13774] file \"TimeSlotTransition.sta\" line 58:  Cannot resolve reference TimeSlotTransition::RdMerAndAluWrErtBTest",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "TimeSlotTransition.sta") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "TimeSlotTransition.sta") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 57 || errorNum != 13774)
             {
                 // asmError reads a quoted name after 'file' with the line following it.
@@ -1398,7 +1407,7 @@ namespace DevTool
             // "CC ERROR [311] file "SampleLegacy.c" line 7"
             if (ParseString("CC ERROR [311] file \"SampleLegacy.c\" line 7",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SampleLegacy.c") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "SampleLegacy.c") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 6 || errorNum != 311)
             {
                 // CC with a bracketed number and a quoted name, without any message text after the
@@ -1410,7 +1419,7 @@ namespace DevTool
             // "   CC ERROR on WARNING [933] file \"Rect.C\" line 24: HSR condition expressions"
             if (ParseString("   CC ERROR on WARNING [933] file \"Rect.C\" line 24: HSR condition expressions",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "Rect.c") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "Rect.c") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 23 || errorNum != 933)
             {
                 // 'ERROR on WARNING' must still be an Error, and the expected 'Rect.c' matches the
@@ -1421,7 +1430,7 @@ namespace DevTool
             // "FILE SampleAsmBelreZa.sta,   LINE 74,   ERROR 20001"
             if (ParseString("FILE SampleAsmBelreZa.sta,   LINE 74,   ERROR 20001",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "SampleAsmBelreZa.sta") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "SampleAsmBelreZa.sta") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 73 || errorNum != 20001)
             {
                 retVal = PASSFAIL.FAIL;
@@ -1430,7 +1439,7 @@ namespace DevTool
             // "Uart_PARITY_BIT.sta:15: error: [20002] :  Some Error Message"
             if (ParseString("Uart_PARITY_BIT.sta:15: error: [20002] :  Some Error Message",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "Uart_PARITY_BIT.sta") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "Uart_PARITY_BIT.sta") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 14 || errorNum != 20002)
             {
                 // compilerCpp with lowercase 'error' and a bracketed number after it.
@@ -1440,7 +1449,7 @@ namespace DevTool
             // "uart_BIT_ERROR.sta(3) : ASM ERROR [20003] : Some Error Message"
             if (ParseString("uart_BIT_ERROR.sta(3) : ASM ERROR [20003] : Some Error Message",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "uart_BIT_ERROR.sta") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "uart_BIT_ERROR.sta") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 2 || errorNum != 20003)
             {
                 // assemblerMc reads the line from the parentheses after the name, so (3) becomes
@@ -1451,7 +1460,7 @@ namespace DevTool
             // "PARSE ERROR "C:\\Mtdt\\TestsHigh\\DevTool\\Samples\\TempScript.CPPoutput" line 10: Unknown script command encountered"
             if (ParseString("PARSE ERROR \"C:\\Mtdt\\TestsHigh\\DevTool\\Samples\\TempScript.CPPoutput\" line 10: Unknown script command encountered",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\TestsHigh\\DevTool\\Samples\\TempScript.CPPoutput") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "C:\\Mtdt\\TestsHigh\\DevTool\\Samples\\TempScript.CPPoutput") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 9 || errorNum != 2)
             {
                 // generalFileHeader: PARSE lines have no number, so errorNum is the default 2.
@@ -1461,7 +1470,7 @@ namespace DevTool
             // "CPP	ERROR [110] file "duk.C" line 12: Cannot open source file 'SIMPLE_PPA_auto.h'"
             if (ParseString("CPP ERROR [110] file \"duk.C\" line 12: Cannot open source file 'SIMPLE_PPA_auto.h'",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "duk.C") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "duk.C") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 11 || errorNum != 110)
             {
                 // CPP is another tool name in asmLinkerError; the expected name 'duk.C' keeps its
@@ -1472,7 +1481,7 @@ namespace DevTool
             // "SCRIPT ERROR "C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\SimplePPATest.ETpuCommand" line 7: Bad text encountered,  TOOL_DEV_TOOL"
             if (ParseString("SCRIPT ERROR \"C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\SimplePPATest.ETpuCommand\" line 7: Bad text encountered,  TOOL_DEV_TOOL, Arg 1",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\SimplePPATest.ETpuCommand") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\SimplePPATest.ETpuCommand") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 6 || errorNum != 2)
             {
                 // SCRIPT lines go through generalFileHeader, and text after the line number is
@@ -1483,7 +1492,7 @@ namespace DevTool
             // "VECTOR ERROR "C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\Example.Vector" line 14: An unrecognized test vector command has been encountered."
             if (ParseString("VECTOR ERROR \"C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\Example.Vector\" line 14: An unrecognized test vector command has been encountered.",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\Example.Vector") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "C:\\Mtdt\\DemosMpc57xx\\SimplePPAStateMachine\\Example.Vector") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 13 || errorNum != 2)
             {
                 // VECTOR lines go through generalFileHeader as well.
@@ -1493,7 +1502,7 @@ namespace DevTool
             // SMC INFO "CAM.C" line 222:  Added new state template 'state_1'
             if (ParseString("SMC INFO \"CAM.C\" line 222:  Added new state template 'state_1'",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "CAM.C") || lineResult != OutputWindow.LineResult.Info ||
+                !IsParsedName(fileName, "CAM.C") || lineResult != OutputWindow.LineResult.Info ||
                 fileLine != 221 || errorNum != 0)
             {
                 // SMC with INFO gives an Info result and therefore errorNum 0.
@@ -1504,7 +1513,7 @@ namespace DevTool
             // TranslateDfiToSmFileNameAndLineNum writes, so its output must parse here.
             if (ParseString("SMC_SOURCE ERROR [12] file \"DirectInjection.Spd816SmSource\" line 140",
                 out lineResult, out fileName, out fileLine, out errorNum, out errorStr) != PASSFAIL.PASS ||
-                !AshUtil.StrEqualsCaseIgnore(fileName.Read(), "DirectInjection.Spd816SmSource") || lineResult != OutputWindow.LineResult.Error ||
+                !IsParsedName(fileName, "DirectInjection.Spd816SmSource") || lineResult != OutputWindow.LineResult.Error ||
                 fileLine != 139 || errorNum != 12)
             {
                 retVal = PASSFAIL.FAIL;

@@ -333,7 +333,7 @@ namespace DevTool
 
             // Created after all targets, so the reference folder is the last node added at top
             // level.
-            _folderRef = new FolderTreeNode(_projectTreeView.Nodes, "Reference Folder", "Files in this folder are for reference only - do NOT get built", NodeType.FolderRef);
+            _folderRef = new FolderTreeNode(_projectTreeView.Nodes, "Reference Folder", "Files in this folder are for reference only - do NOT get built", NodeType.FolderRef, null, null);
 
             IsAnyETpu isAnyETpu;
             IsAnyCpu32 isAnyCpu32;
@@ -467,7 +467,7 @@ namespace DevTool
             FileName prFileName = GetProjectFileName();
             // When MakeRelativePath succeeds, prFileName holds the relative result that is
             // returned.
-            if (prFileName.MakeRelativePath(prFileName, fullyQualifiedFileName) == PASSFAIL.PASS)
+            if (prFileName.MakeRelativePath(prFileName, fullyQualifiedFileName) == FileName.CompareRelativeness.FOUND_CHOICE1)
                 return prFileName.Read(); // Project file relative
             return fullyQualifiedFileName.Read(); // Fully qualified ...
         }
@@ -612,9 +612,9 @@ namespace DevTool
                         // An untyped node falls back to the target's default C type, then to its
                         // default assembler type.
                         UniversalFileType fileType = projectTN.FileType;
-                        if (fileType == UniversalFileType.Any)
+                        if (fileType == UniversalFileType.Invalid)
                             fileType = LookupTargetInfo.GetDefaultCFileType(targetType);
-                        if (fileType == UniversalFileType.Any)
+                        if (fileType == UniversalFileType.Invalid)
                             fileType = LookupTargetInfo.GetDefaultAsmFileType(targetType);
 
                         MainForm.OpenDialog(targetName, fileType, EnableWarning.No, IsPromptIfRefFolder.Yes);
@@ -721,7 +721,7 @@ namespace DevTool
                 uftFileType = projectTN.FileType;
             else
                 uftFileType = LookupFileInfo.ProjectNode2UFT(projectTN.NodeType, fileName);
-            if (uftFileType == UniversalFileType.Any)
+            if (uftFileType == UniversalFileType.Invalid)
                 uftFileType = projectTN.FileType;
 
             // Nodes that stand for an editable file; they are opened when the file exists and
@@ -822,7 +822,7 @@ namespace DevTool
                     if (GetNonReferenceFolderFileNodes(fileName).Count <= 0)
                     {
                         uftFileType = GetFileType(fileName);
-                        if (uftFileType == UniversalFileType.Any)
+                        if (uftFileType == UniversalFileType.Invalid)
                             uftFileType = UniversalFileType.Text;
                     }
                 }

@@ -436,7 +436,7 @@ namespace DevTool
             // still passed to GetCppArguments. Unlike GetSymbolReferences, scripts are not forced
             // to the C compiler here.
             BuildTool buildTool = BuildTool.Invalid;
-            if (codeNode.BuildTool == BuildTool.UseDefaultTool)
+            if (codeNode.BuildTool == BuildTool.Invalid)
             {
                 if (targetNode.NodeType == NodeType.TargetETpu)
                     buildTool = BuildTool.ETEC_CC;
@@ -456,9 +456,8 @@ namespace DevTool
             foreach (string s in compilerDefList)
                 AddOneArgument(psi, "-d=" + s);
 
-            // GetCppArguments appends the arguments for the chosen tool, with the node treated as
-            // not being a script.
-            GetCppArguments(psi, targetNode, codeNode, buildTool, BuildToolArgs.IsScript_No);
+            // GetCppArguments appends the arguments for the chosen tool at verbosity 0.
+            GetCppArguments(psi, targetNode, codeNode, buildTool, 0);
 
             // Asks for macro-only XML, which ProcessMacroReferences expects under a
             // MacroDefinitions root.
@@ -752,7 +751,7 @@ namespace DevTool
             GasketTargetType tgtT = targetNode.GetTargetType();
 
             BuildTool buildTool = BuildTool.Invalid;
-            if (codeNode.BuildTool == BuildTool.UseDefaultTool)
+            if (codeNode.BuildTool == BuildTool.Invalid)
             {
                 // Primary scripts, startup scripts and the vector file default to the C compiler
                 // whatever the target type.

@@ -356,8 +356,8 @@ namespace DevTool
                                     // The machine type comes only from the file extension,
                                     // compared without case; any other extension is reported as
                                     // unsupported and no page is created.
-                                    StateMachine.StateMachineType machType = AshUtil.StrEqualsCaseIgnore(ext, "ETpuSmXml") ? StateMachine.StateMachineType.ETpu :
-                                        AshUtil.StrEqualsCaseIgnore(ext, "Spd816SmXml") ? StateMachine.StateMachineType.Spd816 : StateMachine.StateMachineType.Invalid;
+                                    StateMachine.StateMachineType machType = AshUtil.StrEqualsCaseIgnore(ext, "ETpuSmXml") ? StateMachine.StateMachineType.ETpuSM :
+                                        AshUtil.StrEqualsCaseIgnore(ext, "Spd816SmXml") ? StateMachine.StateMachineType.Spd816SM : StateMachine.StateMachineType.Invalid;
                                     if (StateMachine.StateMachineType.Invalid == machType)
                                     {
                                         Gasket.Error("Unsupported State Machine type in project file");

@@ -881,7 +881,7 @@ namespace DevTool
                 return (PASSFAIL.FAIL);
             }
 
-            if (CmdLine.AutoRun == false && TabPageMgr.SaveAllDirtyFiles(QueryUser.No, DirtyState.Strong) != PASSFAIL.PASS)
+            if (CmdLine.AutoRun == false && TabPageMgr.SaveAllDirtyFiles(QueryUser.No, DirtyState.Strong) != YesNoAllDialog.Result.Ok)
             {
                 string title;
                 title = operationStr + " Aborted";

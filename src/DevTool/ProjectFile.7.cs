@@ -563,13 +563,13 @@ namespace DevTool
                 return PASSFAIL.FAIL;
             }
 
-            // The target type alone picks the link tool; any other type leaves NONE, which is
+            // The target type alone picks the link tool; any other type leaves None, which is
             // rejected below.
             BuildTool bt = (targetNode.NodeType == ProjectFile.NodeType.TargetETpu) ? BuildTool.ETEC_LINK :
-                (targetNode.NodeType == ProjectFile.NodeType.TargetMc33816) ? BuildTool.MC33816 :
+                (targetNode.NodeType == ProjectFile.NodeType.TargetMc33816) ? BuildTool.ASM816 :
                 (targetNode.NodeType == ProjectFile.NodeType.TargetGtm) ? BuildTool.ASM_GTM :
                 (targetNode.NodeType == ProjectFile.NodeType.TargetSim32) ? BuildTool.GNU_LD_CPU32 :
-                BuildTool.NONE;
+                BuildTool.None;
 
             // Must have the same number of files for MC33816 legacy as for CC (min. 2 files).
             if (isMc33816Legacy && linkFileList.Count <= 1)
@@ -579,7 +579,7 @@ namespace DevTool
             }
 
             // The build tool must be available before running Link().
-            if (bt == BuildTool.NONE)
+            if (bt == BuildTool.None)
             {
                 Gasket.Bug("Target type  '" + targetNode.NodeType.ToString() + "'" + NL
                     + "does not support internal build link.");

@@ -685,9 +685,9 @@ namespace DevTool
         public static FileName GetToolDir(TargetRootTreeNode targetNode, BuildTool buildTool)
         {
             FileName toFolder = new FileName();
-            if (buildTool == BuildTool.UNKNOWN)
+            if (buildTool == BuildTool.Invalid)
             {
-                // UNKNOWN is reported but processing still continues with the lookups below.
+                // Invalid is reported but processing still continues with the lookups below.
                 Gasket.Bug("Invalid build tool passed to GetToolDir");
             }
 
@@ -1514,8 +1514,9 @@ namespace DevTool
 
 
         /// <summary>
-        /// True only for an MC33816 target whose _bridaraToolsDir setting is still at its default;
-        /// every other target type gives false.
+        /// True only for an MC33816 target whose assembler tools directory (_ausyToolsDir) is still
+        /// at its default, the BELREZA Asm816 beside the executable; every other target type gives
+        /// false.
         /// </summary>
         public static bool IsBelreZaMc33816Asm(TargetRootTreeNode targetNode)
         {
@@ -1523,7 +1524,7 @@ namespace DevTool
             if(targetNode.NodeType == NodeType.TargetMc33816)
             if (targetNode.NodeType == NodeType.TargetMc33816)
             {
-                isBelrezaMc33816Asm = targetNode._bridaraToolsDir.IsDefault();
+                isBelrezaMc33816Asm = targetNode._ausyToolsDir.IsDefault();
             }
             return isBelrezaMc33816Asm;
         }

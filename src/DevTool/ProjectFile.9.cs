@@ -246,7 +246,7 @@ namespace DevTool
             // Clearing removes every target subtree and the reference folder. Until the project
             // contents are added, only the two fixed nodes created next remain.
             _projectTreeView.Nodes.Clear();
-            ProjectTreeNode.CreateProjectTreeNode(_projectTreeView.Nodes, "IDE Options", "Time Options TT", IdeOptions, BuildTool.Invalid);
+            ProjectTreeNode.CreateProjectTreeNode(_projectTreeView.Nodes, "IDE Options", "Time Options TT", IdeOptions, BuildTool.Invalid, null, true);
             _mtdtBuildNode = new TargetFileTreeNode(_projectTreeView.Nodes, "", "MtDt Build File", MtdtBuild, null, true);
             // The BestDirectory instance is not kept; it is constructed only for what its
             // constructor does.
@@ -484,7 +484,7 @@ namespace DevTool
                 bool isHtmlFile = (fileType == UniversalFileType.Html);
                 if (IsProjectFile(fileType))
                 {
-                    MainForm.ChangeProject(new FileName(fn), false);
+                    MainForm.ChangeProject(new FileName(fn), false, CancelAllowed.Yes);
                 }
                 else if (fileType == UniversalFileType.MtdtBuild)
                 {
@@ -850,12 +850,12 @@ namespace DevTool
                 {
                     BuildTool buildTool =
                         (fileType == UniversalFileType.SourceC && targetType == GasketTargetType.GTT_SIM_ETPU) ? BuildTool.ETEC_CC :
-                        (fileType == UniversalFileType.SourceC && targetType == GasketTargetType.GTT_SIM32) ? BuildTool.GNUC :
+                        (fileType == UniversalFileType.SourceC && targetType == GasketTargetType.GTT_SIM32) ? BuildTool.GNU_CC_CPU32 :
                         (fileType == UniversalFileType.SourceAsm816) ? BuildTool.ASM816 :
                         (fileType == UniversalFileType.SourceAsmGtm) ? BuildTool.ASM_GTM :
-                        (fileType == UniversalFileType.SourceAsmCpu32) ? BuildTool.GNU_ASM : 
+                        (fileType == UniversalFileType.SourceAsmCpu32) ? BuildTool.GNU_AS_CPU32 : 
                         (fileType == UniversalFileType.SourceAsmETpu) ? BuildTool.ETEC_ASM :
-                        (fileType == UniversalFileType.StateMachineETpu) ? BuildTool.SMC_TICK :
+                        (fileType == UniversalFileType.StateMachineETpu) ? BuildTool.SMC_ETPU :
                         (fileType == UniversalFileType.StateMachineSpd816) ? BuildTool.SMC_SPD816 :
                         BuildTool.Invalid;
                     if (buildTool == BuildTool.Invalid)

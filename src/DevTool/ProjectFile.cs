@@ -724,18 +724,13 @@ namespace DevTool
         }
 
         /// <summary>
-        /// Lower numbers sort first. A folder child outside a reference folder is 1, a code or
-        /// reference file is 2, a vector is 3. Everything else is 100, including folder children
-        /// inside a reference folder.
+        /// Lower numbers sort first. A folder child outside a reference folder is 1, a vector is 3.
+        /// Everything else is 100, including folder children inside a reference folder.
         /// </summary>
         private static int NodeTargetSortPriority(ProjectTreeNode ptn)
         {
             switch (ptn.NodeType)
             {
-                case NodeType.CodeFile:
-                case NodeType.RefFileChild:
-                    return 2;
-
                 case NodeType.Vector:
                     return 3;
 
@@ -795,7 +790,7 @@ namespace DevTool
                 // 2) Prioritized by node type, if file is in multiple folders
                 int n1 = NodeTargetSortPriority(p1);
                 // Same owning target: the order follows the priority difference. For example, a
-                // FolderChildFile (1) against a CodeFile (2) gives -1, so the folder child comes
+                // FolderChildFile (1) against a Vector (3) gives -2, so the folder child comes
                 // first.
                 int n2 = NodeTargetSortPriority(p2);
                 return n1 - n2;
@@ -851,7 +846,7 @@ namespace DevTool
             var rtnType = LookupFileInfo.GetFileTypeFromExtension(fileName);
             // When neither the tree nor the dependencies decide, the extension decides if it maps
             // to a known type.
-            if (rtnType != UniversalFileType.None)
+            if (rtnType != UniversalFileType.Invalid)
             {
                 return rtnType;
             }

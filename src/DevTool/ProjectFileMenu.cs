@@ -57,7 +57,7 @@ namespace DevTool
                     // Unsupported files, the console .bat file and C headers are opened with
                     // UniversalFileType.Text instead of their own type. Every other type is opened
                     // as itself.
-                    if (fileType == UniversalFileType.Unsupported || selectedProjectTreeNode.IsTheConsoleBat ||
+                    if (fileType == UniversalFileType.Invalid || selectedProjectTreeNode.IsTheConsoleBat ||
                         fileType == UniversalFileType.SourceH)
                     {
                         fileType = UniversalFileType.Text;
@@ -227,7 +227,7 @@ namespace DevTool
                 {
                     // For an MC33816 target, an internal build executable may report Unsupported.
                     // It is given InternalBuildExe so the create dialog gets a usable type.
-                    if (fileType == UniversalFileType.Unsupported && (rootNode.TargetType == GasketTargetType.GTT_MC33816))
+                    if (fileType == UniversalFileType.Invalid && (rootNode.TargetType == GasketTargetType.GTT_MC33816))
                     {
                         fileType = UniversalFileType.InternalBuildExe;
                     }
@@ -302,10 +302,10 @@ namespace DevTool
                 if (PreBuild("Build Target", out targetTabPage) == PASSFAIL.PASS)
                 {
                     TargetRootTreeNode rootNode = FindTargetStructure(targetName);
-                    // Make passes BuildType.Only and Build passes BuildType.With. BuildOneTarget
+                    // Make passes BuildType.Make and Build passes BuildType.Force. BuildOneTarget
                     // may set isReloadWorkshop, and in that case all mixed assemblies are
                     // reloaded.
-                    BuildType mode = (sender == _form.makeToolStripMenuItem ? BuildType.Only : BuildType.With);
+                    BuildType mode = (sender == _form.makeToolStripMenuItem ? BuildType.Make : BuildType.Force);
                     bool isReloadWorkshop = false;
                     BuildOneTarget(rootNode, mode, ReportToolsDir.Yes, ref isReloadWorkshop);
                     if (isReloadWorkshop == true)
@@ -718,7 +718,7 @@ namespace DevTool
             UniversalFileType referencesFileType = fileType;
             // Unsupported reference-folder files use the Text type for the rename dialog only. The
             // extension rules further down still test the original fileType.
-            if (baseNode.IsReferenceFolderChild && fileType == UniversalFileType.Unsupported)
+            if (baseNode.IsReferenceFolderChild && fileType == UniversalFileType.Invalid)
             {
                 referencesFileType = UniversalFileType.Text;
             }
@@ -791,7 +791,7 @@ namespace DevTool
             {
                 newFileName.MakeNewExtension(newFileName, oldFileName.Extension);
             }
-            else if (fileType == UniversalFileType.Unsupported && newFileName.Extension != oldFileName.Extension)
+            else if (fileType == UniversalFileType.Invalid && newFileName.Extension != oldFileName.Extension)
             {
                 newFileName.MakeNewExtension(newFileName, oldFileName.Extension);
             }

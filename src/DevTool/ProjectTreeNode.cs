@@ -667,10 +667,9 @@ namespace DevTool
                         IsTheStartupScript ? LookupTargetInfo.GetStartupScriptFileType(owningTT) :
                         IsTheVectorFile ? LookupTargetInfo.GetVectorFileType(owningTT) :
                         IsInternalBuildExe ? UniversalFileType.InternalBuildExe :
-                        IsExternalBuildCode ? UniversalFileType.ExternalBuildCode :
-                        IsExternalBuildExe ? UniversalFileType.ExternalBuildCode :
-                        IsTheConsoleBat ? UniversalFileType.Bat :
-                        IsReferenceFolderChild ? UniversalFileType.Ref : UniversalFileType.Invalid;
+                        IsExternalBuildExe ? UniversalFileType.ExternalBuildExe :
+                        IsTheConsoleBat ? UniversalFileType.ConsoleBat :
+                        IsReferenceFolderChild ? LookupFileInfo.GetFileTypeFromExtension(new FileName(GetFileName())) : UniversalFileType.Invalid;
                 return uft;
             }
         }
@@ -890,13 +889,13 @@ namespace DevTool
 			// Only external and internal build exes, the primary script and the vector file have
 			// alert icons; other node types record the flag but keep their icon.
 			if (IsExternalBuildExe)
-            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeType.ExternalBuildExeAlert : (int)ProjectFile.NodeType.ExternalBuildExe;
+            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeImage.ExeAlert : (int)ProjectFile.NodeType.ExternalBuildExe;
 			else if (IsInternalBuildExe)
-            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeType.InternalBuildExeAlert : (int)ProjectFile.NodeType.InternalBuildExe;
+            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeImage.LinkAlert : (int)ProjectFile.NodeType.InternalBuildExe;
 			else if (_nodeType == ProjectFile.NodeType.PrimaryScript)
-            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeType.PrimaryScriptAlert : (int)ProjectFile.NodeType.PrimaryScript;
+            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeImage.ScriptAlert : (int)ProjectFile.NodeType.PrimaryScript;
 			else if (_nodeType == ProjectFile.NodeType.Vector)
-            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeType.VectorAlert : (int)ProjectFile.NodeType.Vector;
+            	ImageIndex = isSetAlert ? (int)ProjectFile.NodeImage.VectorAlert : (int)ProjectFile.NodeType.Vector;
 
 			// Kept equal to ImageIndex so the icon does not change when the node is selected.
 			SelectedImageIndex = ImageIndex;

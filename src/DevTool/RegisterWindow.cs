@@ -2560,9 +2560,9 @@ namespace DevTool
     */
     public override void Refresh(RefreshType refreshType)
     {
-      if( refreshType == RefreshType.Sim )
+      if( refreshType == RefreshType.Starting )
       {
-        // On a Sim refresh, pending edits are committed before fields reload their values, so
+        // On a Starting refresh, pending edits are committed before fields reload their values, so
         // typed values are not overwritten.
         CommitAll();
       }
@@ -2594,7 +2594,7 @@ namespace DevTool
       List<FieldTextBox> fieldList = GetPanel().GetFieldList();
       foreach (FieldTextBox oneElement in fieldList)
       {
-        if( refreshType == RefreshType.Sim )
+        if( refreshType == RefreshType.Starting )
         {
           oneElement.MarkInitialText();
         }

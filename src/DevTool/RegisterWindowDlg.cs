@@ -34,11 +34,11 @@ namespace DevTool
         public static PASSFAIL DoShow(FromScratch fromScratch, ref string titleStr, ref string toolTipStr, ref FileName fileName, GasketTargetType targetType)
         {
             PASSFAIL retval = PASSFAIL.FAIL;
-            // The caller's file name is always replaced, and only receives a built path when
-            // starting from scratch and Ok is pressed.
+            // The caller's file name is always replaced, and only receives a built path when a new
+            // or duplicate window is made and Ok is pressed.
             fileName = new FileName();
             RegisterWindowDlg form = new RegisterWindowDlg(targetType, fromScratch);
-            if (fromScratch == FromScratch.No)
+            if (fromScratch == FromScratch.Modify)
             {
                 form.windowNameTextBox.Text = titleStr;
                 form.toolTipTextBox.Text = toolTipStr;
@@ -63,7 +63,7 @@ namespace DevTool
                 toolTipStr = form.toolTipTextBox.Text;
 
                 string errorStr;
-                if (fromScratch == FromScratch.Yes)
+                if (fromScratch != FromScratch.Modify)
                 {
                     // The error message is discarded here, so the caller sees only the FAIL.
                     if (form.MakeFileName(out fileName, out errorStr) == PASSFAIL.FAIL)
@@ -116,7 +116,7 @@ namespace DevTool
             // Editing an existing window derives no file name, so no checks run and Ok stays
             // enabled.
             if (_inInit) return;
-            if (_fromScratch == FromScratch.No) return;
+            if (_fromScratch == FromScratch.Modify) return;
 
             FileName fileName = new FileName();
             // Cleared first because GetWindowName runs its duplicate check only while the alert

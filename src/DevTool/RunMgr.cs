@@ -232,7 +232,7 @@ namespace DevTool
 
                 // Every dirty file is saved without asking before a reset; if any save fails, the
                 // reset stops here.
-                if (TabPageMgr.SaveAllDirtyFiles(QueryUser.No, DirtyState.Strong) != PASSFAIL.PASS)
+                if (TabPageMgr.SaveAllDirtyFiles(QueryUser.No, DirtyState.Strong) != YesNoAllDialog.Result.Ok)
                 {
                     OutputWindow.OutputLines("Unable to Save Files, Reset Aborted");
                     return;

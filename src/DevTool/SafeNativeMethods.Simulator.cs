@@ -195,6 +195,9 @@ namespace DevTool
             ref GasketSymbolMemoryType symbolMemoryType, byte[] name, int bufLength);
 
         [DllImport(Simulator, CallingConvention = CallingConvention.Cdecl)]
+        public static extern PASSFAIL get_fast_text_win(int targetIndex, int chanIndex, int winType, byte[] text, int bufLength);
+
+        [DllImport(Simulator, CallingConvention = CallingConvention.Cdecl)]
         public static extern PASSFAIL read_write_memory(int targetIndex, uint address, int funcCode, int numBytes,
             bool isRead, ref bool isValid, ref uint data);
 

@@ -128,6 +128,10 @@ namespace DevTool {
         }
     }
     public class ScriptCommand {
+        // bits of _flags, as given in the "flags" attribute of a Command or Register definition
+        public const int HAS_RETURN_VALUE = 0x1;   // first parameter carries the return value
+        public const int SIDE_EFFECTS = 0x2;       // word write (register, pin, etc.)
+        public const int DEVICE_SYNTAX = 0x4;      // device syntax only, not a callable script command
         public string _name;
         public string _targetList;
         public string _syntax;

@@ -124,7 +124,7 @@ namespace DevTool
                 if (s.Length <= 0)  // Grab word under cursor if no selection
                 {
                     int index, length;
-                    _editableFile.GetExpandedSelection(out index, out length);
+                    _editableFile.GetExpandedSelection(out index, out length, null);
 
                     if (length > 0)
                     {
@@ -275,7 +275,7 @@ namespace DevTool
 
             // The top visible line and the selection are saved so the editor returns to the same
             // place after the edits.
-            int topVisibleLine = _editableFile.GetTopVisibleLine();
+            int topVisibleLine = _editableFile.GetTopVisibleLine(false);
             int indexSave = _richTextBox.SelectionStart;
             int lengthSave = _richTextBox.SelectionLength;
 
@@ -398,7 +398,7 @@ namespace DevTool
             }
             catch
             {
-                MainForm.Bug("Pushing search box combo box text not working ???");
+                Gasket.Bug("Pushing search box combo box text not working ???");
             }
         }
 
@@ -432,7 +432,7 @@ namespace DevTool
             // -they can't because of actual editing
             // -they can't because of just reviewing
             // -they can't because of infrequent multiple user issues
-            if ((_operation == Operation.Replace) && !RunMgr.IsEditingCode())
+            if ((_operation == Operation.Replace) && !RunMgr.IsEditingCode)
             {
                 RunMgr.QueryUserTerminateSimulation("Replace Text");
                 return null;
@@ -515,7 +515,7 @@ namespace DevTool
             }
 
             // Any other operation ends here and returns null without searching.
-            MainForm.Bug("Only operation 'find in current file' is currently supported");
+            Gasket.Bug("Only operation 'find in current file' is currently supported");
 
             return null;
 

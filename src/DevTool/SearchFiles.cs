@@ -895,7 +895,7 @@ namespace DevTool
                 return PASSFAIL.FAIL;
             }
 
-            if (!fileName.IsExist()) {
+            if (!fileName.IsExist) {
                 return PASSFAIL.FAIL;
             }
 
@@ -923,7 +923,7 @@ namespace DevTool
                     string path = g.Value;
                     FileName f = new FileName(path);
                     if (f.RemoveRelativePath(fileName, f) == PASSFAIL.PASS) {
-                        if (f.IsExist()) {
+                        if (f.IsExist) {
                             fileNameList.Add(f);
                         }
                         else {
@@ -1178,9 +1178,10 @@ namespace DevTool
                 PushComboBoxText(directoryComboBox, fileName.Read());
             }
 
-            bool isAnyTgtTc, isAnyTgtCold, isAnyTgtArm;
+            IsAnyETpu isAnyETpu; IsAnyCpu32 isAnyCpu32; IsAnyMc33816 isAnyMc33816; IsAnyGtm isAnyGtm;
             int objFileNameTypes;
-            ProjectFile.IsAnyTargetType(out isAnyTgtTc, out isAnyTgtCold, out isAnyTgtArm, out objFileNameTypes);
+            ProjectFile.IsAnyTargetType(out isAnyETpu, out isAnyCpu32, out isAnyMc33816, out isAnyGtm, out objFileNameTypes);
+            bool isAnyTgtTc = isAnyETpu == IsAnyETpu.Yes, isAnyTgtCold = isAnyCpu32 == IsAnyCpu32.Yes, isAnyTgtArm = isAnyMc33816 == IsAnyMc33816.Yes;
             // Each push goes to the front, so the pattern pushed last ends up first and becomes
             // the box text. If both groups apply, the second group's list comes first.
             if (isAnyTgtCold || isAnyTgtTc) {
@@ -1477,7 +1478,7 @@ namespace DevTool
 
                 List<FileName> searchedFileNameList = new List<FileName>();
                 foreach (FileName f in fileNameList) {
-                    if (!Lookup.IsSearchableIncludeFileSuffix(f)) {
+                    if (!LookupFileInfo.IsSearchableIncludeFileSuffix(f)) {
                         isAnyExtSearchUnavail = true;
                         continue;
                     }
@@ -1681,7 +1682,7 @@ namespace DevTool
         {
             PASSFAIL ret = PASSFAIL.PASS;
             FileName dn = new FileName(directoryComboBox.Text);
-            if (!dn.IsDirExist()) {
+            if (!dn.IsDirExist) {
                 return PASSFAIL.FAIL;
             }
 
@@ -1733,18 +1734,18 @@ namespace DevTool
         /// For every target it collects build-folder code files, files under the executable node,
         /// and optionally script, startup script and vector files. It then adds reference-folder
         /// files when that option is on. AddOneSearchFile drops blanks, missing files and
-        /// duplicates. A build node whose BuildTool passes Lookup.BuildStateMachine and has exactly
+        /// duplicates. A build node whose BuildTool passes LookupBuildToolInfo.IsBuildStateMachine and has exactly
         /// one CodeFileTreeNode child contributes the child's file instead of its own.
         /// </summary>
         private PASSFAIL GetFilesInProject(List<FileName> fileNameList)
         {
-            List<string> targetNameList = MainForm.GetTargetNameList();
+            List<string> targetNameList = ProjectFile.GetTargetNameList();
             foreach (string targetName in targetNameList) {
                 TargetRootTreeNode targetRootTreeNode = ProjectFile.FindTargetStructure(targetName);
                 foreach (TreeNode node in targetRootTreeNode._folderBuild.Nodes) {
                     CodeFileTreeNode codeFileTreeNode = node as CodeFileTreeNode;
                     if (codeFileTreeNode != null) {
-                        if (Lookup.BuildStateMachine(codeFileTreeNode.BuildTool)) {
+                        if (LookupBuildToolInfo.IsBuildStateMachine(codeFileTreeNode.BuildTool)) {
                             if (codeFileTreeNode.Nodes.Count == 1) {
                                 CodeFileTreeNode childNode = codeFileTreeNode.Nodes[0] as CodeFileTreeNode;
                                 if (childNode != null) {
@@ -1764,8 +1765,8 @@ namespace DevTool
                 }
 
                 if (scriptsChkBox.Checked) {
-                    if (targetRootTreeNode._scriptTreeNode != null) {
-                        AddOneSearchFile(targetRootTreeNode._scriptTreeNode.GetFileName(), fileNameList);
+                    if (targetRootTreeNode._primaryScriptTreeNode != null) {
+                        AddOneSearchFile(targetRootTreeNode._primaryScriptTreeNode.GetFileName(), fileNameList);
                     }
                     if (targetRootTreeNode._startupScriptTreeNode != null) {
                         AddOneSearchFile(targetRootTreeNode._startupScriptTreeNode.GetFileName(), fileNameList);
@@ -1797,7 +1798,7 @@ namespace DevTool
         {
             if (AshUtil.IsValidStr(fileNameStr)) {
                 FileName fileName = new FileName(fileNameStr);
-                if (fileName.IsExist()) {
+                if (fileName.IsExist) {
                     // Remove duplicates...
                     FileName f = fileNameList.Find(delegate(FileName chk)
                     { return chk.IsSameName(fileName); });
@@ -1821,7 +1822,7 @@ namespace DevTool
                 string path = o as string;
                 if (path != null) {
                     FileName fn = new FileName(path);
-                    if (fn.IsDirExist()) {
+                    if (fn.IsDirExist) {
                         removeIt = false;
                     }
                 }

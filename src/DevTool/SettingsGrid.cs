@@ -313,7 +313,7 @@ namespace DevTool
 			ListViewItem.ListViewSubItem subItem = settingItem.SubItems[subItemIndex];
 			if ( IsReadOnlySubItem( settingItem, settingItem.SubItems[subItemIndex]) )  return;
 
-			if (type == SettingType.Integer)
+			if (type == SettingType.Int)
 			{
 				int currentVal = isLocal ? setting.GetLocalIntVal() : setting.GetGlobalIntVal();
 				// The int editor gets the setting's subtype, bounds and the current value of the
@@ -595,7 +595,7 @@ namespace DevTool
 					string globalString = SubItems[(int)GridColumn.GlobalScope].Text;
 					SettingType type = _setting.Type;
 
-					if (type == SettingType.Integer)
+					if (type == SettingType.Int)
 					{
 						bool useGlobal = AshUtil.StrEqualsCaseSensitive( localString, SettingsGrid.GlobalValStr );
 						int localValue = -1;
@@ -771,7 +771,7 @@ namespace DevTool
 					if (isDo == IsDo.Yes)
 					{
 						settingItem._setting.UseDefault(isLocal);
-						if (settingType == SettingType.Integer)
+						if (settingType == SettingType.Int)
 						{
 							int defaultInt = settingItem._setting.DefaultIntVal;
 							settingItem.SubItems[subItemIndex].Text = defaultInt.ToString();

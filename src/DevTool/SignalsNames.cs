@@ -85,13 +85,14 @@ namespace DevTool
             _mc33816DigitalNames = new List<DigitalName>();
             _gtmDigitalNames = new List<DigitalName>();
 
-            // Relies on the channel input and output nodes being consecutive in NODE_NUM from CH0I
-            // and CH0O: chan 5 gives CH0I + 5 and CH0O + 5. The loop adds 64 entries, input before
+            // Relies on the channel input and output nodes being consecutive in NODE_NUM from
+            // ETPU_FIRST_INPUT_PIN_NODE and ETPU_FIRST_OUTPUT_PIN_NODE: chan 5 gives each first
+            // node + 5. The loop adds 64 entries, input before
             // output for each channel.
             for (int chan = 0; chan < 32; ++chan)
             {
-                NODE_NUM inNode = (NODE_NUM)(NODE_NUM.CH0I + chan);
-                NODE_NUM outNode = (NODE_NUM)(NODE_NUM.CH0O + chan);
+                NODE_NUM inNode = (NODE_NUM)(NODE_NUM.ETPU_FIRST_INPUT_PIN_NODE + chan);
+                NODE_NUM outNode = (NODE_NUM)(NODE_NUM.ETPU_FIRST_OUTPUT_PIN_NODE + chan);
                 _eTpuDigitalNames.Add(new DigitalName(inNode, "eTPU channel " + chan + " input Pin"));
                 _eTpuDigitalNames.Add(new DigitalName(outNode, "eTPU channel " + chan + " output Pin"));
             }
@@ -106,13 +107,13 @@ namespace DevTool
             _eTpuDigitalNames.Add(new DigitalName(NODE_NUM.MC33816_COUNTER4_TERMINAL_CH1_CORE1, "eTPU angle mode 'Insert Physical Tooth' (IPH) indicator" + System.Environment.NewLine + "Signal is high when microcode has set the Tooth Program register's 'Insert Physical Tooth' field (TPR.IPH)" + System.Environment.NewLine + "thereby making up for a missed camshaft tooth." + System.Environment.NewLine + "by forwarding the tcr2 counter by the number of TCR2 counts in each camshaft tooth."));
             _eTpuDigitalNames.Add(new DigitalName(NODE_NUM.MC33816_COUNTER1_TERMINAL_CH2_CORE1, "eTPU Time Slot Transition (TST) indicator, signal is high when in a time slot transition"));
             _eTpuDigitalNames.Add(new DigitalName(NODE_NUM.MC33816_COUNTER2_TERMINAL_CH2_CORE1, "eTPU 'Idle' indicator, signal is high when the microsequencer is idle (not executing code"));
-            // Thread group nodes must be consecutive from ETPU_THREAD_GROUP_A to
-            // ETPU_THREAD_GROUP_H; the letter is the node's offset added to 'A', so the node at
+            // Thread group nodes must be consecutive from ETPU_THREADS_GROUP_A to
+            // ETPU_THREADS_GROUP_H; the letter is the node's offset added to 'A', so the node at
             // offset 2 is labelled "C".
-            for (int i = (int)NODE_NUM.ETPU_THREAD_GROUP_A; i <= (int)NODE_NUM.ETPU_THREAD_GROUP_H; ++i)
+            for (int i = (int)NODE_NUM.ETPU_THREADS_GROUP_A; i <= (int)NODE_NUM.ETPU_THREADS_GROUP_H; ++i)
             {
                 NODE_NUM num = (NODE_NUM)i;
-                char c = (char)('A' + i - (int)NODE_NUM.ETPU_THREAD_GROUP_A);
+                char c = (char)('A' + i - (int)NODE_NUM.ETPU_THREADS_GROUP_A);
                 _eTpuDigitalNames.Add(new DigitalName(num, "eTPU Thread Group " + c + System.Environment.NewLine + "Signal is high when code is executing on any of the channels belonging to this thread group."));
             }
             
@@ -136,12 +137,12 @@ namespace DevTool
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.GTM_TIM0_INPUT_PIN, "MC33816 Flag 0"));
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.GTM_ATOM0_OUTPUT_PIN, "MC33816 Flag 1"));
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.MC33816_FLAG2_NODE, "MC33816 Flag 2"));
-            // Numbers each start pin from 1: OSTART_1 gives "Start 1" and OSTART_6 gives "Start
+            // Numbers each start pin from 1: START1 gives "Start 1" and START6 gives "Start
             // 6"; the six nodes must be consecutive in NODE_NUM.
-            for (int i = (int)NODE_NUM.MC33816_OSTART_1; i <= (int)NODE_NUM.MC33816_OSTART_6; ++i)
+            for (int i = (int)NODE_NUM.MC33816_START1_NODE; i <= (int)NODE_NUM.MC33816_START6_NODE; ++i)
             {
                 NODE_NUM num = (NODE_NUM)i;
-                int num2 = 1 + (i - (int)NODE_NUM.MC33816_OSTART_1);
+                int num2 = 1 + (i - (int)NODE_NUM.MC33816_START1_NODE);
                 _mc33816DigitalNames.Add(new DigitalName(num, "MC33816 Start " + num2 + " pin"));
             }
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.MC33816_IRQB_NODE, "MC33816 Interrupt request to the host MCU pin"));
@@ -152,18 +153,18 @@ namespace DevTool
             // the GTM list.
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.GTM_MCS0_CH0_ACTIVE, "MC33816 Drive Enable (DRVEN) pin. When low, all drivers are forced to their 'off' state"));
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.GTM_MCS0_CH1_ACTIVE, "MC33816 Reset (RESETB) pin. When low, the MC33816 is forced into reset"));
-            // Same 1-based numbering for the seven low-side pins LS_1 to LS_7; the high-side loop
-            // below does the same for HS_1 to HS_5.
-            for (int i = (int)NODE_NUM.MC33816_LS_1; i <= (int)NODE_NUM.MC33816_LS_7; ++i)
+            // Same 1-based numbering for the seven low-side pins LS1 to LS7; the high-side loop
+            // below does the same for HS1 to HS5.
+            for (int i = (int)NODE_NUM.MC33816_LS1_G_NODE; i <= (int)NODE_NUM.MC33816_LS7_G_NODE; ++i)
             {
                 NODE_NUM num = (NODE_NUM)i;
-                int num2 = 1 + (i - (int)NODE_NUM.MC33816_LS_1);
+                int num2 = 1 + (i - (int)NODE_NUM.MC33816_LS1_G_NODE);
                 _mc33816DigitalNames.Add(new DigitalName(num, "MC33816 low side driver #" + num2 + " gate driver pin (drives the power mosfet's GATE pin)"));
             }
-            for (int i = (int)NODE_NUM.MC33816_HS_1; i <= (int)NODE_NUM.MC33816_HS_5; ++i)
+            for (int i = (int)NODE_NUM.MC33816_HS1_G_NODE; i <= (int)NODE_NUM.MC33816_HS5_G_NODE; ++i)
             {
                 NODE_NUM num = (NODE_NUM)i;
-                int num2 = 1 + (i - (int)NODE_NUM.MC33816_HS_1);
+                int num2 = 1 + (i - (int)NODE_NUM.MC33816_HS1_G_NODE);
                 _mc33816DigitalNames.Add(new DigitalName(num, "MC33816 high side driver #" + num2 + " gate driver pin (drives the power mosfet's GATE pin)"));
             }
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.MC33816_CURRENT_1_COMPARATOR_OUT, "MC33816 current sense block #1, comparator output.  High when the current across the current sense resistor exceeds the programmed threshold."));
@@ -175,13 +176,13 @@ namespace DevTool
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.MC33816_DCDC_MODE_NODE, "MC33816 DC to DC mode indicator." + System.Environment.NewLine + "When high indicates that LS7's Gate pin is under hardware control" + System.Environment.NewLine + "turning OFF when the current through current sense 4's sense resistor is ABOVE the threshold programmed in the 4H comparator" + System.Environment.NewLine + "and turning ON when the current through current sense 4's sense resistor is BELOW the threshold programmed in the 4L comparator" + System.Environment.NewLine + "When low, indicates that the LS7's gate is under microcode control"));
             _mc33816DigitalNames.Add(new DigitalName(NODE_NUM.MC33816_BOOST_COMPARATOR_OUT, "MC33816 'Boost' comparator output." + System.Environment.NewLine + "When high, indicates the VBoost voltage is above it's programmed threshold." + System.Environment.NewLine + "When low, indicates the VBoost voltage is below it's programmed threshold."));
             // Four passes, one per index i, each adding a wait indicator, a start event indicator
-            // and four counter terminal entries, 24 entries in all. IDLE_ON_CORE_0 + i and
-            // START_EVENT_CH1_CORE0 + i assume those node groups are consecutive as well.
+            // and four counter terminal entries, 24 entries in all. WAIT_ACTIVE_CH1_CORE0 + i and
+            // START_EVENT_NODE_CH1_CORE0 + i assume those node groups are consecutive as well.
             for (int i = 0; i < 4; ++i)
             {
-                NODE_NUM num = (NODE_NUM)(NODE_NUM.MC33816_IDLE_ON_CORE_0 + i);
+                NODE_NUM num = (NODE_NUM)(NODE_NUM.MC33816_WAIT_ACTIVE_CH1_CORE0 + i);
                 _mc33816DigitalNames.Add(new DigitalName(num, "MC33816 'Wait' indicator. When high, the core is idle (not executing code) because it is at a 'wait' instruction."));
-                NODE_NUM num2 = (NODE_NUM)(NODE_NUM.MC33816_START_EVENT_CH1_CORE0 + i);
+                NODE_NUM num2 = (NODE_NUM)(NODE_NUM.MC33816_START_EVENT_NODE_CH1_CORE0 + i);
                 _mc33816DigitalNames.Add(new DigitalName(num2, "MC33816 start event indicator. When high indicates that the core's programmed 'start event' has occurred"));
                 for (int j = 0; j < 4; ++j)
                 {

@@ -25,7 +25,7 @@ namespace DevTool
     {
         public enum StateMachineType
         {
-            ETpuSM, Spd816SM, Invalid
+            ETpuSM, Spd816SM, Invalid, GtmSM, Idj
         };
 
         public enum ETPDSetting

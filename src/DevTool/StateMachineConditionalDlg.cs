@@ -61,8 +61,6 @@ namespace DevTool
 
 			this.mefEnabledRadioButton.Checked = this._smg._sm._globalMatchEnable;
 			this.mefDisabledRadioButton.Checked = !this._smg._sm._globalMatchEnable;
-			// If _etpdSetting is neither Input nor Output (for example Unknown), neither radio
-			// button starts checked.
 			this.etpdInputRadioButton.Checked = this._smg._sm._etpdSetting == StateMachine.ETPDSetting.Input;
 			this.etpdOutputRadioButton.Checked = this._smg._sm._etpdSetting == StateMachine.ETPDSetting.Output;
 
@@ -189,9 +187,9 @@ namespace DevTool
 					this._smg._sm._globalMatchEnable = this.mefEnabledRadioButton.Checked;
 					changed = true;
 				}
-				// Only two changes are written: Unknown with Input unchecked becomes Output, and
+				// Only two changes are written: Input with Input unchecked becomes Output, and
 				// Output with Output unchecked becomes Input.
-				if ((StateMachine.ETPDSetting.Unknown == this._smg._sm._etpdSetting) && (false == this.etpdInputRadioButton.Checked))
+				if ((StateMachine.ETPDSetting.Input == this._smg._sm._etpdSetting) && (false == this.etpdInputRadioButton.Checked))
 				{
 					this._smg._sm._etpdSetting = StateMachine.ETPDSetting.Output;
 					changed = true;

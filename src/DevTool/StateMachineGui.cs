@@ -2905,8 +2905,8 @@ namespace DevTool
 
                         // Write ETPD Setting
                         XmlWriter.WriteStartElement("etpd");
-                        // Anything other than ETPD_IN is written as "output".
-                        if (_sm._etpdSetting == StateMachine.ETPDsettings.ETPD_IN)
+                        // Anything other than Input is written as "output".
+                        if (_sm._etpdSetting == StateMachine.ETPDSetting.Input)
                         {
                             XmlWriter.WriteAttributeString("id", "input");
                         }

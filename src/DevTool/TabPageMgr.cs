@@ -1046,7 +1046,7 @@ namespace DevTool
                     if (smType != StateMachine.StateMachineType.Invalid)
                         tabPage = TabPageMgr.CreateStateMachine(tabControl, popFileName, true, false, smType)._tabPage;
                 }
-                else if (fileType == UniversalFileType.Unknown)
+                else if (fileType == UniversalFileType.Invalid)
                 {
                     tabPage = TabPageMgr.CreateTextFile(tabControl, popFileName, 0, false);
                 }
@@ -1149,7 +1149,7 @@ namespace DevTool
 
             // Must find most likely correct default type for file in order to 
             //      use the proper default colorization for undefined identifiers in the proper TT.
-            if (fileType == UniversalFileType.Unknown)
+            if (fileType == UniversalFileType.Invalid)
             {
                 fileType = UniversalFileType.PrimaryScriptETpu;
 
@@ -1158,7 +1158,7 @@ namespace DevTool
                 if (Gasket.GetTarget(0, ref architectureName, ref targetType) == PASSFAIL.PASS)
                 {
                     UniversalFileType primaryType = LookupTargetInfo.GetPrimaryScriptFileType(targetType);
-                    if (primaryType != UniversalFileType.Unknown)
+                    if (primaryType != UniversalFileType.Invalid)
                         fileType = primaryType;
                 }
             }

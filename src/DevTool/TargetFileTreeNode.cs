@@ -158,9 +158,9 @@ namespace DevTool
                     rootNode._outputPathName.DefaultFile.StripToDir();
                     rootNode._outputPathName.LocalFileName = rootNode._outputPathName.DefaultFile.Read();
                     // _objectPathName.LocalFileName
-                    LocalSetting ls = rootNode._objectPathName;
-                    FileName default_file = ls.DefaultFile;
-                    FileName local_file = new FileName(ls.LocalFileName);
+                    LocalSetting objLs = rootNode._objectPathName;
+                    FileName default_file = objLs.DefaultFile;
+                    FileName local_file = new FileName(objLs.LocalFileName);
                     Boolean is_same_name = default_file.IsSameName(local_file);
                     default_file.Open(_fileName.Read());
                     default_file.StripToDir();
@@ -168,7 +168,7 @@ namespace DevTool
                     // the same keep-custom rule as the linker settings.
                     default_file.Open(default_file.Read() + "obj\\");
                     if (is_same_name == true || local_file.IsValidName() == false)
-                        ls.LocalFileName = ls.DefaultFile.Read();
+                        objLs.LocalFileName = objLs.DefaultFile.Read();
                 }
                 // Refreshes the displayed settings after the derived paths have changed.
                 SetSettingsGrid();

@@ -264,7 +264,7 @@ namespace DevTool
                     {
                         int selectPosn;
                         int selectLen;
-                        _editableFile.GetExpandedSelection(out selectPosn, out selectLen);
+                        _editableFile.GetExpandedSelection(out selectPosn, out selectLen, null);
                         if (selectLen > 0)
                         {
                             richTextBox.SelectionStart  = selectPosn;
@@ -1762,7 +1762,7 @@ namespace DevTool
             UniversalFileType uft = LookupFileInfo.GetFileTypeFromExtension(fileName);
             isViewable = LookupFileInfo.IsViewableFile(uft);
 
-            if ((uft == UniversalFileType.ExeOrObj) && (foundText != null))
+            if (LookupFileInfo.IsInternalOrExternalBuildExeFile(uft) && (foundText != null))
             {
                 isViewable = true;
                 int charIndex = 0;
@@ -2132,7 +2132,11 @@ namespace DevTool
             // Test 'GetIncludedFilesSimple'
             List<FileName> _testFileNameList = new List<FileName>();
             bool anyIncludeFileNoExist;
-            GetIncludedFilesSimple(new FileName("C:\\CdMtdt\\DemoETpuSet2_EngineDemo\\ETEC_fs_func_set.c"), _testFileNameList, out anyIncludeFileNoExist);
+            // The fixed path is made absolute on this system (a drive-letter path is relative
+            // where paths have no drive letters), so the scan only finds the file missing.
+            FileName testFileName = new FileName("C:\\CdMtdt\\DemoETpuSet2_EngineDemo\\ETEC_fs_func_set.c");
+            testFileName.MakeAbsolutePath();
+            GetIncludedFilesSimple(testFileName, _testFileNameList, out anyIncludeFileNoExist);
 
             return passFail;
         } // DiagnosticTest()

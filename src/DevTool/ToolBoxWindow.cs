@@ -231,7 +231,7 @@ namespace DevTool {
             // prompt. Every other sender asks to terminate a running simulation first, and any
             // answer other than YES cancels the click.
             if (sender != TabPageInfo._form.editStateCodeSmPopupMenuItem && sender != TabPageInfo._form.propertiesSmPopupMenuItem && sender != TabPageInfo._form.gotoStateSmPopupMenuItem && sender != TabPageInfo._form.fitSmPopupMenuItem && sender != TabPageInfo._form.stateMachineSettingsBtn) {
-                if(RunMgr.QueryUserTerminateSimulation("Modify the state machine") != INT_RES.YES) {
+                if(RunMgr.QueryUserTerminateSimulation("Modify the state machine") != PASSFAIL.PASS) {
                     return;
                 }
             }

@@ -9,6 +9,8 @@ namespace DevTool
 		Display,
 		StoreHide,
 		DontStore,
-		Invalid
+		Invalid,
+		// The state of nodes other than channel and type settings.
+		NoState = Invalid
 	}
 }

@@ -460,9 +460,9 @@ namespace DevTool {
             int totalLogs;
             double displayTimeLeftInBufferMax;
             string displayTimeLeftInBufferMaxUnitsStr;
-            double displayTimeLeftInBufferUsed;
-            string displayTimeLeftInBufferUsedUnitsStr;
-            double displayTimeLeftInBufferMin;
+            string displayTimeLeftInBufferUsed;
+            double displayTimeLeftInBufferUsedUnitsStr;
+            string displayTimeLeftInBufferMin;
             string displayTimeLeftInBufferMinUnitsStr;
             TraceBuffer.GetTotalStoredLogsInfo(out totalLogs,
                                             out displayTimeLeftInBufferMax,
@@ -491,7 +491,7 @@ namespace DevTool {
                 } else if (node.TreeNodeType == TreeNodeType.typeSetting) {
                     // CalculateUsageAndSetTooltip sets the node's tooltip and also returns the
                     // usage that is added to the target's sum.
-                    currentTargetUsage += node.CalculateUsageAndSetTooltip(totalLogs, perTargetStr);
+                    currentTargetUsage += node.CalculateUsageAndSetTooltip(totalLogs, perTargetStr, -1);
                 } else if (node.TreeNodeType == TreeNodeType.channelSetting) {
                     // The channel number is the node's position under its channel parent, matching
                     // chanIx in AddOneTarget.

@@ -2002,7 +2002,7 @@ namespace DevTool
                         lineNum >= 0 && fileName.IsValidName())
                     {
                         UniversalFileType fileType = ProjectFile.GetFileType(fileName);
-                        if (fileType == UniversalFileType.Unknown)
+                        if (fileType == UniversalFileType.Invalid)
                         {
                             fileType = UniversalFileType.Text;
                         }

@@ -8,5 +8,9 @@ namespace DevTool
 		Left,
 		Right,
 		Context,
+
+		// Names the saved scope settings use for the selected cursor.
+		LEFT_CURSOR = Left,
+		RIGHT_CURSOR = Right,
 	}
 }

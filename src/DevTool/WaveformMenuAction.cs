@@ -16,6 +16,7 @@ namespace DevTool
 		RunToRightCursor,
 		RunToDeltaCursor,
 		RunToCurrentTime,
-		Invalid
+		Invalid,
+		Unknown = Invalid
 	}
 }

@@ -74,15 +74,15 @@ namespace DevTool
             // The first matching test wins, so an off waveform gets the off image whatever else it
             // matches. Script and normal variables share one image, and state-machine and internal
             // variables share another.
-            WaveformTreeNodeImage image = IsOff ? WaveformTreeNodeImage.WaveformOff_41x20 :
-                                          IsAnalogCurrent ? WaveformTreeNodeImage.WaveformAnalogCurrent_152x20 :
-                                          IsAnalogVoltage ? WaveformTreeNodeImage.WaveformAnalogVoltage_152x20 :
-                                          IsAnalogAngle ? WaveformTreeNodeImage.WaveformAnalogAngle_76x20 :
-                                          IsDigital ? WaveformTreeNodeImage.WaveformAnalogDigital_152x20 :
-                                          IsVariableNormal ? WaveformTreeNodeImage.WaveformVariableScript_152x20 :
-                                          IsVariableScript ? WaveformTreeNodeImage.WaveformVariableScript_152x20 :
-                                          IsVariableStateMachine ? WaveformTreeNodeImage.WaveformVariableStateMachine_218x20 :
-                                          IsVariableInternal ? WaveformTreeNodeImage.WaveformVariableStateMachine_218x20 :
+            WaveformTreeNodeImage image = IsOff ? WaveformTreeNodeImage.OFF :
+                                          IsAnalogCurrent ? WaveformTreeNodeImage.Current :
+                                          IsAnalogVoltage ? WaveformTreeNodeImage.Voltage :
+                                          IsAnalogAngle ? WaveformTreeNodeImage.Angle :
+                                          IsDigital ? WaveformTreeNodeImage.Digital :
+                                          IsVariableNormal ? WaveformTreeNodeImage.Watch :
+                                          IsVariableScript ? WaveformTreeNodeImage.Watch :
+                                          IsVariableStateMachine ? WaveformTreeNodeImage.stateMachine :
+                                          IsVariableInternal ? WaveformTreeNodeImage.stateMachine :
                                           WaveformTreeNodeImage.Invalid;
             // A type that matches none of the tests is reported through Gasket.Bug and still gets
             // the Invalid image index.
@@ -91,6 +91,25 @@ namespace DevTool
             ImageIndex = (int)image;
             SelectedImageIndex = (int)image;
         }
+
+        /// <summary>
+        /// The form the logic-analyzer channel dialog builds its tree with: a name shown as is and
+        /// a node number (-1 for group nodes); the dialog sets the flags below itself.
+        /// </summary>
+        public WaveformTreeNode(string name, int nodeNum) : base(name)
+        {
+            _rawName = name;
+            _userName = name;
+            NodeNum = nodeNum;
+        }
+
+        public bool _nonSelectable;
+        public bool _isETpuIONode;
+        public bool _isAnalog;
+        public bool _isDiscrete;
+        public bool _vectorOverride;
+        public bool _userOverride;
+        public string _userName;
 
         protected WaveformTreeNode(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
@@ -110,7 +129,7 @@ namespace DevTool
         public NODE_NUM DigitalNodeNum {  get { return (NODE_NUM)NodeNum; } }
         public ANALOG_NODE_NUM AnalogNodeNum { get { return (ANALOG_NODE_NUM)NodeNum; } }
         public int Instance { get; }
-        private readonly string _rawName;
+        public string _rawName;
         public string RawName { get { return _rawName; } }
         private string _scopeName;
         public string ScopeName { get { return _scopeName; } }

@@ -393,7 +393,7 @@ namespace DevTool
         /// </summary>
         private void EvDragDrop(object sender, DragEventArgs e)
         {
-            List<string> dropNames = DragAndDrop.GetDropFiles(e);
+            string[] dropNames = DragAndDrop.GetDropFiles(e);
             if (dropNames != null)
             {
                 DragAndDrop.TabControlDragDrop(_tabPage.Parent, e);

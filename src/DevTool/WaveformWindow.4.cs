@@ -165,7 +165,7 @@ namespace DevTool
                     chkWaveform.SetWaveformHeight(newHeight);
                 }
             }
-            BuildWindow(GetTopVisibleWaveformIndex());
+            BuildWindow(GetTopVisibleWaveformIndex(), true);
         }
 
         #region Cursor movement
@@ -559,7 +559,7 @@ namespace DevTool
             SelectActiveChannel(_displayedWaveforms[waveformBIndex]); // so _selWaveformIndex now points to waveformBIndex
             _selWaveformIndex = waveformBIndex;
 
-            BuildWindow(GetTopVisibleWaveformIndex());
+            BuildWindow(GetTopVisibleWaveformIndex(), true);
 
             if (waveformAIndex > BTN_HEIGHT || waveformBIndex > BTN_HEIGHT)
             {
@@ -575,7 +575,7 @@ namespace DevTool
         public void PostReOrder(WaveformWindowButton movingWaveform, bool isDragged)
         {
             _selWaveformIndex = GetWaveformIndex(movingWaveform);
-            BuildWindow(GetTopVisibleWaveformIndex());
+            BuildWindow(GetTopVisibleWaveformIndex(), true);
 
             if (!isDragged)
             {

@@ -260,9 +260,9 @@ namespace DevTool
         //
         public override void Refresh(RefreshType refreshType)
         {
-            // RefreshType.None does nothing at all: no scrolling, no button updates and no
+            // RefreshType.NoRefresh does nothing at all: no scrolling, no button updates and no
             // repaint.
-            if (refreshType == RefreshType.None)
+            if (refreshType == RefreshType.NoRefresh)
             {
                 return;
             }

@@ -79,7 +79,7 @@ namespace DevTool
             }
         }
 
-        public enum Align { Closest, Center };
+        public enum Align { Closest, Center, WithinOne = Closest };
 
         //
         // Private members
@@ -144,6 +144,12 @@ namespace DevTool
             CTRL_AREA, // 46
             SCROLL_HORIZONTAL, // 47
             SCROLL_VERTICAL, // 48
+
+            // Names GetProximity uses for zones above: no zone, the width bar left of the scope,
+            // and the band around the signal line in the waveform area.
+            NONE = OFF,
+            LAST_WAVE_PLUS_RESIZ_BAR = WAVEFORM_WIDTH,
+            LOWER_HORIZONTAL_CROSSUP = SIGNAL_AMPLITUDE,
         };
         /// <summary>
         /// INVALID is first, so it is the value a default-initialised field of this type holds.

@@ -308,10 +308,10 @@ namespace DevTool
 
         public void SetToOff()
         {
-            // The off state is marked by target index -1, node NODE_COUNT and the name "[OFF]";
+            // The off state is marked by target index -1, node INVALID_NODE and the name "[OFF]";
             // alias and vector override are cleared so a later setup call starts without them.
             _targetIndex = -1;
-            _nodeNum = (int)NODE_NUM.NODE_COUNT;
+            _nodeNum = (int)NODE_NUM.INVALID_NODE;
             _instance = 0;
             _builtInName = "[OFF]";
             _aliasX = "";
@@ -352,7 +352,7 @@ namespace DevTool
             // and rebuilds the label.
             _targetIndex = 0;
             _waveformType = WAVEFORM_TYPE.Off;
-            _nodeNum = (int)NODE_NUM.NODE_COUNT;
+            _nodeNum = (int)NODE_NUM.INVALID_NODE;
             _isShowGarvevan = true;
 
             SetToOff();
@@ -878,7 +878,7 @@ namespace DevTool
         {
             // These lookups pass the current target index, node number and type to SignalsNames,
             // so they describe whatever channel the button shows now; an off channel asks with
-            // target -1 and node NODE_COUNT.
+            // target -1 and node INVALID_NODE.
             return SignalsNames.GetVectorName(this.TargetIndex, GetNodeNum(), GetWaveformType());
         }
 

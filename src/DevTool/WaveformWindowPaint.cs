@@ -105,7 +105,7 @@ namespace DevTool
 
                 // A zero height means this row's control strip is outside the invalidated area and
                 // is left alone.
-                Rectangle ctrlRect = GetOverlappingRectangle(renderWaveform.CtrlRect, e.ClipRectangle);
+                Rectangle ctrlRect = Rectangle.Intersect(renderWaveform.CtrlRect, e.ClipRectangle);
                 if (ctrlRect.Height > 0)
                 {
                     // because selected, draw waveform CTRL in different outline color 
@@ -123,7 +123,7 @@ namespace DevTool
                     }
                 }
 
-                Rectangle waveRect = GetOverlappingRectangle(renderWaveform.WaveRect, e.ClipRectangle);
+                Rectangle waveRect = Rectangle.Intersect(renderWaveform.WaveRect, e.ClipRectangle);
                 // Rows scrolled out of the invalidated area are skipped before any fill, so
                 // neither backdrop nor hint is painted for them.
                 if (waveRect.Height <= 0) {
@@ -133,7 +133,7 @@ namespace DevTool
                 }
                 
                 // A second trim keeps the backdrop inside the scope as well as inside the clip.
-                waveRect = GetOverlappingRectangle(waveRect, _scopeRect);
+                waveRect = Rectangle.Intersect(waveRect, _scopeRect);
                 // Four fills: parity picks the shade pair, and the on/off state picks bright or
                 // dimmed within it.
                 Brush waveBrush = (isEvenWaveform && isOnWaveform) ? _evenBrush

@@ -392,7 +392,7 @@ namespace DevTool
                 fname.MakeAbsolutePath();
 
                 UniversalFileType file_type = ProjectFile.GetFileType(fname);
-                if (file_type == UniversalFileType.Unknown)
+                if (file_type == UniversalFileType.Invalid)
                 {
                     // A file of unrecognised type still opens, as plain text, so the line can be
                     // marked.

@@ -576,7 +576,7 @@ namespace DevTool
             if (UniversalFileType.MtdtBuild == ProjectFile.GetFileType(_fileName))
             {
                 /* allow caller to not require query */
-                if ((int)QueryUser.YES == (int)queryUser)
+                if ((int)QueryUser.Yes == (int)queryUser)
                 {
                     const string title = "Cannot edit Mtdt Build Files";
                     MessageBox.Show("Mtdt Build build files cannot be editted", title, MessageBoxButtons.OK);
@@ -588,7 +588,7 @@ namespace DevTool
                 {
                     /* create query for user - should always have separate object, not within virtual base class */
                     /* allow caller to not require query */
-                    if ((int)QueryUser.YES == (int)queryUser)
+                    if ((int)QueryUser.Yes == (int)queryUser)
                     {
                         QueryUserViewSourceOnly();
                     }
@@ -632,7 +632,7 @@ namespace DevTool
                     if (isEditPrevented && RunMgr.IsSimulationRunning)
                     {
                         /* allow caller to not require query */
-                        if ((int)QueryUser.YES == (int)queryUser)
+                        if ((int)QueryUser.Yes == (int)queryUser)
                         {
                             /* a default is also required to work - if the EditableFile was not created through AddFile() none exists */
                             if (null == desiredActionString)
@@ -648,7 +648,7 @@ namespace DevTool
                     else
                         if (isEditPrevented && RunMgr.IsSimulationPaused)
                         {
-                            if ((int)QueryUser.YES == (int)queryUser)
+                            if ((int)QueryUser.Yes == (int)queryUser)
                             {
                                 RunMgr.StopSimulation(true);
                                 MainForm.Form.UpdateIde();

@@ -74,7 +74,7 @@ namespace DevTool
         /// </summary>
         NUM_MEM_ACCESS_TYPES
     };
-    public enum NODE_GROUP { TCRCLK_NODE_GROUP, ANGLE_NODE_GROUP, THREAD_NODE_GROUP, INVALID_NODE_GROUP };
+    public enum NODE_GROUP { TCRCLK_NODE_GROUP, ANGLE_NODE_GROUP, THREAD_NODE_GROUP, INVALID_NODE_GROUP, COUNTERS_NODE_GROUP, CHANNEL_NODE_GROUP };
     /// <summary>
     /// Numbers are shared between families. 0 is GTM_TIM0_INPUT_PIN, MC33816_FLAG0_NODE and
     /// ETPU_FIRST_INPUT_PIN_NODE at once, and 80 is both MC33816_CURRENT_1_COMPARATOR_OUT and

@@ -20,40 +20,40 @@ namespace DevTool
 
             switch (extensionString)
             {
-                // Several extensions may share one type; all four project extensions give Project.
-                case "etpuideproj": return UniversalFileType.Project;
-                case "fullsysideproj": return UniversalFileType.Project;
-                case "spd816ideproj": return UniversalFileType.Project;
-                case "cpu32ideproj": return UniversalFileType.Project;
-                case "elf": return UniversalFileType.ExeFromLink;
-                case "cod": return UniversalFileType.ExeFromBat;
+                // Several extensions may share one type, and each project extension gives its own project type.
+                case "etpuideproj": return UniversalFileType.ProjectETpu;
+                case "fullsysideproj": return UniversalFileType.ProjectFullSys;
+                case "spd816ideproj": return UniversalFileType.ProjectMc33816;
+                case "cpu32ideproj": return UniversalFileType.ProjectCpu32;
+                case "elf": return UniversalFileType.InternalBuildExe;
+                case "cod": return UniversalFileType.ExternalBuildExe;
                 case "mtdtbuild": return UniversalFileType.MtdtBuild;
                 case "bat": return UniversalFileType.ConsoleBat;
-                case "etpucommand": return UniversalFileType.PrimaryScript;
-                case "cpu32command": return UniversalFileType.PrimaryScript;
-                case "spd816command": return UniversalFileType.PrimaryScript;
+                case "etpucommand": return UniversalFileType.PrimaryScriptETpu;
+                case "cpu32command": return UniversalFileType.PrimaryScriptCpu32;
+                case "spd816command": return UniversalFileType.PrimaryScriptMc33816;
                 case "vector": return UniversalFileType.Vector;
                 case "smc": return UniversalFileType.StateMachineETpu;
                 case "etpusmxml": return UniversalFileType.StateMachineETpu;
                 case "spd816smxml": return UniversalFileType.StateMachineSpd816;
                 case "c": return UniversalFileType.SourceC;
                 case "cpp": return UniversalFileType.SourceC;
-                case "sta": return UniversalFileType.SourceAsm;
-                case "dfi": return UniversalFileType.SourceDfi;
+                case "sta": return UniversalFileType.SourceAsmETpu;
+                case "dfi": return UniversalFileType.SourceAsm816;
                 // psc shares the type of dfi, so IsMc33816Asm and the DFI highlighting also apply
                 // to .psc files.
-                case "psc": return UniversalFileType.SourceDfi;
+                case "psc": return UniversalFileType.SourceAsm816;
                 case "h": return UniversalFileType.SourceH;
                 case "hpp": return UniversalFileType.SourceH;
                 case "coverage": return UniversalFileType.CodeCoverageStatsReport;
                 case "codereport": return UniversalFileType.CodeLoadReport;
                 case "symtable": return UniversalFileType.SymbolTableReport;
-                case "trace": return UniversalFileType.TraceBufferReport;
-                case "png": return UniversalFileType.GraphicImage;
-                case "bmp": return UniversalFileType.GraphicImage;
-                case "jpg": return UniversalFileType.GraphicImage;
-                case "gif": return UniversalFileType.GraphicImage;
-                case "emf": return UniversalFileType.GraphicImage;
+                case "trace": return UniversalFileType.TraceLog;
+                case "png": return UniversalFileType.ImagePng;
+                case "bmp": return UniversalFileType.ImageBmp;
+                case "jpg": return UniversalFileType.ImageJpg;
+                case "gif": return UniversalFileType.ImageGif;
+                case "emf": return UniversalFileType.ImageEmf;
                 case "html": return UniversalFileType.Html;
                 case "htm": return UniversalFileType.Html;
                 case "txt": return UniversalFileType.Text;
@@ -98,11 +98,11 @@ namespace DevTool
         }
 
         /// <summary>
-        /// True only for SourceDfi, so it covers both .dfi and .psc names.
+        /// True only for SourceAsm816, so it covers both .dfi and .psc names.
         /// </summary>
         public static bool IsMc33816Asm(UniversalFileType fileType)
         {
-            bool IsDfiFile = fileType == UniversalFileType.SourceDfi;
+            bool IsDfiFile = fileType == UniversalFileType.SourceAsm816;
 
             return IsDfiFile;
         }
@@ -117,7 +117,7 @@ namespace DevTool
 
         public static bool IsScriptFile(UniversalFileType fileType)
         {
-            bool IsScriptFile = fileType == UniversalFileType.PrimaryScript;
+            bool IsScriptFile = LookupFileInfo.IsPrimaryScriptFile(fileType);
 
             return IsScriptFile;
         }
@@ -129,10 +129,10 @@ namespace DevTool
             // Project, Vector, images, HTML and the report types are not in this list, so they
             // answer false.
             bool isEditableFile = fileType == UniversalFileType.MtdtBuild || fileType == UniversalFileType.ConsoleBat ||
-                                  fileType == UniversalFileType.PrimaryScript || fileType == UniversalFileType.StartupScript || 
+                                  LookupFileInfo.IsPrimaryScriptFile(fileType) || LookupFileInfo.IsStartupScriptFile(fileType) || 
                                   fileType == UniversalFileType.StateMachineETpu || fileType == UniversalFileType.StateMachineSpd816 ||
-                                  fileType == UniversalFileType.SourceC || fileType == UniversalFileType.SourceAsm || 
-                                  fileType == UniversalFileType.SourceDfi || fileType == UniversalFileType.SourceH || 
+                                  fileType == UniversalFileType.SourceC || fileType == UniversalFileType.SourceAsmETpu || 
+                                  fileType == UniversalFileType.SourceAsm816 || fileType == UniversalFileType.SourceH || 
                                   fileType == UniversalFileType.Text;
 
             return isEditableFile;
@@ -183,10 +183,10 @@ namespace DevTool
 
                     break;
 
-                case UniversalFileType.SourceAsm:
+                case UniversalFileType.SourceAsmETpu:
                     return BuildTool.ETEC_ASM;
 
-                case UniversalFileType.SourceDfi:
+                case UniversalFileType.SourceAsm816:
                     return BuildTool.ASM816;
             }
 

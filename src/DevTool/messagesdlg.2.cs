@@ -52,8 +52,8 @@ namespace DevTool
             // add the check box to the tab page
             parent.Controls.Add(this);
 
-            // Uses the static MessagesDlg.dlg, which must already be assigned, or this call fails.
-            MessagesDlg.dlg.toolTip1.SetToolTip(this, "This message can also be disabled on the command line using the option '-ws=" + warningSuppressionId + "'");
+            // Uses the static MessagesDlg.Dlg, which must already be assigned, or this call fails.
+            MessagesDlg.Dlg.toolTip1.SetToolTip(this, "This message can also be disabled on the command line using the option '-ws=" + warningSuppressionId + "'");
         }
     }
 }

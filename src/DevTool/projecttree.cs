@@ -62,14 +62,14 @@ namespace DevTool
 
         public CodeFileTreeNode(MainForm form, TreeNodeCollection nodes,
             BuildTool buildTool, FileName fileName, ProjectTreeNode parentProjectTreeNode)
-            : base(form, nodes, "", "", ProjectFile.NodeType.FolderCodeChildFile, buildTool, parentProjectTreeNode, true)
+            : base(nodes, "", ProjectFile.NodeType.FolderChildFile, buildTool, parentProjectTreeNode, true)
         {
             BuildTool = buildTool;
             _fileName.Open(fileName.Read());
 
             // Every code file node shares the main form's project popup menu, so menu handlers
             // must work out the clicked node themselves.
-            ContextMenuStrip = _form.ProjectPopupMenu;
+            ContextMenuStrip = MainForm.Form.ProjectPopupMenu;
 
             // Sets the label, tooltip and icon here, so a new node never shows the empty text
             // passed to the base constructor.
@@ -172,7 +172,7 @@ namespace DevTool
                 // Replaces the Unknown icon chosen above with the extension's good image. Only the
                 // icon changes: BuildTool stays None.
                 UniversalFileType fileType = LookupInitSafe.GetFileType(fileName);
-                ImageIndex = SelectedImageIndex = Lookup.GetGoodFileImage(fileType);
+                ImageIndex = SelectedImageIndex = LookupFileInfo.GetProjectTreeNodeImageIndex(fileType);
             }
         }
 

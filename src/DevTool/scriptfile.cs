@@ -12,9 +12,9 @@ namespace DevTool
     class ScriptFile : EditableFile
     {
         public ScriptFile(TabPage tabPage, FileName fileName, TabControl defaultTabControl)
-            : base(tabPage, fileName, TabPageMgr.TabType.Script, defaultTabControl)
+            : base(tabPage, fileName, EditableFileType.Script, TabPageMgr.TabType.Script, defaultTabControl)
         {
-            SetSyntaxHighlightDirty(true);
+            SetSyntaxHighlightDirtyAll(true);
         }
 
         /// <summary>

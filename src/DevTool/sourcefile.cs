@@ -1,6 +1,6 @@
 /*
  * Opens C, eTPU assembly or DFI source in an editor tab and supplies the word lists its
- * highlighter uses. The type argument picks the list: SourceAsm, SourceDfi, or the C list for
+ * highlighter uses. The type argument picks the list: SourceAsmETpu, SourceAsm816 (DFI), or the C list for
  * every other type. Both methods first check the tab's file name and return null when it is not
  * valid, so callers must handle a null list.
  */
@@ -12,9 +12,9 @@ namespace DevTool
     class SourceFile : EditableFile
     {
         public SourceFile(TabPage tabPage, FileName fileName, TabControl defaultTabControl)
-            : base(tabPage, fileName, TabPageMgr.TabType.Source, defaultTabControl)
+            : base(tabPage, fileName, EditableFileType.Source, TabPageMgr.TabType.Source, defaultTabControl)
         {
-            SetSyntaxHighlightDirty(true);
+            SetSyntaxHighlightDirtyAll(true);
         }
 
         public override string[] GetKeywordList(UniversalFileType type)
@@ -28,7 +28,7 @@ namespace DevTool
 
             string[] list = null;
 
-            if (type == UniversalFileType.SourceAsm)
+            if (type == UniversalFileType.SourceAsmETpu)
             {
                 // eTPU assembly directives and section words, plus the class and table markers
                 // shared with C.
@@ -42,7 +42,7 @@ namespace DevTool
                 };
             }
             else
-                if (type == UniversalFileType.SourceDfi)
+                if (type == UniversalFileType.SourceAsm816)
                 {
                     // DFI opcodes and macros; entries are plain lower- or upper-case words, not
                     // patterns.
@@ -101,7 +101,7 @@ namespace DevTool
 
             string[] list = null;
 
-            if (type == UniversalFileType.SourceAsm)
+            if (type == UniversalFileType.SourceAsmETpu)
             {
                 // X, decimal numbers and 0x hex literals are shown as nodes.
                 list = new string[] 
@@ -110,7 +110,7 @@ namespace DevTool
                 };
             }
             else
-                if (type == UniversalFileType.SourceDfi)
+                if (type == UniversalFileType.SourceAsm816)
                 {
                     list = new string[] 
                 {

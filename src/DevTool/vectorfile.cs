@@ -11,9 +11,9 @@ namespace DevTool
     class VectorFile : EditableFile
     {
         public VectorFile(TabPage tabPage, FileName fileName, TabControl defaultTabControl)
-            : base(tabPage, fileName, TabPageMgr.TabType.Vector, defaultTabControl)
+            : base(tabPage, fileName, EditableFileType.Vector, TabPageMgr.TabType.Vector, defaultTabControl)
         {
-            SetSyntaxHighlightDirty(true);
+            SetSyntaxHighlightDirtyAll(true);
         }
 
         public override string[] GetKeywordList(UniversalFileType type)

@@ -882,6 +882,9 @@ API int delete_all_breakpoints(void) { g_nbk = 0; return PASS; }
 
 /* ---- memory and settings ------------------------------------------------------------------- */
 
+/* No register text is produced for the fast text windows. */
+API int get_fast_text_win(int target, int chan, int win_type, char *text, int len) { return FAIL; }
+
 static const memspace g_etpu_spaces[] = {{1, "eTPU Data RAM", 0x3FFF, 4, 1, 1}, {2, "eTPU Code RAM", 0xFFFF, 4, 1, 2}};
 static const memspace g_sim32_spaces[] = {{5, "CPU32 Memory", 0xFFFFFF, 2, 1, 1}};
 static const memspace g_gtm_spaces[] = {{1, "GTM RAM", 0xFFFF, 4, 1, 1}};

@@ -1,0 +1,361 @@
+// The Run menu's goto dialogs, the thread-group channel dialog, the state machine editor's save
+// and reload, and the MC33816 circuit windows. Dialogs are shown modally, as their callers show
+// them, and driven from their Shown event; a message box a refused OK raises is closed by a timer.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevTool;
+using Xunit;
+
+public class DialogAndStateMachineTests
+{
+    /// <summary>
+    /// Shows dlg as its caller does and runs act once it is on screen. Message boxes opened while
+    /// it runs are closed, and their captions are added to captions.
+    /// </summary>
+    static DialogResult ShowAndDrive(TopDialog dlg, Action act, List<string> captions)
+    {
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (f != dlg && f.GetType().Name.Contains("MessageBox"))
+                {
+                    captions.Add(f.Text);
+                    f.Close();
+                }
+            }
+        };
+        dlg.Shown += (s, e) =>
+        {
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Stop();
+                if (dlg.DialogResult == DialogResult.None)
+                {
+                    dlg.DialogResult = DialogResult.Cancel;
+                }
+            }
+        };
+        return dlg.ShowTopDialog(UnMinimizeMainForm.No);
+    }
+
+    static T Find<T>(Form dlg, string name) where T : Control
+    {
+        return (T)dlg.Controls.Find(name, true).Single();
+    }
+
+    /// <summary>
+    /// Types text into the box and presses Ok; true when the dialog accepted it.
+    /// </summary>
+    static bool TypeAndOk(Form dlg, string box, string text)
+    {
+        Find<TextBox>(dlg, box).Text = text;
+        Find<Button>(dlg, "okBtn").PerformClick();
+        return dlg.DialogResult == DialogResult.OK;
+    }
+
+    [Fact]
+    public void GotoTimeRefusesANonNumberOrAnOutOfRangeTimeAndKeepsTheAcceptedOne()
+    {
+        var captions = new List<string>();
+        var refused = new List<bool>();
+        var dlg = new GotoTimeDlg();
+        DialogResult result = ShowAndDrive(dlg, () =>
+        {
+            Find<RadioButton>(dlg, "deltaRadioButton").Checked = true;
+            refused.Add(!TypeAndOk(dlg, "deltaTimeTextBox", "ten"));
+            refused.Add(!TypeAndOk(dlg, "deltaTimeTextBox", "-1"));
+            refused.Add(!TypeAndOk(dlg, "deltaTimeTextBox", "2e12"));
+            TypeAndOk(dlg, "deltaTimeTextBox", "25");
+        }, captions);
+
+        Assert.Equal(new[] { true, true, true }, refused);
+        Assert.Equal(new[] { "Goto Time", "Goto Time", "Goto Time" }, captions);
+        Assert.Equal(DialogResult.OK, result);
+        Assert.False(dlg.IsGotoAbsTime);
+
+        // RunMgr hands the dialog its delta time to fill; 25 us is 25e9 femtoseconds.
+        var time = new BrateRen.U96();
+        dlg.RetrieveTime(time);
+        Assert.Equal(25e9, time.ReadUnits(), 0);
+
+        // The accepted time is what the next opening shows.
+        var next = new GotoTimeDlg();
+        Assert.Equal("25", Find<TextBox>(next, "deltaTimeTextBox").Text);
+    }
+
+    [Fact]
+    public void GotoAngleRefusesFieldsThatAreNotWholeNumbersOrOutOfRange()
+    {
+        var captions = new List<string>();
+        var refused = new List<bool>();
+        var dlg = new GotoAngleDlg(false);
+        DialogResult result = ShowAndDrive(dlg, () =>
+        {
+            Find<TextBox>(dlg, "cyclesTextBox").Text = "2";
+            Find<TextBox>(dlg, "hundredthsTextBox").Text = "99";
+            refused.Add(!TypeAndOk(dlg, "degreesTextBox", "360"));
+            refused.Add(!TypeAndOk(dlg, "degreesTextBox", "-1"));
+            refused.Add(!TypeAndOk(dlg, "degreesTextBox", "12.5"));
+            Find<TextBox>(dlg, "degreesTextBox").Text = "359";
+            refused.Add(!TypeAndOk(dlg, "hundredthsTextBox", "100"));
+            refused.Add(!TypeAndOk(dlg, "cyclesTextBox", "two"));
+            Find<TextBox>(dlg, "cyclesTextBox").Text = "2";
+            TypeAndOk(dlg, "hundredthsTextBox", "99");
+        }, captions);
+
+        Assert.Equal(new[] { true, true, true, true, true }, refused);
+        Assert.Equal(5, captions.Count(c => c == "Goto Angle"));
+        Assert.Equal(DialogResult.OK, result);
+        Assert.False(dlg.GotoAbsAngle);
+
+        var angle = new SettingAngle("test_goto_angle", 0, 0, 0);
+        dlg.RetrieveValues(angle);
+        Assert.Equal(new[] { 2, 359, 99 }, new[] { angle.Cycles, angle.Degrees, angle.Hundredths });
+    }
+
+    [Fact]
+    public void GotoAngleShowsTheRememberedAngleOfTheChosenKind()
+    {
+        RunMgr._gotoAbsAngle.Cycles = 7;
+        RunMgr._gotoDeltaAngle.Cycles = 3;
+        var dlg = new GotoAngleDlg(true);
+        Assert.Equal("7", Find<TextBox>(dlg, "cyclesTextBox").Text);
+        Find<RadioButton>(dlg, "deltaRadioButton").Checked = true;
+        Assert.Equal("3", Find<TextBox>(dlg, "cyclesTextBox").Text);
+        RunMgr._gotoAbsAngle.Reset();
+        RunMgr._gotoDeltaAngle.Reset();
+    }
+
+    static readonly List<string> EightChannels = Enumerable.Range(0, 8).Select(i => "CH" + i).ToList();
+
+    [Fact]
+    public void ChannelMaskComesBackUnchangedThroughOk()
+    {
+        // Bits 8 to 11 lie above the eight channels shown.
+        const uint mask = 0x0F5Au;
+        var dlg = new ChannelGroupDlg(EightChannels, mask);
+        var checkedList = Find<CheckedListBox>(dlg, "chanCheckedListBox");
+        Assert.Equal(new[] { 1, 3, 4, 6 }, checkedList.CheckedIndices.Cast<int>());
+
+        dlg.Shown += (s, e) => Find<Button>(dlg, "okBtn").PerformClick();
+        Assert.Equal(mask, dlg.GetChanMask());
+    }
+
+    [Fact]
+    public void ChannelMaskEditKeepsTheBitsNotShownAndCancelKeepsTheOriginal()
+    {
+        const uint mask = 0x0F5Au;
+        var dlg = new ChannelGroupDlg(EightChannels, mask);
+        dlg.Shown += (s, e) =>
+        {
+            Find<Button>(dlg, "noneBtn").PerformClick();
+            Find<CheckedListBox>(dlg, "chanCheckedListBox").SetItemChecked(0, true);
+            Find<Button>(dlg, "okBtn").PerformClick();
+        };
+        Assert.Equal(0x0F01u, dlg.GetChanMask());
+
+        var cancelled = new ChannelGroupDlg(EightChannels, mask);
+        cancelled.Shown += (s, e) =>
+        {
+            Find<Button>(cancelled, "allBtn").PerformClick();
+            Find<Button>(cancelled, "cancelBtn").PerformClick();
+        };
+        Assert.Equal(mask, cancelled.GetChanMask());
+    }
+
+    /// <summary>
+    /// The main window the editor and circuit windows hang on; the first test to need it builds
+    /// it, with the About box the demo licence raises at start answered OK.
+    /// </summary>
+    static MainForm Form()
+    {
+        if (MainForm.Form == null)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form about = Application.OpenForms.OfType<About>().FirstOrDefault();
+                if (about != null) { about.DialogResult = DialogResult.OK; about.Close(); }
+            };
+            timer.Start();
+            try { new MainForm(); }
+            finally { timer.Stop(); timer.Dispose(); }
+        }
+        return MainForm.Form;
+    }
+
+    /// <summary>
+    /// Runs trigger; once a dialog of type T is on screen, act answers it.
+    /// </summary>
+    static void Answer<T>(Action trigger, Action<T> act) where T : Form
+    {
+        bool answered = false;
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (dlg != null && !answered)
+            {
+                answered = true;
+                timer.Stop();
+                act(dlg);
+            }
+        };
+        timer.Start();
+        try { trigger(); }
+        finally { timer.Stop(); timer.Dispose(); }
+        Assert.True(answered, typeof(T).Name + " was not shown");
+    }
+
+    /// <summary>
+    /// Resets the flag that Gasket.Bug sets, runs the action and returns the flag.
+    /// </summary>
+    static bool RaisesBug(Action action)
+    {
+        FieldInfo flag = typeof(CmdLine).GetField("_isAnyGasketBug", BindingFlags.NonPublic | BindingFlags.Static);
+        flag.SetValue(null, false);
+        action();
+        return (bool)flag.GetValue(null);
+    }
+
+    static FileName NewMachineFile(string ext)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "smtest_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return new FileName(Path.Combine(dir, "inj." + ext));
+    }
+
+    [Fact]
+    public void Mc33816StateMachineBuiltWithTheToolboxIsSavedToItsXmlAndReadBack()
+    {
+        MainForm form = Form();
+        FileName fn = NewMachineFile("Spd816SmXml");
+
+        // As File > New > State Machine does for an MC33816 target: the machine, saved at once,
+        // and the sample state code beside it.
+        StateMachineGui smg = TabPageMgr.CreateStateMachine(form.edit1TabControl, fn, true, true, StateMachine.StateMachineType.Spd816SM);
+        smg.Save();
+        var psc = new FileName();
+        psc.MakeNewExtension(fn, "psc");
+        string sample = new StreamReader(typeof(MainForm).Assembly.GetManifestResourceStream("DevTool.Samples.SampleStateMachine.psc")).ReadToEnd();
+        File.WriteAllText(psc.Read(), string.Format(sample, psc.GetRawPrefix()));
+
+        Assert.False(RaisesBug(() =>
+        {
+            ToolBoxWindow.BtnClick(form.addStateBtn, EventArgs.Empty);
+            ToolBoxWindow.BtnClick(form.addStateBtn, EventArgs.Empty);
+        }));
+        StateGui first = smg.FindNamedState("state_0");
+        StateGui second = smg.FindNamedState("state_1");
+        Assert.NotNull(first);
+        Assert.NotNull(second);
+
+        // Click the first state, shift-click the second, then add the transition from the second
+        // to the first and pick its condition in the transition dialog.
+        smg.SelectState(first._textBox, false, false);
+        smg.SelectState(second._textBox, true, false);
+        Answer<StateMachineTransitionDlg>(() => ToolBoxWindow.BtnClick(form.addTransitionBtn, EventArgs.Empty), dlg =>
+        {
+            var tree = Find<TreeView>(dlg, "treeView1");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == Conditional.jump_state.ToString());
+            Find<TextBox>(dlg, "designNoteTextBox").Text = "start the injection";
+            Find<Button>(dlg, "okBtn").PerformClick();
+        });
+        Assert.Equal(PASSFAIL.PASS, smg.Save());
+
+        XElement root = XElement.Load(fn.Read());
+        XNamespace ns = root.Name.Namespace;
+        Assert.Equal(new[] { "state_0", "state_1" }, root.Elements(ns + "state").Select(e => (string)e.Attribute("id")));
+        XElement saved = root.Elements(ns + "state").Last().Element(ns + "transition");
+        Assert.Equal("state_0", (string)saved.Attribute("target"));
+        Assert.Equal("jump_state", (string)saved.Attribute("condition"));
+
+        // Read back as a project reopens it.
+        StateMachineGui back = TabPageMgr.CreateStateMachine(form.edit2TabControl, fn, false, false, StateMachine.StateMachineType.Spd816SM);
+        Assert.Equal(new[] { "state_0", "state_1" }, back._sm._stateList.Select(s => s._name));
+        StateGui backFirst = back.FindNamedState("state_0");
+        StateGui backSecond = back.FindNamedState("state_1");
+        Assert.Equal(first._textBox.AbsoluteAnchorPoint, backFirst._textBox.AbsoluteAnchorPoint);
+        Assert.Equal(second._textBox.AbsoluteAnchorPoint, backSecond._textBox.AbsoluteAnchorPoint);
+        Assert.Empty(backFirst._transitionList);
+        var t = (TransitionGui)Assert.Single(backSecond._transitionList);
+        Assert.Same(backFirst, t.DstState);
+        Assert.Equal(Conditional.jump_state, t.MasterConditional);
+        Assert.Equal("start the injection", t._comment);
+
+        TabPageMgr.CloseOneTab(back._tabPage);
+        TabPageMgr.CloseOneTab(smg._tabPage);
+    }
+
+    [Fact]
+    public void ETpuMachineSettingsChangedInTheSettingsDialogAreSavedAndReadBack()
+    {
+        MainForm form = Form();
+        FileName fn = NewMachineFile("ETpuSmXml");
+        StateMachineGui smg = TabPageMgr.CreateStateMachine(form.edit1TabControl, fn, true, true, StateMachine.StateMachineType.ETpuSM);
+        Assert.Equal(StateMachine.ETPDSetting.Input, smg._sm._etpdSetting);
+
+        // The toolbox's settings button: a state conditional added, global matches off, the entry
+        // table's pin direction from input to output and function number 5.
+        Answer<StateMachineConditionalDlg>(() => ToolBoxWindow.BtnClick(form.stateMachineSettingsBtn, EventArgs.Empty), dlg =>
+        {
+            Find<TextBox>(dlg, "addCondTextBox").Text = "is_armed";
+            Find<Button>(dlg, "addCondButton").PerformClick();
+            Find<RadioButton>(dlg, "mefDisabledRadioButton").Checked = true;
+            Find<RadioButton>(dlg, "etpdOutputRadioButton").Checked = true;
+            Find<ComboBox>(dlg, "funcNumComboBox").SelectedIndex = 5;
+            Find<Button>(dlg, "okBtn").PerformClick();
+        });
+        Assert.Equal(StateMachine.ETPDSetting.Output, smg._sm._etpdSetting);
+        Assert.Equal(PASSFAIL.PASS, smg.Save());
+
+        StateMachineGui back = TabPageMgr.CreateStateMachine(form.edit2TabControl, fn, false, false, StateMachine.StateMachineType.ETpuSM);
+        Assert.Equal(new[] { "is_armed" }, back._sm._stateConditionals);
+        Assert.Equal(Conditional.s_cond_a, back._sm.GetConditionalFromName("is_armed"));
+        Assert.False(back._sm._globalMatchEnable);
+        Assert.Equal(StateMachine.ETPDSetting.Output, back._sm._etpdSetting);
+        Assert.Equal(5, back._sm._funcNumSetting);
+
+        TabPageMgr.CloseOneTab(back._tabPage);
+        TabPageMgr.CloseOneTab(smg._tabPage);
+    }
+
+    [Fact]
+    public void EveryCircuitWindowOfTheViewMenuOpensItsShippedLayoutWithoutABug()
+    {
+        MainForm form = Form();
+        var items = new[]
+        {
+            form.appMenuView________MotorModel, form.appMenuView_____DcDcConverter, form.appMenuView__________Injector,
+            form.appMenuView___________HBridge, form.appMenuView___LoadHighSideUnr, form.appMenuView___LoadHighSideReg,
+            form.appMenuView____LoadLowSideUnr, form.appMenuView____LoadLowSideReg, form.appMenuView__________HsDriver,
+            form.appMenuView__________LsDriver, form.appMenuView______CurrentSense,
+        };
+        foreach (ToolStripMenuItem item in items)
+        {
+            int before = TabPageMgr._tabPageInfoList.Count;
+            Assert.False(RaisesBug(() => item.PerformClick()), item.Text);
+            CircuitWin win = Assert.IsType<CircuitWin>(TabPageMgr._tabPageInfoList.Last());
+            Assert.Equal(before + 1, TabPageMgr._tabPageInfoList.Count);
+
+            // One value box per element of the layout, under the layout's title.
+            XElement layout = XElement.Load(win.GetFileName().Read());
+            Assert.Equal((string)layout.Attribute("title"), win._tabPage.Text);
+            Assert.Equal(layout.Elements("element").Count(), win._tabPage.Controls.OfType<CircuitInfoBox>().Count());
+            TabPageMgr.CloseOneTab(win._tabPage);
+        }
+    }
+}
