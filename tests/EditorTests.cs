@@ -1,76 +1,522 @@
+// The source editor, its find and replace window and the output window, through the program as
+// MainForm joins them: files are opened with TabPageMgr.PopFile, keys arrive as window messages
+// to the editor's text box, and commands are given through the main form's menu items and the
+// find window's buttons. Every test works on files in a folder of its own.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DevTool;
 using Xunit;
 
-public class EditorTests
+/// <summary>
+/// The running program and what the editor tests do with it.
+/// </summary>
+static class EditorHost
 {
     [DllImport("__Internal")]
     static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
-    static MainForm Host()
+    /// <summary>
+    /// The program as a user starts it: DevTool.exe of this folder, without options (the
+    /// program reads its options and the folder of its tools from the process command line,
+    /// which otherwise holds the test runner's). The About box of the demo licence and the
+    /// notes shown at start are answered with OK.
+    /// </summary>
+    public static MainForm Form()
     {
         if (MainForm.Form == null)
         {
             mono_runtime_set_main_args(1, new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DevTool.exe") });
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            using (Answer(f => !(f is MainForm), f => { f.DialogResult = DialogResult.OK; f.Close(); return true; }))
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (!(f is MainForm)) { f.DialogResult = DialogResult.OK; f.Close(); }
-            };
-            timer.Start();
-            new MainForm();
-            timer.Stop();
+                new MainForm();
+            }
+        }
+        if (!MainForm.Form.Visible)
+        {
             MainForm.Form.Show();
-            Application.DoEvents();
+            Pump(() => MainForm.Form.Visible);
         }
         return MainForm.Form;
     }
 
-    static readonly System.Reflection.MethodInfo s_send = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new[] { typeof(IntPtr), typeof(int).Assembly.GetType("System.Int32") == null ? null : typeof(Control).Assembly.GetType("System.Windows.Forms.Msg"), typeof(IntPtr), typeof(IntPtr) }, null);
-    static void Type(Control c, char ch)
+    /// <summary>
+    /// While the result is not disposed, every form that is open and passes isFor gets act, until
+    /// act says it is done with it.
+    /// </summary>
+    public static IDisposable Answer(Func<Form, bool> isFor, Func<Form, bool> act)
     {
-        Console.WriteLine("send=" + s_send);
-        var msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
-        Keys k = (Keys)char.ToUpper(ch);
-        s_send.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x100), (IntPtr)(int)k, (IntPtr)1 });
-        s_send.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x102), (IntPtr)(int)ch, (IntPtr)1 });
-        s_send.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x101), (IntPtr)(int)k, (IntPtr)1 });
+        var done = new HashSet<Form>();
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (f.Visible && isFor(f) && !done.Contains(f) && act(f))
+                    done.Add(f);
+            }
+        };
+        timer.Start();
+        return timer;
     }
-    static void Pump(int ms) { var end = DateTime.Now.AddMilliseconds(ms); while (DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(10); } }
+
+    /// <summary>
+    /// Lets the program handle its messages until done() holds, for at most ten seconds.
+    /// </summary>
+    public static bool Pump(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!done())
+        {
+            if (DateTime.Now > end)
+                return false;
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(10);
+        }
+        return true;
+    }
+
+    public static void Pump(int ms)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(ms);
+        Pump(() => DateTime.Now > end);
+    }
+
+    public static string NewFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "EditorTests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>
+    /// Opens the file in an editor tab as the program does and gives the editor the keyboard.
+    /// </summary>
+    public static EditableFile Open(string path)
+    {
+        Form();
+        var fileName = new FileName(path);
+        TabPage tabPage = TabPageMgr.PopFile(fileName, ProjectFile.GetFileType(fileName));
+        var ef = (EditableFile)TabPageMgr.FindTabPageInfo(tabPage);
+        ef.RichTextBox.Focus();
+        Pump(() => ef.RichTextBox.ContainsFocus);
+        return ef;
+    }
+
+    static readonly Type s_msgType = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+    static readonly MethodInfo s_sendMessage = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
+        .GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null,
+                   new[] { typeof(IntPtr), s_msgType, typeof(IntPtr), typeof(IntPtr) }, null);
+
+    static void Send(Control c, int msg, int wParam)
+    {
+        s_sendMessage.Invoke(null, new object[] { c.Handle, Enum.ToObject(s_msgType, msg), (IntPtr)wParam, (IntPtr)1 });
+    }
+
+    /// <summary>
+    /// Each character as a key press reaches the text box: key down, character, key up.
+    /// Letters, digits, space and '\b' (Backspace).
+    /// </summary>
+    public static void Type(Control c, string text)
+    {
+        foreach (char ch in text)
+        {
+            Keys key = ch == '\b' ? Keys.Back : (Keys)char.ToUpperInvariant(ch);
+            Send(c, 0x100, (int)key);   // WM_KEYDOWN
+            Send(c, 0x102, ch);         // WM_CHAR
+            Send(c, 0x101, (int)key);   // WM_KEYUP
+        }
+        Pump(100);
+    }
+
+    public static void Click(ToolStripItem item)
+    {
+        item.PerformClick();
+        Pump(100);
+    }
+
+    public static T Find<T>(Control parent, string name) where T : Control
+    {
+        return (T)parent.Controls.Find(name, true).Single();
+    }
+
+    public static string Text(EditableFile ef)
+    {
+        return ef.RichTextBox.Text;
+    }
+}
+
+public class EditorUndoRedoTests
+{
+    static EditableFile OpenText(string text)
+    {
+        string path = Path.Combine(EditorHost.NewFolder(), "notes.txt");
+        File.WriteAllText(path, text);
+        return EditorHost.Open(path);
+    }
 
     [Fact]
-    public void Probe()
+    public void TypedCutAndPastedTextAreUndoneAndRedoneStepByStep()
     {
-        Host();
-        string dir = Path.Combine(Path.GetTempPath(), "edprobe"); Directory.CreateDirectory(dir);
-        string f = Path.Combine(dir, "a.c"); File.WriteAllText(f, "int a;\n#if 0\nint b;\n#endif\nint c;\n");
-        var fn = new FileName(f);
-        TabPage tp = TabPageMgr.PopFile(fn, ProjectFile.GetFileType(fn));
-        var ef = TabPageMgr.FindTabPageInfo(tp) as EditableFile;
-        Console.WriteLine("ef=" + ef + " text=" + ef.RichTextBox.Text.Replace("\n","\\n"));
-        ef.RichTextBox.Focus();
-        Pump(200);
-        Console.WriteLine("focus=" + ef.RichTextBox.ContainsFocus + " inpage=" + ef.InThisPage);
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenText("alpha beta\ngamma");
+        RichTextBox rtb = ef.RichTextBox;
+
+        rtb.Select(0, 0);
+        EditorHost.Type(rtb, "XY");
+        rtb.Select(rtb.Text.IndexOf("beta"), 4);
+        EditorHost.Click(form.appMenuEditCut1);
+        rtb.Select(rtb.TextLength, 0);
+        EditorHost.Click(form.appMenuEditPaste1);
+        Assert.Equal("XYalpha \ngammabeta", EditorHost.Text(ef));
+        Assert.True(ef.IsWeakDirty);
+
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("XYalpha \ngamma", EditorHost.Text(ef));
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("XYalpha beta\ngamma", EditorHost.Text(ef));
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("alpha beta\ngamma", EditorHost.Text(ef));
+        // Back at the text as loaded, the file counts as saved again.
+        Assert.False(ef.IsWeakDirty);
+
+        EditorHost.Click(form.appMenuEditRedo);
+        Assert.Equal("XYalpha beta\ngamma", EditorHost.Text(ef));
+        EditorHost.Click(form.appMenuEditRedo);
+        EditorHost.Click(form.appMenuEditRedo);
+        Assert.Equal("XYalpha \ngammabeta", EditorHost.Text(ef));
+        Assert.True(ef.IsWeakDirty);
+    }
+
+    [Fact]
+    public void AWordTypedInOneGoIsOneStepAndTheSpaceStartsTheNext()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenText("x");
         ef.RichTextBox.Select(0, 0);
-        Console.WriteLine("len before=" + ef.RichTextBox.TextLength);
-        foreach (char ch in "xy") Type(ef.RichTextBox, ch);
-        Pump(300);
-        Console.WriteLine("after type=" + ef.RichTextBox.Text.Replace("\n","\\n"));
-        MainForm.Form.appMenuEditUndo.PerformClick();
-        Pump(300);
-        Console.WriteLine("after undo=" + ef.RichTextBox.Text.Replace("\n","\\n"));
-        MainForm.Form.appMenuEditRedo.PerformClick();
-        Pump(300);
-        Console.WriteLine("after redo=" + ef.RichTextBox.Text.Replace("\n","\\n"));
-        Pump(3000);
-        int i = ef.RichTextBox.GetFirstCharIndexFromLine(2); ef.RichTextBox.Select(i, 3);
-        Console.WriteLine("color dead=" + ef.RichTextBox.SelectionColor + " want " + Lookup.ColorPreProcDead);
-        i = ef.RichTextBox.GetFirstCharIndexFromLine(4); ef.RichTextBox.Select(i, 3);
-        Console.WriteLine("color live=" + ef.RichTextBox.SelectionColor);
+
+        EditorHost.Type(ef.RichTextBox, "ab cd");
+        Assert.Equal("ab cdx", EditorHost.Text(ef));
+
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("abx", EditorHost.Text(ef));
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("x", EditorHost.Text(ef));
+    }
+
+    [Fact]
+    public void BackspacedLettersComeBackInOneUndo()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenText("counter");
+        ef.RichTextBox.Select(7, 0);
+
+        EditorHost.Type(ef.RichTextBox, "\b\b\b");
+        Assert.Equal("coun", EditorHost.Text(ef));
+
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("counter", EditorHost.Text(ef));
+    }
+
+    [Fact]
+    public void TypingAfterAnUndoDropsWhatCouldBeRedone()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenText("");
+
+        EditorHost.Type(ef.RichTextBox, "one ");
+        EditorHost.Type(ef.RichTextBox, "two");
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("one", EditorHost.Text(ef));
+
+        EditorHost.Type(ef.RichTextBox, "3");
+        EditorHost.Click(form.appMenuEditRedo);
+        Assert.Equal("one3", EditorHost.Text(ef));
+    }
+}
+
+public class EditorFindReplaceTests
+{
+    const string Source =
+        "int Counter;\n" +           // line 1
+        "int counter;\n" +           // line 2
+        "int counters;\n" +          // line 3
+        "void f(void) { counter++; }";  // line 4
+
+    static EditableFile OpenSource()
+    {
+        string path = Path.Combine(EditorHost.NewFolder(), "count.c");
+        File.WriteAllText(path, Source);
+        return EditorHost.Open(path);
+    }
+
+    /// <summary>
+    /// The find window as the Edit menu's Find or Replace opens it, with the given text and
+    /// options.
+    /// </summary>
+    static TextSearchDlg Dialog(ToolStripItem menuItem, string find, bool caseSensitive, bool wholeWord)
+    {
+        EditorHost.Click(menuItem);
+        TextSearchDlg dlg = EditorHost.Form().TextSearchDlg;
+        EditorHost.Find<ComboBox>(dlg, "findComboBox").Text = find;
+        EditorHost.Find<CheckBox>(dlg, "caseSensitiveChkBox").Checked = caseSensitive;
+        EditorHost.Find<CheckBox>(dlg, "wholeWordChkBox").Checked = wholeWord;
+        EditorHost.Find<CheckBox>(dlg, "regularExpressionChkBox").Checked = false;
+        EditorHost.Find<CheckBox>(dlg, "includedFilesChkbox").Checked = false;
+        return dlg;
+    }
+
+    static void Press(TextSearchDlg dlg, string button)
+    {
+        EditorHost.Find<Button>(dlg, button).PerformClick();
+        EditorHost.Pump(100);
+    }
+
+    /// <summary>Line (1-based) and text of the editor's selection after Next.</summary>
+    static string Next(TextSearchDlg dlg, EditableFile ef)
+    {
+        Press(dlg, "nextBtn");
+        RichTextBox rtb = ef.RichTextBox;
+        return (rtb.GetLineFromCharIndex(rtb.SelectionStart) + 1) + ":" + rtb.SelectedText;
+    }
+
+    static void Hide(TextSearchDlg dlg)
+    {
+        Press(dlg, "hideBtn");
+    }
+
+    [Fact]
+    public void NextFindsEachHitIgnoringCaseAndWrapsToTheFirst()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenSource();
+        ef.RichTextBox.Select(0, 0);
+        TextSearchDlg dlg = Dialog(form.appMenuEditFind, "counter", false, false);
+
+        var hits = new List<string>();
+        for (int i = 0; i < 5; i++)
+            hits.Add(Next(dlg, ef));
+        Hide(dlg);
+
+        Assert.Equal(new[] { "1:Counter", "2:counter", "3:counter", "4:counter", "1:Counter" }, hits);
+    }
+
+    [Fact]
+    public void CaseSensitiveAndWholeWordLeaveOutTheOtherSpellings()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenSource();
+        ef.RichTextBox.Select(0, 0);
+        TextSearchDlg dlg = Dialog(form.appMenuEditFind, "counter", true, true);
+
+        var hits = new List<string>();
+        for (int i = 0; i < 3; i++)
+            hits.Add(Next(dlg, ef));
+        Hide(dlg);
+
+        Assert.Equal(new[] { "2:counter", "4:counter", "2:counter" }, hits);
+        Assert.Equal("Found text instance 1 of 2 at line 2", form.toolStripLabelExplanation.Text);
+    }
+
+    [Fact]
+    public void ReplaceChangesTheFoundHitAndMovesOnThenReplaceAllDoesTheRest()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenSource();
+        ef.RichTextBox.Select(0, 0);
+        TextSearchDlg dlg = Dialog(form.appMenuEditReplace, "counter", false, true);
+        EditorHost.Find<ComboBox>(dlg, "replaceComboBox").Text = "total";
+
+        Assert.Equal("1:Counter", Next(dlg, ef));
+        Press(dlg, "replaceBtn");
+        Assert.StartsWith("int total;\nint counter;\n", EditorHost.Text(ef));
+        Assert.Equal("2:counter", (ef.RichTextBox.GetLineFromCharIndex(ef.RichTextBox.SelectionStart) + 1) + ":" + ef.RichTextBox.SelectedText);
+
+        Press(dlg, "replaceAllBtn");
+        Hide(dlg);
+        Assert.Equal("int total;\nint total;\nint counters;\nvoid f(void) { total++; }", EditorHost.Text(ef));
+
+        // The replacements are one undo step each, newest first.
+        EditorHost.Click(form.appMenuEditUndo);
+        Assert.Equal("int total;\nint total;\nint counters;\nvoid f(void) { counter++; }", EditorHost.Text(ef));
+    }
+
+    [Fact]
+    public void FindInFilesListsTheHitsOfTheChosenFileTypesInTheFolder()
+    {
+        MainForm form = EditorHost.Form();
+        EditableFile ef = OpenSource();
+        string dir = EditorHost.NewFolder();
+        Directory.CreateDirectory(Path.Combine(dir, "sub"));
+        File.WriteAllText(Path.Combine(dir, "a.c"), "int speed;\nint Speed2;\n/* speed */\n");
+        File.WriteAllText(Path.Combine(dir, "a.h"), "extern int speed;\n");
+        File.WriteAllText(Path.Combine(dir, "notes.txt"), "speed\n");
+        File.WriteAllText(Path.Combine(dir, "sub", "b.c"), "int x;\nint speed = 1;\n");
+
+        TextSearchDlg dlg = Dialog(form.appMenuEditFind, "speed", true, true);
+        EditorHost.Find<RadioButton>(dlg, "filesInDirectoryBtn").Checked = true;
+        EditorHost.Find<ComboBox>(dlg, "directoryComboBox").Text = dir;
+        EditorHost.Find<ComboBox>(dlg, "fileTypesComboBox").Text = "*.c,*.h";
+        CheckBox subDirs = EditorHost.Find<CheckBox>(dlg, "subDirectoriesChkBox");
+
+        subDirs.Checked = true;
+        List<string> all = FindAll(dlg);
+        subDirs.Checked = false;
+        List<string> top = FindAll(dlg);
+        EditorHost.Find<RadioButton>(dlg, "currentFileBtn").Checked = true;
+        Hide(dlg);
+
+        string a = Path.Combine(dir, "a.c"), h = Path.Combine(dir, "a.h"), b = Path.Combine(dir, "sub", "b.c");
+        // The files of each type in turn, as the types are listed.
+        Assert.Equal(new[] { a + ":1: int speed;", a + ":3: /* speed */", b + ":2: int speed = 1;", h + ":1: extern int speed;" },
+                     all.Take(4));
+        Assert.StartsWith("4 instances found in 4 lines of 3 files", all[4]);
+        Assert.Equal(5, all.Count);
+        Assert.StartsWith("3 instances found in 3 lines of 2 files", top.Last());
+    }
+
+    /// <summary>Presses Find All and waits for the closing count in the output window.</summary>
+    static List<string> FindAll(TextSearchDlg dlg)
+    {
+        TextBox output = OutputBox();
+        Press(dlg, "findAllBtn");
+        Assert.True(EditorHost.Pump(() => output.Text.Contains("instances found")));
+        return output.Lines.Where(l => l.Length > 0).ToList();
+    }
+
+    internal static TextBox OutputBox()
+    {
+        TabPageInfo tpi = TabPageMgr.FindFirstTopmostPageOfType(TabPageMgr.TabType.Output);
+        return tpi._tabPage.Controls.OfType<TextBox>().Single();
+    }
+}
+
+public class EditorGotoLineTests
+{
+    /// <summary>
+    /// Edit / Goto Line with the number typed into the dialog it opens and OK pressed; the
+    /// caret's line (1-based) after.
+    /// </summary>
+    static int GotoLine(EditableFile ef, string number)
+    {
+        MainForm form = EditorHost.Form();
+        bool typed = false;
+        using (EditorHost.Answer(f => f is GetNumber, f =>
+        {
+            Button ok = EditorHost.Find<Button>(f, "okBtn");
+            if (!typed)
+                EditorHost.Find<ComboBox>(f, "numberEdit").Text = number;
+            else if (ok.Enabled)
+                ok.PerformClick();
+            typed = true;
+            return f.DialogResult == DialogResult.OK;
+        }))
+        {
+            form.appMenuEditGotoLine.PerformClick();
+        }
+        EditorHost.Pump(100);
+        return ef.RichTextBox.GetLineFromCharIndex(ef.RichTextBox.SelectionStart) + 1;
+    }
+
+    static EditableFile OpenLines(int count)
+    {
+        string path = Path.Combine(EditorHost.NewFolder(), "lines.txt");
+        File.WriteAllText(path, string.Join("\n", Enumerable.Range(1, count).Select(i => "line " + i)));
+        return EditorHost.Open(path);
+    }
+
+    [Fact]
+    public void GotoLinePutsTheCaretAtTheStartOfThatLine()
+    {
+        EditableFile ef = OpenLines(80);
+
+        Assert.Equal(57, GotoLine(ef, "57"));
+        Assert.Equal(0, ef.RichTextBox.SelectionLength);
+        Assert.Equal(ef.RichTextBox.GetFirstCharIndexFromLine(56), ef.RichTextBox.SelectionStart);
+        Assert.Equal(3, GotoLine(ef, "3"));
+    }
+
+    [Fact]
+    public void ALineNumberBelowOneGoesToTheFirstLine()
+    {
+        EditableFile ef = OpenLines(10);
+        ef.RichTextBox.Select(ef.RichTextBox.GetFirstCharIndexFromLine(4), 0);
+
+        Assert.Equal(1, GotoLine(ef, "0"));
+        Assert.Equal(0, ef.RichTextBox.SelectionStart);
+    }
+}
+
+public class EditorOutputWindowTests
+{
+    [Fact]
+    public void ACompilerErrorLineOpensItsFileAtThatLineAndNextGoesOnToTheNextMessage()
+    {
+        MainForm form = EditorHost.Form();
+        string dir = EditorHost.NewFolder();
+        string main = Path.Combine(dir, "main.c"), util = Path.Combine(dir, "util.c");
+        File.WriteAllText(main, string.Join("\n", Enumerable.Range(1, 20).Select(i => "int m" + i + ";")));
+        File.WriteAllText(util, string.Join("\n", Enumerable.Range(1, 20).Select(i => "int u" + i + ";")));
+
+        TabPageMgr.BuildOutputClearAndPop();
+        OutputWindow.OutputLines("Starting Build All on 2026-Dec-18 at 6:45:40 ...\n" +
+                                 "CC ERROR [311] file \"" + main + "\" line 7: Undefined symbol 'x'\n" +
+                                 "   compiling ...\n" +
+                                 util + "(12) : ASM WARNING [20003] : Value out of range\n" +
+                                 "Reset at 6:06:37.31\n");
+
+        EditorHost.Click(form.appMenuEditGotoErrorFirst);
+        EditableFile first = Editor(main);
+        int firstLine = first.RichTextBox.GetLineFromCharIndex(first.RichTextBox.SelectionStart);
+        first.RichTextBox.Select(first.RichTextBox.SelectionStart, 1);
+        System.Drawing.Color firstColor = first.RichTextBox.SelectionBackColor;
+
+        EditorHost.Click(form.appMenuEditGotoErrorNext);
+        EditableFile second = Editor(util);
+        int secondLine = second.RichTextBox.GetLineFromCharIndex(second.RichTextBox.SelectionStart);
+        second.RichTextBox.Select(second.RichTextBox.SelectionStart, 1);
+        System.Drawing.Color secondColor = second.RichTextBox.SelectionBackColor;
+
+        Assert.Equal(6, firstLine);
+        Assert.Equal(Lookup.ColorError.ToArgb(), firstColor.ToArgb());
+        Assert.Equal(11, secondLine);
+        Assert.Equal(Lookup.ColorWarning.ToArgb(), secondColor.ToArgb());
+
+        // The line that follows is no message, so Next leaves the selection on the warning.
+        TextBox output = EditorFindReplaceTests.OutputBox();
+        EditorHost.Click(form.appMenuEditGotoErrorNext);
+        Assert.StartsWith(util + "(12) : ASM WARNING", output.SelectedText);
+    }
+
+    /// <summary>The editor tab that holds the file, or null.</summary>
+    static EditableFile Editor(string path)
+    {
+        return TabPageMgr.FindTabPageInfo(TabPageMgr.FindFile(new FileName(path))) as EditableFile;
+    }
+
+}
+
+public class EditorSyntaxColourTests
+{
+    [Fact]
+    public void ASourceFilesInactiveLinesAreGreyedByThePreprocessor()
+    {
+        string path = Path.Combine(EditorHost.NewFolder(), "cond.c");
+        File.WriteAllText(path, "int a;\n#if 0\nint b;\n#endif\nint c;\n");
+        EditableFile ef = EditorHost.Open(path);
+        RichTextBox rtb = ef.RichTextBox;
+
+        Func<int, int> colorOfLine = line =>
+        {
+            rtb.Select(rtb.GetFirstCharIndexFromLine(line), 3);
+            return rtb.SelectionColor.ToArgb();
+        };
+        Assert.True(EditorHost.Pump(() => colorOfLine(2) == Lookup.ColorPreProcDead.ToArgb()));
+        Assert.NotEqual(Lookup.ColorPreProcDead.ToArgb(), colorOfLine(4));
+        Assert.Equal("int a;\n#if 0\nint b;\n#endif\nint c;", rtb.Text.TrimEnd('\n'));
     }
 }

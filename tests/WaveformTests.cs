@@ -11,29 +11,10 @@ using Xunit;
 
 public class WaveformTests
 {
-    // The program's own window, built once as the program starts it; the About box the demo
-    // licence raises at start is answered with OK, as a user does.
+    // The waveform window of the running program (started as EditorHost starts it).
     static WaveformWindow Window()
     {
-        if (MainForm.Form == null)
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form is About)
-                    {
-                        form.DialogResult = DialogResult.OK;
-                        form.Close();
-                        break;
-                    }
-                }
-            };
-            timer.Start();
-            try { new MainForm(); }
-            finally { timer.Stop(); timer.Dispose(); }
-        }
+        EditorHost.Form();
         return MainForm.WaveformWindowHandle;
     }
 

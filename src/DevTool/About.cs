@@ -62,7 +62,7 @@ namespace DevTool
 			productLabel.Text = "BELREZA " + product;
 			Text = "About BELREZA " + product;
 
-			versionLabel.Text = "Version " + AshUtil.MakeVersionStringVerbose((int)versionHi, (int)versionLo, (int)versionChar) +
+			versionLabel.Text = AshUtil.MakeVersionStringVerbose((int)versionHi, (int)versionLo, (int)versionChar) +
 				(AshUtil.IsValidStr(releaseDateStr) ? ",  released " + releaseDateStr : "");
 
 			string licenseText = "License: " +

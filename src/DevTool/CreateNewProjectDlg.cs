@@ -700,6 +700,10 @@ namespace DevTool
                 // An empty tab control is hidden, since there is nothing to pick.
                 bool hasDevice = deviceTabControl.TabPages.Count > 0;
                 deviceTabControl.Visible = hasDevice;
+                // Under Mono the page that becomes selected when the selected page is removed
+                // stays hidden, so the selected page is shown explicitly.
+                if (deviceTabControl.SelectedTab != null)
+                    deviceTabControl.SelectedTab.Show();
                 okBtn.Enabled = !buildScript.HasETpu && !buildScript.HasSingleMc33816;
             }
 

@@ -697,6 +697,7 @@ namespace DevTool
             // make GetLineFromCharIndex count display lines instead.
             rtb.WordWrap = false;
             rtb.Rtf = _rtbInStr;
+            RestoreTextAfterRtf(rtb, _textInStr);
 
             if (IsThreadStop())
                 return false;
@@ -814,7 +815,9 @@ namespace DevTool
             // Any DoSyntaxHighlightHandler call during the job raised _keyDownCount through
             // SetupSyntaxHighlightThread, so reaching this line means the text was not queued
             // again after the snapshot.
+            string text = _richTextBox.Text;
             _richTextBox.Rtf = _rtbOutStr;
+            RestoreTextAfterRtf(_richTextBox, text);
 
             _labels = _labelsThreadSafe;
 
@@ -846,6 +849,37 @@ namespace DevTool
             msw.StopAndReport("syntax merge");
 
             MasterLog.Delta(LogType.SyntaxThread, "END   MergeSyntaxUpdates();'" + _fileName.Name + "'");
+        }
+
+        /// <summary>
+        /// Puts back the text the box held before its RTF was loaded, should the RTF not carry it
+        /// whole: Mono's RTF writer leaves some braces and backslashes of the text unescaped, so
+        /// they are lost on reading, and it closes the last line with \par, so each pass adds a
+        /// line break at the end. Lost characters are inserted again where they belong and the
+        /// surplus at the end is cut off; the colours of the rest stay.
+        /// </summary>
+        private static void RestoreTextAfterRtf(RichTextBox rtb, string text)
+        {
+            string loaded = rtb.Text;
+            if (loaded == text)
+                return;
+            int k = 0;
+            int pos = 0;
+            for (int i = 0; i < text.Length; i++, pos++)
+            {
+                if (k < loaded.Length && loaded[k] == text[i])
+                {
+                    k++;
+                    continue;
+                }
+                rtb.Select(pos, 0);
+                rtb.SelectedText = text[i].ToString();
+            }
+            if (rtb.TextLength > pos)
+            {
+                rtb.Select(pos, rtb.TextLength - pos);
+                rtb.SelectedText = "";
+            }
         }
 
         public void SetPendingMixedAsm()
@@ -1044,6 +1078,7 @@ namespace DevTool
             _keyDownCount = 0;
 
             _rtbInStr = _richTextBox.Rtf;
+            _textInStr = _richTextBox.Text;
 
             if (enableCpp)
                 _cppPSI = CreateCPPProcessInfo();

@@ -977,6 +977,7 @@ namespace DevTool
         private Regex _labelNameExpr;
         private Regex _labelListExpr;
         private string _rtbInStr;
+        private string _textInStr;      // the plain text _rtbInStr holds
         private string _rtbOutStr;
         private ProcessStartInfo _cppPSI;
         private const int MAX_CHAR_IN_FILE = 10000000;

@@ -78,10 +78,10 @@ namespace DevTool {
             // namesGroupBox.Enabled acts as the dialog's working copy of the enabled flag until OK
             // is pressed.
             if (WorkshopMgr.IsEnabled) {
-                enableRadioBtn.Select();
+                enableRadioBtn.Checked = true;
                 namesGroupBox.Enabled = true;
             } else {
-                disableRadioBtn.Select();
+                disableRadioBtn.Checked = true;
                 namesGroupBox.Enabled = false;
             }
 
@@ -89,7 +89,7 @@ namespace DevTool {
             // off.
             if (ProjectFile.IsMultiTarget()) {
                 // you cannot disable workshops in a multi-target environment
-                enableRadioBtn.Select();        // always leave it enabled
+                enableRadioBtn.Checked = true;        // always leave it enabled
                 enableDisableGroupBox.Enabled = false;
             }
 
