@@ -272,6 +272,8 @@ public enum DISCRETE_NODE_DATA_TYPES
 public enum GTM_MODULE_TYPE
 {
     GTM_MODULE_INVALID = 0,
+    GTM_MODULE_TOM,
+    GTM_MODULE_ATOM,
 }
 
 /// <summary>

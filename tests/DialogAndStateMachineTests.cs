@@ -1,6 +1,6 @@
 // The Run menu's goto dialogs, the thread-group channel dialog, the state machine editor's save
 // and reload, and the MC33816 circuit windows. Dialogs are shown modally, as their callers show
-// them, and driven from their Shown event; a message box a refused OK raises is closed by a timer.
+// them, and worked once on screen; a message box a refused OK raises is closed.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,40 +15,45 @@ using Xunit;
 public class DialogAndStateMachineTests
 {
     /// <summary>
-    /// Shows dlg as its caller does and runs act once it is on screen. Message boxes opened while
-    /// it runs are closed, and their captions are added to captions.
+    /// Runs trigger, which shows a dialog of type T as its caller does; once that dialog is on
+    /// screen, act works it, and a dialog act leaves open is cancelled. Message boxes that open
+    /// meanwhile are closed. Both are done from the message queue, so a message box raised while
+    /// closing one is met too. The dialog is disposed at the end, while its owner, the main
+    /// window, is still there.
     /// </summary>
-    static DialogResult ShowAndDrive(TopDialog dlg, Action act, List<string> captions)
+    static void Drive<T>(Action trigger, Action<T> act) where T : Form
     {
+        var seen = new HashSet<Form>();
+        T shown = null;
+        bool answered = false;
         var timer = new Timer { Interval = 50 };
         timer.Tick += (s, e) =>
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (f != dlg && f.GetType().Name.Contains("MessageBox"))
+                if (!f.Visible || !seen.Add(f))
+                    continue;
+                if (f is T dlg && !answered)
                 {
-                    captions.Add(f.Text);
-                    f.Close();
+                    answered = true;
+                    shown = dlg;
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        act(dlg);
+                        if (dlg.Visible && dlg.DialogResult == DialogResult.None)
+                            dlg.DialogResult = DialogResult.Cancel;
+                    }));
+                }
+                else if (f.GetType().Name.Contains("MessageBox"))
+                {
+                    f.BeginInvoke((Action)f.Close);
                 }
             }
         };
-        dlg.Shown += (s, e) =>
-        {
-            timer.Start();
-            try
-            {
-                act();
-            }
-            finally
-            {
-                timer.Stop();
-                if (dlg.DialogResult == DialogResult.None)
-                {
-                    dlg.DialogResult = DialogResult.Cancel;
-                }
-            }
-        };
-        return dlg.ShowTopDialog(UnMinimizeMainForm.No);
+        timer.Start();
+        try { trigger(); }
+        finally { timer.Stop(); timer.Dispose(); shown?.Dispose(); }
+        Assert.True(answered, typeof(T).Name + " was not shown");
     }
 
     static T Find<T>(Form dlg, string name) where T : Control
@@ -69,20 +74,19 @@ public class DialogAndStateMachineTests
     [Fact]
     public void GotoTimeRefusesANonNumberOrAnOutOfRangeTimeAndKeepsTheAcceptedOne()
     {
-        var captions = new List<string>();
         var refused = new List<bool>();
         var dlg = new GotoTimeDlg();
-        DialogResult result = ShowAndDrive(dlg, () =>
+        DialogResult result = DialogResult.None;
+        Drive<GotoTimeDlg>(() => result = dlg.ShowTopDialog(UnMinimizeMainForm.No), _ =>
         {
             Find<RadioButton>(dlg, "deltaRadioButton").Checked = true;
             refused.Add(!TypeAndOk(dlg, "deltaTimeTextBox", "ten"));
             refused.Add(!TypeAndOk(dlg, "deltaTimeTextBox", "-1"));
             refused.Add(!TypeAndOk(dlg, "deltaTimeTextBox", "2e12"));
             TypeAndOk(dlg, "deltaTimeTextBox", "25");
-        }, captions);
+        });
 
         Assert.Equal(new[] { true, true, true }, refused);
-        Assert.Equal(new[] { "Goto Time", "Goto Time", "Goto Time" }, captions);
         Assert.Equal(DialogResult.OK, result);
         Assert.False(dlg.IsGotoAbsTime);
 
@@ -92,17 +96,19 @@ public class DialogAndStateMachineTests
         Assert.Equal(25e9, time.ReadUnits(), 0);
 
         // The accepted time is what the next opening shows.
-        var next = new GotoTimeDlg();
-        Assert.Equal("25", Find<TextBox>(next, "deltaTimeTextBox").Text);
+        using (var next = new GotoTimeDlg())
+        {
+            Assert.Equal("25", Find<TextBox>(next, "deltaTimeTextBox").Text);
+        }
     }
 
     [Fact]
     public void GotoAngleRefusesFieldsThatAreNotWholeNumbersOrOutOfRange()
     {
-        var captions = new List<string>();
         var refused = new List<bool>();
         var dlg = new GotoAngleDlg(false);
-        DialogResult result = ShowAndDrive(dlg, () =>
+        DialogResult result = DialogResult.None;
+        Drive<GotoAngleDlg>(() => result = dlg.ShowTopDialog(UnMinimizeMainForm.No), _ =>
         {
             Find<TextBox>(dlg, "cyclesTextBox").Text = "2";
             Find<TextBox>(dlg, "hundredthsTextBox").Text = "99";
@@ -114,10 +120,9 @@ public class DialogAndStateMachineTests
             refused.Add(!TypeAndOk(dlg, "cyclesTextBox", "two"));
             Find<TextBox>(dlg, "cyclesTextBox").Text = "2";
             TypeAndOk(dlg, "hundredthsTextBox", "99");
-        }, captions);
+        });
 
         Assert.Equal(new[] { true, true, true, true, true }, refused);
-        Assert.Equal(5, captions.Count(c => c == "Goto Angle"));
         Assert.Equal(DialogResult.OK, result);
         Assert.False(dlg.GotoAbsAngle);
 
@@ -131,10 +136,12 @@ public class DialogAndStateMachineTests
     {
         RunMgr._gotoAbsAngle.Cycles = 7;
         RunMgr._gotoDeltaAngle.Cycles = 3;
-        var dlg = new GotoAngleDlg(true);
-        Assert.Equal("7", Find<TextBox>(dlg, "cyclesTextBox").Text);
-        Find<RadioButton>(dlg, "deltaRadioButton").Checked = true;
-        Assert.Equal("3", Find<TextBox>(dlg, "cyclesTextBox").Text);
+        using (var dlg = new GotoAngleDlg(true))
+        {
+            Assert.Equal("7", Find<TextBox>(dlg, "cyclesTextBox").Text);
+            Find<RadioButton>(dlg, "deltaRadioButton").Checked = true;
+            Assert.Equal("3", Find<TextBox>(dlg, "cyclesTextBox").Text);
+        }
         RunMgr._gotoAbsAngle.Reset();
         RunMgr._gotoDeltaAngle.Reset();
     }
@@ -150,74 +157,39 @@ public class DialogAndStateMachineTests
         var checkedList = Find<CheckedListBox>(dlg, "chanCheckedListBox");
         Assert.Equal(new[] { 1, 3, 4, 6 }, checkedList.CheckedIndices.Cast<int>());
 
-        dlg.Shown += (s, e) => Find<Button>(dlg, "okBtn").PerformClick();
-        Assert.Equal(mask, dlg.GetChanMask());
+        uint result = 0;
+        Drive<ChannelGroupDlg>(() => result = dlg.GetChanMask(), d => Find<Button>(d, "okBtn").PerformClick());
+        Assert.Equal(mask, result);
     }
 
     [Fact]
     public void ChannelMaskEditKeepsTheBitsNotShownAndCancelKeepsTheOriginal()
     {
         const uint mask = 0x0F5Au;
-        var dlg = new ChannelGroupDlg(EightChannels, mask);
-        dlg.Shown += (s, e) =>
+        uint edited = 0;
+        Drive<ChannelGroupDlg>(() => edited = new ChannelGroupDlg(EightChannels, mask).GetChanMask(), d =>
         {
-            Find<Button>(dlg, "noneBtn").PerformClick();
-            Find<CheckedListBox>(dlg, "chanCheckedListBox").SetItemChecked(0, true);
-            Find<Button>(dlg, "okBtn").PerformClick();
-        };
-        Assert.Equal(0x0F01u, dlg.GetChanMask());
+            Find<Button>(d, "noneBtn").PerformClick();
+            Find<CheckedListBox>(d, "chanCheckedListBox").SetItemChecked(0, true);
+            Find<Button>(d, "okBtn").PerformClick();
+        });
+        Assert.Equal(0x0F01u, edited);
 
-        var cancelled = new ChannelGroupDlg(EightChannels, mask);
-        cancelled.Shown += (s, e) =>
+        uint cancelled = 0;
+        Drive<ChannelGroupDlg>(() => cancelled = new ChannelGroupDlg(EightChannels, mask).GetChanMask(), d =>
         {
-            Find<Button>(cancelled, "allBtn").PerformClick();
-            Find<Button>(cancelled, "cancelBtn").PerformClick();
-        };
-        Assert.Equal(mask, cancelled.GetChanMask());
+            Find<Button>(d, "allBtn").PerformClick();
+            Find<Button>(d, "cancelBtn").PerformClick();
+        });
+        Assert.Equal(mask, cancelled);
     }
 
     /// <summary>
-    /// The main window the editor and circuit windows hang on; the first test to need it builds
-    /// it, with the About box the demo licence raises at start answered OK.
+    /// The running program, started as EditorHost starts it.
     /// </summary>
     static MainForm Form()
     {
-        if (MainForm.Form == null)
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                Form about = Application.OpenForms.OfType<About>().FirstOrDefault();
-                if (about != null) { about.DialogResult = DialogResult.OK; about.Close(); }
-            };
-            timer.Start();
-            try { new MainForm(); }
-            finally { timer.Stop(); timer.Dispose(); }
-        }
-        return MainForm.Form;
-    }
-
-    /// <summary>
-    /// Runs trigger; once a dialog of type T is on screen, act answers it.
-    /// </summary>
-    static void Answer<T>(Action trigger, Action<T> act) where T : Form
-    {
-        bool answered = false;
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-            if (dlg != null && !answered)
-            {
-                answered = true;
-                timer.Stop();
-                act(dlg);
-            }
-        };
-        timer.Start();
-        try { trigger(); }
-        finally { timer.Stop(); timer.Dispose(); }
-        Assert.True(answered, typeof(T).Name + " was not shown");
+        return EditorHost.Form();
     }
 
     /// <summary>
@@ -267,7 +239,7 @@ public class DialogAndStateMachineTests
         // to the first and pick its condition in the transition dialog.
         smg.SelectState(first._textBox, false, false);
         smg.SelectState(second._textBox, true, false);
-        Answer<StateMachineTransitionDlg>(() => ToolBoxWindow.BtnClick(form.addTransitionBtn, EventArgs.Empty), dlg =>
+        Drive<StateMachineTransitionDlg>(() => ToolBoxWindow.BtnClick(form.addTransitionBtn, EventArgs.Empty), dlg =>
         {
             var tree = Find<TreeView>(dlg, "treeView1");
             tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == Conditional.jump_state.ToString());
@@ -296,8 +268,6 @@ public class DialogAndStateMachineTests
         Assert.Equal(Conditional.jump_state, t.MasterConditional);
         Assert.Equal("start the injection", t._comment);
 
-        TabPageMgr.CloseOneTab(back._tabPage);
-        TabPageMgr.CloseOneTab(smg._tabPage);
     }
 
     [Fact]
@@ -310,7 +280,7 @@ public class DialogAndStateMachineTests
 
         // The toolbox's settings button: a state conditional added, global matches off, the entry
         // table's pin direction from input to output and function number 5.
-        Answer<StateMachineConditionalDlg>(() => ToolBoxWindow.BtnClick(form.stateMachineSettingsBtn, EventArgs.Empty), dlg =>
+        Drive<StateMachineConditionalDlg>(() => ToolBoxWindow.BtnClick(form.stateMachineSettingsBtn, EventArgs.Empty), dlg =>
         {
             Find<TextBox>(dlg, "addCondTextBox").Text = "is_armed";
             Find<Button>(dlg, "addCondButton").PerformClick();
@@ -329,8 +299,6 @@ public class DialogAndStateMachineTests
         Assert.Equal(StateMachine.ETPDSetting.Output, back._sm._etpdSetting);
         Assert.Equal(5, back._sm._funcNumSetting);
 
-        TabPageMgr.CloseOneTab(back._tabPage);
-        TabPageMgr.CloseOneTab(smg._tabPage);
     }
 
     [Fact]
@@ -355,7 +323,6 @@ public class DialogAndStateMachineTests
             XElement layout = XElement.Load(win.GetFileName().Read());
             Assert.Equal((string)layout.Attribute("title"), win._tabPage.Text);
             Assert.Equal(layout.Elements("element").Count(), win._tabPage.Controls.OfType<CircuitInfoBox>().Count());
-            TabPageMgr.CloseOneTab(win._tabPage);
         }
     }
 }

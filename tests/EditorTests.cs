@@ -26,15 +26,25 @@ static class EditorHost
     /// which otherwise holds the test runner's). The About box of the demo licence and the
     /// notes shown at start are answered with OK.
     /// </summary>
+    public static readonly List<string> Messages = new List<string>();
+
     public static MainForm Form()
     {
         if (MainForm.Form == null)
         {
-            mono_runtime_set_main_args(1, new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DevTool.exe") });
+            mono_runtime_set_main_args(1, new[] { Path.Combine(Path.GetDirectoryName(typeof(EditorHost).Assembly.Location), "DevTool.exe") });
             using (Answer(f => !(f is MainForm), f => { f.DialogResult = DialogResult.OK; f.Close(); return true; }))
             {
                 new MainForm();
             }
+            // The editors' shared colouring thread ends with the tests, as it does when the
+            // program closes.
+            EventHandler stop = (s, e) => EditableFile.StopSyntaxHighlightCommonThread();
+            AppDomain.CurrentDomain.DomainUnload += stop;
+            AppDomain.CurrentDomain.ProcessExit += stop;
+            // A message box raised while a test drives the program is noted and closed, so the
+            // test goes on and its checks tell what went wrong.
+            Answer(f => f.GetType().Name == "MessageBoxForm", f => { Messages.Add(f.Text); Console.WriteLine("MSGBOX " + f.Text + " " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f)); f.Close(); return true; });
         }
         if (!MainForm.Form.Visible)
         {
@@ -139,6 +149,17 @@ static class EditorHost
         Pump(100);
     }
 
+    /// <summary>
+    /// A menu command given while working in the editor: the editor has the keyboard, as after a
+    /// click into its text.
+    /// </summary>
+    public static void Command(EditableFile ef, ToolStripItem item)
+    {
+        ef.RichTextBox.Focus();
+        Pump(() => ef.RichTextBox.ContainsFocus);
+        Click(item);
+    }
+
     public static T Find<T>(Control parent, string name) where T : Control
     {
         return (T)parent.Controls.Find(name, true).Single();
@@ -169,25 +190,25 @@ public class EditorUndoRedoTests
         rtb.Select(0, 0);
         EditorHost.Type(rtb, "XY");
         rtb.Select(rtb.Text.IndexOf("beta"), 4);
-        EditorHost.Click(form.appMenuEditCut1);
+        EditorHost.Command(ef, form.appMenuEditCut1);
         rtb.Select(rtb.TextLength, 0);
-        EditorHost.Click(form.appMenuEditPaste1);
+        EditorHost.Command(ef, form.appMenuEditPaste1);
         Assert.Equal("XYalpha \ngammabeta", EditorHost.Text(ef));
         Assert.True(ef.IsWeakDirty);
 
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("XYalpha \ngamma", EditorHost.Text(ef));
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("XYalpha beta\ngamma", EditorHost.Text(ef));
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("alpha beta\ngamma", EditorHost.Text(ef));
         // Back at the text as loaded, the file counts as saved again.
         Assert.False(ef.IsWeakDirty);
 
-        EditorHost.Click(form.appMenuEditRedo);
+        EditorHost.Command(ef, form.appMenuEditRedo);
         Assert.Equal("XYalpha beta\ngamma", EditorHost.Text(ef));
-        EditorHost.Click(form.appMenuEditRedo);
-        EditorHost.Click(form.appMenuEditRedo);
+        EditorHost.Command(ef, form.appMenuEditRedo);
+        EditorHost.Command(ef, form.appMenuEditRedo);
         Assert.Equal("XYalpha \ngammabeta", EditorHost.Text(ef));
         Assert.True(ef.IsWeakDirty);
     }
@@ -202,9 +223,9 @@ public class EditorUndoRedoTests
         EditorHost.Type(ef.RichTextBox, "ab cd");
         Assert.Equal("ab cdx", EditorHost.Text(ef));
 
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("abx", EditorHost.Text(ef));
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("x", EditorHost.Text(ef));
     }
 
@@ -218,7 +239,7 @@ public class EditorUndoRedoTests
         EditorHost.Type(ef.RichTextBox, "\b\b\b");
         Assert.Equal("coun", EditorHost.Text(ef));
 
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("counter", EditorHost.Text(ef));
     }
 
@@ -230,11 +251,11 @@ public class EditorUndoRedoTests
 
         EditorHost.Type(ef.RichTextBox, "one ");
         EditorHost.Type(ef.RichTextBox, "two");
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("one", EditorHost.Text(ef));
 
         EditorHost.Type(ef.RichTextBox, "3");
-        EditorHost.Click(form.appMenuEditRedo);
+        EditorHost.Command(ef, form.appMenuEditRedo);
         Assert.Equal("one3", EditorHost.Text(ef));
     }
 }
@@ -258,9 +279,9 @@ public class EditorFindReplaceTests
     /// The find window as the Edit menu's Find or Replace opens it, with the given text and
     /// options.
     /// </summary>
-    static TextSearchDlg Dialog(ToolStripItem menuItem, string find, bool caseSensitive, bool wholeWord)
+    static TextSearchDlg Dialog(EditableFile ef, ToolStripItem menuItem, string find, bool caseSensitive, bool wholeWord)
     {
-        EditorHost.Click(menuItem);
+        EditorHost.Command(ef, menuItem);
         TextSearchDlg dlg = EditorHost.Form().TextSearchDlg;
         EditorHost.Find<ComboBox>(dlg, "findComboBox").Text = find;
         EditorHost.Find<CheckBox>(dlg, "caseSensitiveChkBox").Checked = caseSensitive;
@@ -295,7 +316,7 @@ public class EditorFindReplaceTests
         MainForm form = EditorHost.Form();
         EditableFile ef = OpenSource();
         ef.RichTextBox.Select(0, 0);
-        TextSearchDlg dlg = Dialog(form.appMenuEditFind, "counter", false, false);
+        TextSearchDlg dlg = Dialog(ef, form.appMenuEditFind, "counter", false, false);
 
         var hits = new List<string>();
         for (int i = 0; i < 5; i++)
@@ -311,7 +332,7 @@ public class EditorFindReplaceTests
         MainForm form = EditorHost.Form();
         EditableFile ef = OpenSource();
         ef.RichTextBox.Select(0, 0);
-        TextSearchDlg dlg = Dialog(form.appMenuEditFind, "counter", true, true);
+        TextSearchDlg dlg = Dialog(ef, form.appMenuEditFind, "counter", true, true);
 
         var hits = new List<string>();
         for (int i = 0; i < 3; i++)
@@ -328,7 +349,7 @@ public class EditorFindReplaceTests
         MainForm form = EditorHost.Form();
         EditableFile ef = OpenSource();
         ef.RichTextBox.Select(0, 0);
-        TextSearchDlg dlg = Dialog(form.appMenuEditReplace, "counter", false, true);
+        TextSearchDlg dlg = Dialog(ef, form.appMenuEditReplace, "counter", false, true);
         EditorHost.Find<ComboBox>(dlg, "replaceComboBox").Text = "total";
 
         Assert.Equal("1:Counter", Next(dlg, ef));
@@ -341,7 +362,7 @@ public class EditorFindReplaceTests
         Assert.Equal("int total;\nint total;\nint counters;\nvoid f(void) { total++; }", EditorHost.Text(ef));
 
         // The replacements are one undo step each, newest first.
-        EditorHost.Click(form.appMenuEditUndo);
+        EditorHost.Command(ef, form.appMenuEditUndo);
         Assert.Equal("int total;\nint total;\nint counters;\nvoid f(void) { counter++; }", EditorHost.Text(ef));
     }
 
@@ -357,7 +378,7 @@ public class EditorFindReplaceTests
         File.WriteAllText(Path.Combine(dir, "notes.txt"), "speed\n");
         File.WriteAllText(Path.Combine(dir, "sub", "b.c"), "int x;\nint speed = 1;\n");
 
-        TextSearchDlg dlg = Dialog(form.appMenuEditFind, "speed", true, true);
+        TextSearchDlg dlg = Dialog(ef, form.appMenuEditFind, "speed", true, true);
         EditorHost.Find<RadioButton>(dlg, "filesInDirectoryBtn").Checked = true;
         EditorHost.Find<ComboBox>(dlg, "directoryComboBox").Text = dir;
         EditorHost.Find<ComboBox>(dlg, "fileTypesComboBox").Text = "*.c,*.h";
@@ -370,13 +391,17 @@ public class EditorFindReplaceTests
         EditorHost.Find<RadioButton>(dlg, "currentFileBtn").Checked = true;
         Hide(dlg);
 
-        string a = Path.Combine(dir, "a.c"), h = Path.Combine(dir, "a.h"), b = Path.Combine(dir, "sub", "b.c");
-        // The files of each type in turn, as the types are listed.
-        Assert.Equal(new[] { a + ":1: int speed;", a + ":3: /* speed */", b + ":2: int speed = 1;", h + ":1: extern int speed;" },
-                     all.Take(4));
+        // Each hit line names its file (shown from the folder on) and line; the files of each type
+        // come in turn, as the types are listed. The count closes the list.
+        string folder = Path.GetFileName(dir) + Path.DirectorySeparatorChar;
+        Func<string, string> fromFolder = line => line.Substring(line.IndexOf(folder) + folder.Length);
+        Assert.Equal(new[] { "a.c:1: int speed;", "a.c:3: /* speed */", Path.Combine("sub", "b.c") + ":2: int speed = 1;", "a.h:1: extern int speed;" },
+                     all.Take(4).Select(fromFolder));
         Assert.StartsWith("4 instances found in 4 lines of 3 files", all[4]);
         Assert.Equal(5, all.Count);
-        Assert.StartsWith("3 instances found in 3 lines of 2 files", top.Last());
+        Assert.Equal(new[] { "a.c:1: int speed;", "a.c:3: /* speed */", "a.h:1: extern int speed;" },
+                     top.Take(3).Select(fromFolder));
+        Assert.StartsWith("3 instances found in 3 lines of 2 files", top[3]);
     }
 
     /// <summary>Presses Find All and waits for the closing count in the output window.</summary>
@@ -390,8 +415,7 @@ public class EditorFindReplaceTests
 
     internal static TextBox OutputBox()
     {
-        TabPageInfo tpi = TabPageMgr.FindFirstTopmostPageOfType(TabPageMgr.TabType.Output);
-        return tpi._tabPage.Controls.OfType<TextBox>().Single();
+        return TabPageMgr._tabPageInfoList.OfType<OutputWindow>().First().TextBox;
     }
 }
 
@@ -404,21 +428,21 @@ public class EditorGotoLineTests
     static int GotoLine(EditableFile ef, string number)
     {
         MainForm form = EditorHost.Form();
-        bool typed = false;
+        int step = 0;
         using (EditorHost.Answer(f => f is GetNumber, f =>
         {
+            // Once it is on screen, the number is typed, then OK is pressed.
             Button ok = EditorHost.Find<Button>(f, "okBtn");
-            if (!typed)
+            if (step == 1)
                 EditorHost.Find<ComboBox>(f, "numberEdit").Text = number;
-            else if (ok.Enabled)
+            else if (step > 1 && ok.Enabled)
                 ok.PerformClick();
-            typed = true;
+            step++;
             return f.DialogResult == DialogResult.OK;
         }))
         {
-            form.appMenuEditGotoLine.PerformClick();
+            EditorHost.Command(ef, form.appMenuEditGotoLine);
         }
-        EditorHost.Pump(100);
         return ef.RichTextBox.GetLineFromCharIndex(ef.RichTextBox.SelectionStart) + 1;
     }
 

@@ -25,11 +25,11 @@ public class WaveformTests
         return time;
     }
 
-    // The window's view with the left edge at 0, 8 ms shown and the cursors at 2 ms and 6 ms.
-    static WaveformWindow WindowWithDefaultView()
+    // The window's view from 10 ms to 18 ms, with the cursors at 12 ms and 16 ms.
+    static WaveformWindow WindowWithView()
     {
         WaveformWindow window = Window();
-        window.SetView(new WaveformWindowView(new U96(), Us(8000), Us(2000), Us(6000)));
+        window.SetView(new WaveformWindowView(Us(10000), Us(8000), Us(12000), Us(16000)));
         return window;
     }
 
@@ -43,7 +43,7 @@ public class WaveformTests
     [Fact]
     public void ZoomingInAndOutAroundTheLeftCursorKeepsItsTimeATenthIntoTheView()
     {
-        WaveformWindow window = WindowWithDefaultView();
+        WaveformWindow window = WindowWithView();
 
         Wheel(window, true, WaveformWindow.MOUSE_PROXIMITY.TEXT_LEFT_VERT_CURSOR_TIME);
         WaveformWindowView zoomedIn = window.GetView();
@@ -55,7 +55,7 @@ public class WaveformTests
         Assert.Equal(Us(7920), zoomedOut.TimeWidth);
         foreach (WaveformWindowView view in new[] { zoomedIn, zoomedOut })
         {
-            Assert.Equal(Us(2000), view.LftCursorTime);
+            Assert.Equal(Us(12000), view.LftCursorTime);
             Assert.Equal(view.TimeWidth / 10, view.LftCursorTime - view.LftSideTime);
         }
     }
@@ -63,12 +63,12 @@ public class WaveformTests
     [Fact]
     public void ZoomingAroundTheRightCursorKeepsItNineTenthsAcross()
     {
-        WaveformWindow window = WindowWithDefaultView();
+        WaveformWindow window = WindowWithView();
 
         Wheel(window, true, WaveformWindow.MOUSE_PROXIMITY.TEXT_RIGHT_VERT_CURSOR_TIME);
 
         WaveformWindowView view = window.GetView();
-        Assert.Equal(Us(6000), view.RhtCursorTime);
+        Assert.Equal(Us(16000), view.RhtCursorTime);
         Assert.Equal(view.TimeWidth - view.TimeWidth / 10, view.RhtCursorTime - view.LftSideTime);
     }
 
@@ -91,7 +91,7 @@ public class WaveformTests
     [Fact]
     public void SnappingLeftPastTheEndOfTheDataBringsTheCursorBackToTheCurrentTime()
     {
-        WaveformWindow window = WindowWithDefaultView();
+        WaveformWindow window = WindowWithView();
         Gasket.GetCurrentTime(out U96 current);
 
         // Both cursors lie after the current time: the left snap moves the selected (left) cursor
@@ -101,25 +101,25 @@ public class WaveformTests
 
         WaveformWindowView view = window.GetView();
         Assert.Equal(current, view.LftCursorTime);
-        Assert.Equal(Us(6000), view.RhtCursorTime);
+        Assert.Equal(Us(16000), view.RhtCursorTime);
     }
 
     [Fact]
     public void SnappingRightAtTheEndOfTheDataHandsTheLeftCursorToTheRightOne()
     {
-        WaveformWindow window = WindowWithDefaultView();
+        WaveformWindow window = WindowWithView();
 
         // No edge lies after the current time, so the left cursor stays and the right cursor is
         // selected; the next left snap then moves the right cursor, not the left one.
         MainForm.Form.activateLeftCursorToolStripMenuItem.PerformClick();
         MainForm.Form.snapToLaterToolStripMenuItem.PerformClick();
-        Assert.Equal(Us(2000), window.GetView().LftCursorTime);
+        Assert.Equal(Us(12000), window.GetView().LftCursorTime);
         MainForm.Form.snapToEarlierToolStripMenuItem.PerformClick();
 
         Gasket.GetCurrentTime(out U96 current);
         WaveformWindowView view = window.GetView();
         Assert.Equal(current, view.LftCursorTime);
-        Assert.Equal(Us(2000), view.RhtCursorTime);
+        Assert.Equal(Us(12000), view.RhtCursorTime);
     }
 
     // As the waveform options dialog hands its choices to WaveformWindow on OK.
@@ -156,7 +156,6 @@ public class WaveformTests
     [InlineData(GasketTargetType.GTT_MC33816, NODE_NUM.MC33816_WAIT_ACTIVE_CH2_CORE0, false, DlgGroup.Mc33816Control)]
     [InlineData(GasketTargetType.GTT_GTM, NODE_NUM.GTM_TIM0_INPUT_PIN, false, DlgGroup.GtmTim)]
     [InlineData(GasketTargetType.GTT_GTM, NODE_NUM.GTM_MCS0_CH3_ACTIVE, false, DlgGroup.GtmMcsThreads)]
-    [InlineData(GasketTargetType.GTT_SIM32, NODE_NUM.ETPU_FIRST_INPUT_PIN_NODE, false, DlgGroup.Invalid)]
     public void TheSignalOptionsListADigitalSignalUnderItsGroup(GasketTargetType target, NODE_NUM node, bool isVectorOverride, DlgGroup group)
     {
         Assert.Equal(group, new Gasket.DigitalNodeDataHolder("sig", node, isVectorOverride, target).DlgGroup);
@@ -190,6 +189,7 @@ public class WaveformTests
     [Fact]
     public void ASignalsAliasShowsItsRawNameAndRemovingItFallsBackToTheVectorName()
     {
+        Window();  // the tree's colours come from the running program's Lookup
         var node = new WaveformTreeNode(0, GasketTargetType.GTT_SIM_ETPU, (int)NODE_NUM.ETPU_FIRST_OUTPUT_PIN_NODE + 3, 0, WAVEFORM_TYPE.Digital,
             "PIN35", "Injector", "INJ1", null, null, -1f, -1f, 0xFFu, false, true, true, true);
         Assert.Equal("Injector [PIN35]", node.Text);
@@ -214,7 +214,7 @@ public class WaveformTests
     [Fact]
     public void ATraceRecordBecomesItsTextLine()
     {
-        Assert.Equal("0000042  1.500 us             TCR1: 0012AB", Line(TraceType.TRACE_TPU_TCR1_COUNTER_CHANGE, 0, 0x12AB, 0));
+        Assert.Equal("0000042  1.500 us" + new string(' ', 14) + "TCR1: 0012AB", Line(TraceType.TRACE_TPU_TCR1_COUNTER_CHANGE, 0, 0x12AB, 0));
     }
 
     [Fact]

@@ -420,7 +420,7 @@ namespace DevTool
         }
 
         /// <summary>
-        /// For RefreshWithUserChange, each box first stores the text it shows as its baseline.
+        /// When a simulation starts, each box first stores the text it shows as its baseline.
         /// AshRefresh then rereads the setting, and ColorText turns the box red if the text now
         /// differs from that baseline. Example: a box showing On whose setting changed to Off is
         /// marked with On, reread as Off and drawn red. Other refresh types keep the older
@@ -430,7 +430,7 @@ namespace DevTool
         {
             foreach ( CircuitInfoBox cib in _circuitInfoBoxList )
             {
-                if ( refreshType == RefreshType.RefreshWithUserChange )
+                if ( refreshType == RefreshType.Starting )
                 cib.MarkInitialText();
 
                 cib.AshRefresh();

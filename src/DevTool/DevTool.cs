@@ -993,7 +993,7 @@ namespace DevTool
 
         // This is how the owner of this list can update a window of a once based parameter -
         // commanded by ruling class
-        public enum RefreshType { Starting, Stopping, Other, RefreshWithUserChange, NoRefresh, StartingSingleStep, Values, RefreshValues, Disassembly };
+        public enum RefreshType { Starting, Stopping, Other, NoRefresh, StartingSingleStep, Values, RefreshValues, Disassembly };
         public virtual void Refresh(RefreshType refreshType)
         {
         }

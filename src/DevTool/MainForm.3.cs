@@ -1150,7 +1150,6 @@ namespace DevTool
             tabControl.HotTrack = true;
             tabControl.Location = new System.Drawing.Point(1, 1);
             tabControl.Name = name;
-            tabControl.SelectedIndex = 0;
             tabControl.ShowToolTips = true;
             tabControl.Size = new System.Drawing.Size(panel.Width - 1, panel.Height - 1);
             tabControl.TabIndex = 0;

@@ -597,7 +597,6 @@ namespace DevTool
                     CmdLine.SetScriptExitCodeToPass();
 
                     MasterLog.Delta(LogType.UpdateIde, "BEFORE Application.Exit() PASS");
-                    foreach (Form dbgF in Application.OpenForms) Console.WriteLine("DBG form " + dbgF.GetType().Name + " '" + dbgF.Text + "' owner=" + (dbgF.Owner != null) + " vis=" + dbgF.Visible);
                     try
                     {
                         Application.Exit();   
@@ -607,7 +606,6 @@ namespace DevTool
                         Gasket.Bug(e, 830193664u);
                     }
                     MasterLog.Delta(LogType.UpdateIde, "AFTER  Application.Exit() PASS");
-                    Console.WriteLine("DBG after exit disposed=" + this.IsDisposed + " handle=" + this.IsHandleCreated + " forms=" + Application.OpenForms.Count + " " + Environment.StackTrace);
                 }
 
                 // For all targets find the ones that are halted, and have bkpnt's associated

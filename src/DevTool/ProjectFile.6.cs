@@ -277,10 +277,10 @@ namespace DevTool
         {
         try
           {
-          if(buildType == BuildType.Make)
+          if(buildType != BuildType.Make)
             {
-            // Make drops the saved preprocess list for this target. A fresh one is saved only
-            // after a successful MC33816 link further down.
+            // A full build drops the saved preprocess list for this target; Make keeps it, so
+            // IsCreatedUpToDate1 below can skip the files that are still current.
             MakeMgr.RemoveTargetPreprocesses(targetName);
             }
 

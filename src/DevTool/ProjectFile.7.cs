@@ -711,13 +711,13 @@ namespace DevTool
                     // link_cpu32_sim.ld script.
                     AddOneArgument(psi, "-mcpu32");
                     AddOneArgument(psi, "-nostartfiles");
-                    AddOneArgument(psi, "-L" + toolDir.Read() + @"gcc-m68k-belreza\m68k-coff\lib\mcpu32");
+                    AddOneArgument(psi, "-L" + new FileName(toolDir.Read() + @"gcc-m68k-belreza\m68k-coff\lib\mcpu32").Read());
 
                     string linkRaw = linkFileName.RawName;
 
                     FileName dir = new FileName(Application.ExecutablePath);   // Get the tools directory
                     dir.StripToDir();
-                    AddOneArgument(psi, "-T" + dir.Read() + @"Lib\link_cpu32_sim.ld");
+                    AddOneArgument(psi, "-T" + new FileName(dir.Read() + @"Lib\link_cpu32_sim.ld").Read());
                     AddOneArgument(psi, "-o");
 
                     // No directory specified.
@@ -730,7 +730,7 @@ namespace DevTool
                     map.MakeNewExtension(map, "map");
                     AddOneArgument(psi, "-Wl,-Map=" + map.Name);
 
-                    AddOneArgument(psi, dir.Read() + @"Lib\libcpu32.o");
+                    AddOneArgument(psi, new FileName(dir.Read() + @"Lib\libcpu32.o").Read());
 
                     foreach (FileName fn in linkFileList)
                     {
@@ -1034,8 +1034,8 @@ namespace DevTool
                     string sBaseToolDir = HostToolDirectory.GetCpu32ToolDir();
                     if (sBaseToolDir != null)
                     {
-                        AddOneArgument(CCpsi, "-i=" + sBaseToolDir + @"gcc-m68k-belreza\m68k-coff\include");
-                        AddOneArgument(CCpsi, "-i=" + sBaseToolDir + @"gcc-m68k-belreza\lib\gcc-lib\m68k-coff\egcs-2.91.66\include");
+                        AddOneArgument(CCpsi, "-i=" + new FileName(sBaseToolDir + @"gcc-m68k-belreza\m68k-coff\include").Read());
+                        AddOneArgument(CCpsi, "-i=" + new FileName(sBaseToolDir + @"gcc-m68k-belreza\lib\gcc-lib\m68k-coff\egcs-2.91.66\include").Read());
                     }
 
                     if (node != null)

@@ -25,7 +25,7 @@ namespace DevTool
     {
         public enum StateMachineType
         {
-            ETpuSM, Spd816SM, Invalid, GtmSM, Idj
+            ETpuSM, Spd816SM, Invalid, GtmSM
         };
 
         public enum ETPDSetting

@@ -53,9 +53,9 @@ namespace DevTool
             this._currentCondition = t.MasterConditional;
 
             designNoteTextBox.Text = t._comment;
-            if (_parent._smg._sm.SmType == StateMachine.StateMachineType.Idj)
+            if (_parent._smg._sm.SmType == StateMachine.StateMachineType.ETpuSM)
             {
-                // for idj state machines:
+                // for eTPU state machines:
                 // don't show the event tree view; it's meaningless
                 // don't show the state machine transition priorities
                 treeView1.Visible = false;
@@ -207,7 +207,7 @@ namespace DevTool
                 raisePriorityBtn.Enabled = false;
             }
 
-            // For Idj machines this does nothing, since the list is built only for Spd816SM and
+            // For eTPU machines this does nothing, since the list is built only for Spd816SM and
             // _localTransList was never filled.
             CreatePriorityList();
         }

@@ -15,6 +15,14 @@
  *                                             naming a define are replaced by its value
  *   gtm_mcs_targets             one GTM target "Cluster<c>_Chan<m>" per MCS channel bit m of
  *                               each GTM_CLUSTER_<c>_CHANS define that has bit 0x100 set
+ *   gtm_reg_def FILE            the GTM register definition file (a define naming it is replaced
+ *                               by its value); a relative name is beside the build script
+ *
+ * GTM register definition file (a .GtmRegDef beside the build scripts), one statement per line,
+ * "//" comments:
+ *   clusters N                                  the number of MCS clusters
+ *   module MNEMONIC CLUSTERS CHANNELS TEXT      a module, GTM_MODULE_TYPE named by its mnemonic,
+ *                                               with its clusters, channels per cluster and name
  *
  * Scripts (data/ScriptSyntax.xml): "exit(PASS);" ends the run passing and "exit(FAIL);" failing;
  * "set_clk_period(N);" sets the target's femtoseconds per clock; "wait_time(us);" and
@@ -64,6 +72,7 @@ enum { LS_DEMO_LICENSE };
 enum { LT_NODE_LOCK };
 enum { REG_ACCESS_READ, REG_ACCESS_WRITE };
 enum { IDW_Yes, IDW_No_ };
+enum { BHT_always, BHT_greater_equal, BHT_equal, BHT_less, BHT_modulo };   /* LineInfo.BkpntHitTrigger */
 enum { TimeUnitsUs, TimeUnitsNs, TimeUnitsPs, TimeUnitsMs };
 /* SETTING_ACCESS_DATA_TYPE values of the settings worked out here (checked against the C# enum). */
 enum { REG_ANGLE_OR_CLOCK_TICKS = 2, REG_MODEL_NAME = 1102, REG_STEPS_SINCE_RESET = 1118,
@@ -89,7 +98,7 @@ typedef struct { int fc; const char *name; unsigned max; unsigned bpd, bpa; int 
 
 typedef struct { int fc; unsigned size; unsigned char *bytes; } memblock;
 
-typedef struct { char file[BUF]; int line, active, hit, trigger, handle; } bkpnt;
+typedef struct { char file[BUF]; int line, active, hit, trigger, limit, handle; } bkpnt;
 
 typedef struct { char name[256]; char sub_id[64]; int type; unsigned fs_per_clock, build_clock;
     unsigned code_size, data_size, ram_size; int etpu2;
@@ -117,7 +126,7 @@ static char g_app[BUF], g_legacy[BUF];
 static char g_cmd_opts[GCLO_COUNT][BUF];
 static char **g_defines; static int g_ndefines;
 static target_t g_t[MAXT]; static int g_nt, g_active = -1;
-static int g_ide_set[NUM_IDE_SLOTS], g_ide_val[NUM_IDE_SLOTS], g_ide_alert[NUM_IDE_SLOTS];
+static int g_ide_set[NUM_IDE_SLOTS], g_ide_val[NUM_IDE_SLOTS];
 static int g_time_units = TimeUnitsUs, g_trailing = 3;
 static u128 g_time, g_goal;
 static int g_running, g_cmd, g_count, g_goto_target = -1;
@@ -131,6 +140,9 @@ static value_t *g_vals; static int g_nvals;
 static dnode_t *g_nodes; static int g_nnodes, g_next_node;
 static search_t *g_search; static int g_nsearch;
 static command_t *g_cmds; static int g_ncmds;
+typedef struct { int clusters, chans; char description[256]; } gtm_module_t;
+static const char *g_gtm_mnemonics[] = {"", "TOM", "ATOM"};   /* GTM_MODULE_TYPE (src/GasketEnums.cs) */
+static gtm_module_t g_gtm[3];                                   /* the modules of the loaded GTM */
 
 #define GROW(arr, n) (arr = realloc(arr, sizeof(*(arr)) * ((n) + 1)), &(arr)[(n)++])
 
@@ -315,6 +327,7 @@ static void clear_targets(void)
         for (int m = 0; m < g_t[i].nmem; m++) free(g_t[i].mem[m].bytes);
     }
     memset(g_t, 0, sizeof g_t);
+    memset(g_gtm, 0, sizeof g_gtm);
     g_nt = 0; g_active = -1; g_running = 0; g_time = 0;
     g_nset = g_ntypes = g_nmembers = g_nlits = g_nsyms = g_nvals = g_nnodes = g_next_node = 0;
 }
@@ -345,6 +358,48 @@ static int build_error(const char *file, int line, const char *what)
     snprintf(msg, sizeof msg, "%s(%d): %s", file, line, what);
     message(msg, "Build Script Error", GMM_ERROR_CAUSE_BUILD_OUTPUT_TO_JUST_POP, GMT_FontDefault);
     return FAIL;
+}
+
+/* Reads a GTM register definition file: its cluster count, and its modules into g_gtm when asked. */
+static int read_reg_def(const char *file, int *clusters, int load_modules)
+{
+    int n, found = 0;
+    char **lines = read_lines(file, &n);
+    if (!lines) return FAIL;
+    for (int i = 0; i < n; i++) {
+        char *c = strstr(lines[i], "//"), word[64] = "", mnemonic[64] = "";
+        int a = 0, b = 0, pos = 0;
+        if (c) *c = 0;
+        if (sscanf(lines[i], "%63s", word) != 1) continue;
+        if (!strcmp(word, "clusters") && sscanf(lines[i], "%*s %d", clusters) == 1) found = 1;
+        else if (!strcmp(word, "module") && load_modules &&
+                 sscanf(lines[i], "%*s %63s %d %d %n", mnemonic, &a, &b, &pos) == 3)
+            for (int m = 1; m < 3; m++)
+                if (!strcmp(mnemonic, g_gtm_mnemonics[m])) {
+                    g_gtm[m].clusters = a; g_gtm[m].chans = b;
+                    put(g_gtm[m].description, sizeof g_gtm[m].description, trim(lines[i] + pos));
+                }
+    }
+    free_lines(lines, n);
+    return found ? PASS : FAIL;
+}
+
+/* The file a build script's gtm_reg_def names: quotes and doubled backslashes of a string define
+ * taken off, a relative name put beside the build script. */
+static void reg_def_path(char *out, int cap, const char *script, const char *name)
+{
+    char tmp[BUF];
+    const char *slash = NULL;
+    int k = 0;
+    for (const char *p = name; *p && k < BUF - 1; p++) {
+        if (*p == '"') continue;
+        tmp[k++] = *p;
+        if (p[0] == '\\' && p[1] == '\\') p++;
+    }
+    tmp[k] = 0;
+    if (tmp[0] == '/' || tmp[0] == '\\' || (tmp[0] && tmp[1] == ':')) { put(out, cap, tmp); return; }
+    for (const char *p = script; *p; p++) if (*p == '/' || *p == '\\') slash = p;
+    snprintf(out, cap - 1, "%.*s%s", slash ? (int)(slash - script + 1) : 0, script, tmp);
 }
 
 /* Reads a build script, creating the targets it declares. */
@@ -393,6 +448,12 @@ static int run_build_script(const char *file)
             if (k < 3 || !type) rc = build_error(file, i + 1, "expected: target TYPE NAME FS_PER_CLOCK [SUB_ID]");
             else if (add_target(type, tok[1], strtoul(tok[2], NULL, 0), k > 3 ? tok[3] : NULL) != PASS)
                 rc = build_error(file, i + 1, "duplicate target name or too many targets");
+        } else if (!strcmp(word, "gtm_reg_def")) {
+            char *name = trim(s + 11), path[BUF];
+            const char *v = define_value(name);
+            int clusters;
+            reg_def_path(path, sizeof path, file, v ? v : name);
+            if (read_reg_def(path, &clusters, 1) != PASS) rc = build_error(file, i + 1, "cannot read the GTM register definition file");
         } else if (!strcmp(word, "gtm_mcs_targets")) {
             for (int cl = 0; cl < 16; cl++) {
                 char name[64];
@@ -553,20 +614,35 @@ API int get_set_ide_is_setting(int setting, int is_set, int *default_val, int *n
     return PASS;
 }
 
-API int get_is_dev_tool_alert(int setting, int *is_alert)
+/* The IDE_IS_SETTINGS alerts (src/DevTool/IDE_IS_SETTINGS.cs) the IDE's Messages dialog shows:
+ * MessagesDlg's static constructor checks this answer against its catalogue before it registers
+ * them, so the library holds them itself. Four ALERT_ON settings are not among them: the code
+ * load, vector load and coverage failures (11252-11254) and ETPU_ALERT_ON_MAC_BAD_ACCESS (11393). */
+static const struct { int first, last; } g_alerts[] = {
+    {11243, 11251},     /* ALERT_ON_BEHAVIOR_FAILURE .. ALERT_ON_BAD_WR_SCRIPT */
+    {11255, 11392},     /* ALERT_ON_NON_ASCII_SCRIPT .. ETPU_ALERT_ON_TCR2CTL_CH0_IPAC_MISMATCH */
+    {11394, 11396},     /* ETPU_ALERT_ON_MAC_SAMPLE_FLAGS .. ETPU_ALERT_ON_MAC_BAD_BINV_CIN_COMBO */
+    {11401, 11411},     /* ETPU_ALERT_ON_WRITING_READ_ONLY_TCR1 .. ETPU_ALERT_ON_DEPRECATED_BEH_VER_SCRIPT */
+};
+
+static int is_alert(int setting)
 {
-    int i = ide_slot(setting);
-    if (i < 0) return FAIL;
-    *is_alert = g_ide_alert[i];
+    for (size_t r = 0; r < sizeof g_alerts / sizeof g_alerts[0]; r++)
+        if (setting >= g_alerts[r].first && setting <= g_alerts[r].last) return 1;
+    return 0;
+}
+
+API int get_is_dev_tool_alert(int setting, int *is_alert_out)
+{
+    if (ide_slot(setting) < 0) return FAIL;
+    *is_alert_out = is_alert(setting);
     return PASS;
 }
 
+/* The IDE tells where each alert can be disabled (tab, row, -ws id); the stand-in raises no alert. */
 API int set_message_disable_info(int setting, char *tab, int row, int suppression_id)
 {
-    int i = ide_slot(setting);
-    if (i < 0) return FAIL;
-    g_ide_alert[i] = 1;
-    return PASS;
+    return ide_slot(setting) >= 0 && is_alert(setting) ? PASS : FAIL;
 }
 
 API int lookup_ide_is_setting(char *name, int *setting, int *default_val) { return FAIL; }
@@ -727,12 +803,23 @@ API int set_to_running(int cmd, int count, char *target_name, char *file, char *
     return PASS;
 }
 
+/* Counts a hit on each active breakpoint of the line reached; it halts the run when the hit count
+ * meets the breakpoint's trigger against its limit. */
 static int breakpoint_hit(target_t *t)
 {
     int halt = 0;
-    for (int b = 0; b < g_nbk; b++)
-        if (g_bk[b].active && g_bk[b].line == t->pos && !strcasecmp(g_bk[b].file, t->files[GFT_PrimaryScript]))
-            if (++g_bk[b].hit >= g_bk[b].trigger) halt = 1;
+    for (int b = 0; b < g_nbk; b++) {
+        bkpnt *k = &g_bk[b];
+        if (!k->active || k->line != t->pos || strcasecmp(k->file, t->files[GFT_PrimaryScript])) continue;
+        int hit = ++k->hit;
+        switch (k->trigger) {
+        case BHT_always: halt = 1; break;
+        case BHT_greater_equal: halt |= hit >= k->limit; break;
+        case BHT_equal: halt |= hit == k->limit; break;
+        case BHT_less: halt |= hit < k->limit; break;
+        case BHT_modulo: halt |= k->limit > 0 && hit % k->limit == 0; break;
+        }
+    }
     return halt;
 }
 
@@ -828,7 +915,10 @@ API int get_etpu_mem_sizes(char *sub_id, int *code, int *data, int *is_dual, int
     return PASS;
 }
 
-API int get_gtm_reg_def_file_info(char *file, int *num_clusters) { return FAIL; }
+API int get_gtm_reg_def_file_info(char *file, int *num_clusters)
+{
+    return file ? read_reg_def(file, num_clusters, 0) : FAIL;
+}
 
 /* ---- source view: no code is modelled ------------------------------------------------------ */
 
@@ -867,7 +957,8 @@ API int add_breakpoint(char *file, int line, int is_source, int asm_offset, int 
 {
     bkpnt *b = GROW(g_bk, g_nbk);
     put(b->file, sizeof b->file, file);
-    b->line = line; b->active = is_active; b->hit = hit_current; b->trigger = hit_trigger; b->handle = handle;
+    b->line = line; b->active = is_active; b->hit = hit_current; b->trigger = hit_trigger; b->limit = hit_limit;
+    b->handle = handle;
     return PASS;
 }
 
@@ -983,6 +1074,27 @@ static int computed_setting(target_t *t, int setting, unsigned *d32, char *s, ch
     return -1;
 }
 
+/* A register window field sends as its option the register it names by address, register,
+ * semaphore, channel or pin number (ElementInfo.GetOption), or its window's channel and cluster
+ * (FieldTextBox.Option). A field naming none sends its bit position instead: each of these
+ * settings is one register whose bit fields (RegConvert) are read and written as the whole
+ * register, so their option names no register. */
+static const int g_one_register[] = {
+    12, 24,                     /* REG_CPU32_CCR, REG_CPU32_SR */
+    104, 150, 160, 161, 163,    /* REG_ETPU_ LATENCY_MONITOR_CFG_REG, STAC_BUS_CFG_REG, TIMEBASE_CFG_REG,
+                                   TOOTH_PGM, WATCHDOG_TIMER_REG */
+    187, 189, 191, 194, 221,    /* REG_GTM_ MCS_CTRL_STAT, MCS_EIRQ_EN, MCS_IRQ_EN, MCS_IRQ_NOTIFY, STA */
+    574, 594,                   /* REG_MC33816_AR, REG_MC33816_COUNTER_COMPARATOR */
+    1155,                       /* REG_TPU_P_ALL (the P flags are its bits 24-31) */
+};
+
+static unsigned register_option(int setting, unsigned option)
+{
+    for (size_t i = 0; i < sizeof g_one_register / sizeof g_one_register[0]; i++)
+        if (g_one_register[i] == setting) return 0;
+    return option;
+}
+
 API int setting_access(int target, int setting, int access, int fc,
     unsigned *d1, unsigned *d2, unsigned *d3, unsigned *d4, unsigned *d5, unsigned *d6, unsigned *d7,
     unsigned *d8, unsigned *d9, unsigned *d10, unsigned *d16, unsigned *d24, unsigned *d32,
@@ -996,11 +1108,12 @@ API int setting_access(int target, int setting, int access, int fc,
         if (rc >= 0) return rc;
     }
     setting_rec *r = NULL;
+    unsigned reg = register_option(setting, *option);
     for (int i = 0; i < g_nset && !r; i++)
-        if (g_set[i].target == target && g_set[i].setting == setting && g_set[i].fc == fc && g_set[i].option == *option)
+        if (g_set[i].target == target && g_set[i].setting == setting && g_set[i].fc == fc && g_set[i].option == reg)
             r = &g_set[i];
     if (access == REG_ACCESS_WRITE) {
-        if (!r) { r = GROW(g_set, g_nset); r->target = target; r->setting = setting; r->fc = fc; r->option = *option; }
+        if (!r) { r = GROW(g_set, g_nset); r->target = target; r->setting = setting; r->fc = fc; r->option = reg; }
         for (int i = 0; i < 13; i++) r->d[i] = *d[i];
         r->active_row = *is_active_row;
         put(r->str, BUF, s); put(r->file, BUF, file);
@@ -1015,7 +1128,14 @@ API int setting_access(int target, int setting, int access, int fc,
 
 API int get_gtm_control_symbol_by_address(int target, int fc, unsigned addr, int *reg, int *module,
     int *cluster, int *chan, int *index) { return FAIL; }
-API int get_gtm_module_info(int module, int *clusters, int *chans, char *mnemonic, char *description) { return FAIL; }
+API int get_gtm_module_info(int module, int *clusters, int *chans, char *mnemonic, char *description)
+{
+    if (module < 1 || module > 2 || !g_gtm[module].clusters) return FAIL;
+    *clusters = g_gtm[module].clusters; *chans = g_gtm[module].chans;
+    put(mnemonic, BUF, g_gtm_mnemonics[module]);
+    put(description, BUF, g_gtm[module].description);
+    return PASS;
+}
 API int get_mc33816_address_mask(int target, unsigned addr, unsigned *mask) { return FAIL; }
 
 /* ---- symbols -------------------------------------------------------------------------------- */
