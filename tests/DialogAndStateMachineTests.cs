@@ -325,4 +325,31 @@ public class DialogAndStateMachineTests
             Assert.Equal(layout.Elements("element").Count(), win._tabPage.Controls.OfType<CircuitInfoBox>().Count());
         }
     }
+
+    [Fact]
+    public void CircuitPopupOffersTheValuesOfTheFocusedBoxAndSetsTheChosenOne()
+    {
+        MainForm form = Form();
+        form.appMenuView__________Injector.PerformClick();
+        var win = (CircuitWin)TabPageMgr._tabPageInfoList.Last();
+        CircuitInfoBox bias = win._tabPage.Controls.OfType<CircuitInfoBox>()
+            .Single(b => b.Type == SETTING_ACCESS_DATA_TYPE.REG_MC33816_INJECTOR_HS_VBOOST_BIAS);
+        // The box has the focus as the popup opens, which MainForm hands to the window: only the
+        // two-bit bias's four values are offered, by name.
+        bias.Focus();
+        Assert.True(EditorHost.Pump(() => bias.ContainsFocus));
+        win.HandleWinElementMenu_Opening();
+        ToolStripMenuItem[] values =
+        {
+            form.value0ToolStripMenuItem, form.value1ToolStripMenuItem, form.value2ToolStripMenuItem, form.value3ToolStripMenuItem,
+            form.value4ToolStripMenuItem, form.value15ToolStripMenuItem,
+        };
+        Assert.Equal(new[] { "Off", "Normal", "Strong", "Both" }, values.Take(4).Select(v => v.Text));
+        Assert.All(values.Take(4), v => Assert.True(v.Available));
+        Assert.All(values.Skip(4), v => Assert.False(v.Available));
+        Assert.True(form.setToToolStripMenuItem.Available);
+
+        form.value2ToolStripMenuItem.PerformClick();
+        Assert.Equal("Strong", bias.Text);
+    }
 }

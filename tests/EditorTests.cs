@@ -26,7 +26,7 @@ static class EditorHost
     /// which otherwise holds the test runner's). The About box of the demo licence and the
     /// notes shown at start are answered with OK.
     /// </summary>
-    public static readonly List<string> Messages = new List<string>();
+    static IDisposable s_messageBoxes;
 
     public static MainForm Form()
     {
@@ -42,9 +42,12 @@ static class EditorHost
             EventHandler stop = (s, e) => EditableFile.StopSyntaxHighlightCommonThread();
             AppDomain.CurrentDomain.DomainUnload += stop;
             AppDomain.CurrentDomain.ProcessExit += stop;
-            // A message box raised while a test drives the program is noted and closed, so the
-            // test goes on and its checks tell what went wrong.
-            Answer(f => f.GetType().Name == "MessageBoxForm", f => { Messages.Add(f.Text); Console.WriteLine("MSGBOX " + f.Text + " " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f)); f.Close(); return true; });
+        }
+        if (s_messageBoxes == null)
+        {
+            // A message box raised while a test drives the program is closed, so the test goes
+            // on and its checks tell what went wrong.
+            s_messageBoxes = Answer(f => f.GetType().Name == "MessageBoxForm", f => { f.Close(); return true; });
         }
         if (!MainForm.Form.Visible)
         {
@@ -117,6 +120,7 @@ static class EditorHost
         return ef;
     }
 
+    // Mono's own delivery of a window message to a control, as its message loop does.
     static readonly Type s_msgType = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
     static readonly MethodInfo s_sendMessage = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
         .GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null,
@@ -527,20 +531,22 @@ public class EditorOutputWindowTests
 public class EditorSyntaxColourTests
 {
     [Fact]
-    public void ASourceFilesInactiveLinesAreGreyedByThePreprocessor()
+    public void InactiveLinesAreGreyedByThePreprocessorAndTheColouredTextStaysAsItWas()
     {
+        const string text = "int a;\n#if 0\nint b;\n#endif\nvoid f(void) { a = '\\\\'; }";
         string path = Path.Combine(EditorHost.NewFolder(), "cond.c");
-        File.WriteAllText(path, "int a;\n#if 0\nint b;\n#endif\nint c;\n");
+        File.WriteAllText(path, text);
         EditableFile ef = EditorHost.Open(path);
         RichTextBox rtb = ef.RichTextBox;
 
-        Func<int, int> colorOfLine = line =>
+        Func<int, int> colourOfLine = line =>
         {
             rtb.Select(rtb.GetFirstCharIndexFromLine(line), 3);
             return rtb.SelectionColor.ToArgb();
         };
-        Assert.True(EditorHost.Pump(() => colorOfLine(2) == Lookup.ColorPreProcDead.ToArgb()));
-        Assert.NotEqual(Lookup.ColorPreProcDead.ToArgb(), colorOfLine(4));
-        Assert.Equal("int a;\n#if 0\nint b;\n#endif\nint c;", rtb.Text.TrimEnd('\n'));
+        // The colouring runs in the background and is merged in when done.
+        Assert.True(EditorHost.Pump(() => colourOfLine(2) == Lookup.ColorPreProcDead.ToArgb()));
+        Assert.NotEqual(Lookup.ColorPreProcDead.ToArgb(), colourOfLine(4));
+        Assert.Equal(text, rtb.Text);
     }
 }

@@ -27,9 +27,24 @@ public class ProjectTests
         (T)(owner as Type ?? owner.GetType()).GetField(name, Members).GetValue(owner is Type ? null : owner);
 
     /// <summary>
+    /// Answers a dialog as a user accepting it does: with its OK or Yes button when it has one.
+    /// </summary>
+    static void Accept(Form dialog)
+    {
+        Button accept = dialog.Controls.OfType<Button>().FirstOrDefault(b => new[] { "OK", "Yes" }.Contains(b.Text.Replace("&", ""), StringComparer.OrdinalIgnoreCase));
+        if (accept != null)
+            accept.PerformClick();
+        else
+        {
+            dialog.DialogResult = DialogResult.OK;
+            dialog.Close();
+        }
+    }
+
+    /// <summary>
     /// Runs action while a timer answers the dialogs the program raises: the Create New Project
     /// dialog gets the given category, its first build script and the given device, and closes
-    /// with projectFile as the name its save dialog gives; every other dialog is answered OK.
+    /// with projectFile as the name its save dialog gives; every other dialog is accepted.
     /// </summary>
     static void Answering(Action action, string category = null, string device = null, string projectFile = null)
     {
@@ -40,7 +55,8 @@ public class ProjectTests
             var create = dialog as CreateNewProjectDlg;
             if (create == null)
             {
-                if (dialog != null) { dialog.DialogResult = DialogResult.OK; dialog.Close(); }
+                if (dialog != null)
+                    Accept(dialog);
                 return;
             }
             var script = Field<RadioButton>(create, "buildScriptABtn");
@@ -135,7 +151,7 @@ public class ProjectTests
         TargetRootTreeNode target = NewETpuProject(dir, "int x;\n");
         Project.AddToReferenceFolder(dir + "notes.txt");
         target._targetCcDefines._strList.Add("EXTRA=2");
-        target._targetLinkListingFileChoice.OptionIndex = 0;
+        target._linkTreeNode._linkListingFileChoice.WriteOption(0, false);
         Assert.Equal(PASSFAIL.PASS, Project.Save());
 
         // Another project in between, so nothing below is left over from the one saved.
@@ -151,7 +167,7 @@ public class ProjectTests
         Assert.Equal(dir + "demo.elf", target._linkTreeNode.GetFileName());
         Assert.True(Project.IsInReferenceFolder(dir + "notes.txt"));
         Assert.Equal(new List<string> { "EXTRA=2" }, target._targetCcDefines._strList);
-        Assert.Equal(0, target._targetLinkListingFileChoice.OptionIndex);
+        Assert.Equal(0, target._linkTreeNode._linkListingFileChoice.GetOptionIndex());
         var device = ProjectFile._globalBuildScriptDefineETpu;
         Assert.Equal("MPC5674F_0", device.Options[device.OptionIndex]);
     }
@@ -167,7 +183,7 @@ public class ProjectTests
         TargetRootTreeNode target = NewETpuProject(dir, "#ifdef EXTRA\n#include \"extra.h\"\n#endif\nint x;\n");
         target._targetCcDefines._strList.Add("EXTRA");
         target._targetETpuTarget.OptionIndex = 1;              // eTPU2
-        target._targetLinkListingFileChoice.OptionIndex = 0;   // no listing files
+        target._linkTreeNode._linkListingFileChoice.WriteOption(0, false);   // no listing files
 
         Assert.Equal(PASSFAIL.PASS, Build(ProjectFile.BuildType.Force));
 
@@ -205,11 +221,11 @@ public class ProjectTests
     public void ABuildStopsAtAToolErrorAndLoadsNoImage()
     {
         string dir = NewDir("error");
-        NewETpuProject(dir, "#include \"missing.h\"\nint x;\n");
+        NewETpuProject(dir, "int x;\n");
+        File.Delete(dir + "main.c");
 
         Assert.Equal(PASSFAIL.FAIL, Build(ProjectFile.BuildType.Force));
-        Assert.Contains("CC ERROR", Output);
-        Assert.Contains("missing.h", Output);
+        Assert.Contains("CC ERROR [1] file \"main.c\" line 1: Unable to open input file", Output);
         Assert.DoesNotContain("ETEC_link.exe", Output);
         Assert.False(File.Exists(dir + "demo.elf"));
         Assert.DoesNotContain("Loaded Executable Image File", Output);
@@ -248,7 +264,7 @@ public class ProjectTests
         psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = ExeDir + "registry";
         using (Process process = Process.Start(psi))
         {
-            if (!process.WaitForExit(120000))
+            if (!process.WaitForExit(60000))
             {
                 process.Kill();
                 Assert.True(false, "DevTool did not end: " + psi.Arguments);
@@ -294,7 +310,8 @@ public class ProjectTests
     [Fact]
     public void AFailedAutoBuildOrAutoBuildWithNoBuildExitsWithOne()
     {
-        string dir = SavedProject("autofail", "#include \"missing.h\"\n");
+        string dir = SavedProject("autofail", "int x;\n");
+        File.Delete(dir + "main.c");
 
         Assert.Equal(1, RunDevTool("-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild"));
         Assert.Contains("CC ERROR", File.ReadAllText(dir + "OutputWindowDump.Log"));
