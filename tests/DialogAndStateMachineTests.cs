@@ -3,7 +3,6 @@
 // them, and worked once on screen; a message box a refused OK raises is closed.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,12 +17,13 @@ public class DialogAndStateMachineTests
     /// Runs trigger, which shows a dialog of type T as its caller does; once that dialog is on
     /// screen, act works it, and a dialog act leaves open is cancelled. Message boxes that open
     /// meanwhile are closed. Both are done from the message queue, so a message box raised while
-    /// closing one is met too. The dialog is disposed at the end, while its owner, the main
-    /// window, is still there.
+    /// closing one is met too. The dialog and the message boxes are disposed at the end, while
+    /// their owner, the main window, is still there.
     /// </summary>
     static void Drive<T>(Action trigger, Action<T> act) where T : Form
     {
         var seen = new HashSet<Form>();
+        var boxes = new List<Form>();
         T shown = null;
         bool answered = false;
         var timer = new Timer { Interval = 50 };
@@ -46,13 +46,20 @@ public class DialogAndStateMachineTests
                 }
                 else if (f.GetType().Name.Contains("MessageBox"))
                 {
+                    boxes.Add(f);
                     f.BeginInvoke((Action)f.Close);
                 }
             }
         };
         timer.Start();
         try { trigger(); }
-        finally { timer.Stop(); timer.Dispose(); shown?.Dispose(); }
+        finally
+        {
+            timer.Stop();
+            timer.Dispose();
+            boxes.ForEach(b => b.Dispose());
+            shown?.Dispose();
+        }
         Assert.True(answered, typeof(T).Name + " was not shown");
     }
 
@@ -67,7 +74,10 @@ public class DialogAndStateMachineTests
     static bool TypeAndOk(Form dlg, string box, string text)
     {
         Find<TextBox>(dlg, box).Text = text;
-        Find<Button>(dlg, "okBtn").PerformClick();
+        // A message box shown over the dialog leaves it disabled until that box is gone.
+        Button ok = Find<Button>(dlg, "okBtn");
+        Assert.True(EditorHost.Pump(() => ok.CanSelect));
+        ok.PerformClick();
         return dlg.DialogResult == DialogResult.OK;
     }
 
@@ -246,20 +256,33 @@ public class DialogAndStateMachineTests
             Find<TextBox>(dlg, "designNoteTextBox").Text = "start the injection";
             Find<Button>(dlg, "okBtn").PerformClick();
         });
+
+        // The first state alone, renamed and given a note in its properties dialog; its code
+        // in the .psc follows the new name.
+        smg.UnSelectAll();
+        smg.SelectState(first._textBox, false, false);
+        Drive<StateMachineStateDlg>(() => ToolBoxWindow.BtnClick(form.propertiesSmPopupMenuItem, EventArgs.Empty), dlg =>
+        {
+            Find<TextBox>(dlg, "nameTextBox").Text = "idle";
+            Find<TextBox>(dlg, "designNoteTextBox").Text = "waits for the start";
+            Find<Button>(dlg, "okBtn").PerformClick();
+        });
         Assert.Equal(PASSFAIL.PASS, smg.Save());
+        Assert.Contains("idle:", File.ReadAllText(psc.Read()));
 
         XElement root = XElement.Load(fn.Read());
         XNamespace ns = root.Name.Namespace;
-        Assert.Equal(new[] { "state_0", "state_1" }, root.Elements(ns + "state").Select(e => (string)e.Attribute("id")));
+        Assert.Equal(new[] { "idle", "state_1" }, root.Elements(ns + "state").Select(e => (string)e.Attribute("id")));
         XElement saved = root.Elements(ns + "state").Last().Element(ns + "transition");
-        Assert.Equal("state_0", (string)saved.Attribute("target"));
+        Assert.Equal("idle", (string)saved.Attribute("target"));
         Assert.Equal("jump_state", (string)saved.Attribute("condition"));
 
         // Read back as a project reopens it.
         StateMachineGui back = TabPageMgr.CreateStateMachine(form.edit2TabControl, fn, false, false, StateMachine.StateMachineType.Spd816SM);
-        Assert.Equal(new[] { "state_0", "state_1" }, back._sm._stateList.Select(s => s._name));
-        StateGui backFirst = back.FindNamedState("state_0");
+        Assert.Equal(new[] { "idle", "state_1" }, back._sm._stateList.Select(s => s._name));
+        StateGui backFirst = back.FindNamedState("idle");
         StateGui backSecond = back.FindNamedState("state_1");
+        Assert.Equal("waits for the start", backFirst._comment);
         Assert.Equal(first._textBox.AbsoluteAnchorPoint, backFirst._textBox.AbsoluteAnchorPoint);
         Assert.Equal(second._textBox.AbsoluteAnchorPoint, backSecond._textBox.AbsoluteAnchorPoint);
         Assert.Empty(backFirst._transitionList);
@@ -267,7 +290,6 @@ public class DialogAndStateMachineTests
         Assert.Same(backFirst, t.DstState);
         Assert.Equal(Conditional.jump_state, t.MasterConditional);
         Assert.Equal("start the injection", t._comment);
-
     }
 
     [Fact]
@@ -298,7 +320,6 @@ public class DialogAndStateMachineTests
         Assert.False(back._sm._globalMatchEnable);
         Assert.Equal(StateMachine.ETPDSetting.Output, back._sm._etpdSetting);
         Assert.Equal(5, back._sm._funcNumSetting);
-
     }
 
     [Fact]
@@ -326,19 +347,33 @@ public class DialogAndStateMachineTests
         }
     }
 
+    static readonly Type s_msgType = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+    static readonly MethodInfo s_sendMessage = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
+        .GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null,
+                   new[] { typeof(IntPtr), s_msgType, typeof(IntPtr), typeof(IntPtr) }, null);
+
+    /// <summary>
+    /// The right button goes down and up on the control, as a user's right click reaches it.
+    /// </summary>
+    static void RightClick(Control c)
+    {
+        var at = (IntPtr)((2 << 16) | 2);
+        s_sendMessage.Invoke(null, new object[] { c.Handle, Enum.ToObject(s_msgType, 0x204), (IntPtr)2, at });   // WM_RBUTTONDOWN
+        s_sendMessage.Invoke(null, new object[] { c.Handle, Enum.ToObject(s_msgType, 0x205), IntPtr.Zero, at }); // WM_RBUTTONUP
+        EditorHost.Pump(100);
+    }
+
     [Fact]
-    public void CircuitPopupOffersTheValuesOfTheFocusedBoxAndSetsTheChosenOne()
+    public void CircuitPopupOfABoxOffersItsValuesAndSetsTheChosenOne()
     {
         MainForm form = Form();
         form.appMenuView__________Injector.PerformClick();
         var win = (CircuitWin)TabPageMgr._tabPageInfoList.Last();
         CircuitInfoBox bias = win._tabPage.Controls.OfType<CircuitInfoBox>()
             .Single(b => b.Type == SETTING_ACCESS_DATA_TYPE.REG_MC33816_INJECTOR_HS_VBOOST_BIAS);
-        // The box has the focus as the popup opens, which MainForm hands to the window: only the
-        // two-bit bias's four values are offered, by name.
-        bias.Focus();
-        Assert.True(EditorHost.Pump(() => bias.ContainsFocus));
-        win.HandleWinElementMenu_Opening();
+        // A right click on the box: only the two-bit bias's four values are offered, by name.
+        RightClick(bias);
+        Assert.True(form.CircuitWinPopupMenu.Visible);
         ToolStripMenuItem[] values =
         {
             form.value0ToolStripMenuItem, form.value1ToolStripMenuItem, form.value2ToolStripMenuItem, form.value3ToolStripMenuItem,
@@ -350,6 +385,7 @@ public class DialogAndStateMachineTests
         Assert.True(form.setToToolStripMenuItem.Available);
 
         form.value2ToolStripMenuItem.PerformClick();
+        form.CircuitWinPopupMenu.Close();
         Assert.Equal("Strong", bias.Text);
     }
 }

@@ -1,9 +1,10 @@
 // The main window as the program runs it. DevTool.exe is started under Mono with the stand-ins on
 // the tests' display by the command-line paths that start without the About box by design
 // (-AutoBuild, -AutoRun) and end the process with their exit codes. The run commands of the main
-// window (Step, Go, Reset, Goto) are given through RunMgr with the menu items the menus give it.
-// Each test has a small eTPU project of its own: a C file the tool stand-ins build and a primary
-// script the simulator stand-in walks.
+// window (Step, Go, Reset, Goto) are given through RunMgr with the menu items the menus give it,
+// and the workshop options dialog is answered as a user answers it. Each test has a small eTPU
+// project of its own: a C file the tool stand-ins build and a primary script the simulator
+// stand-in walks.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -241,5 +242,59 @@ public class MainFormTests
 
         Assert.Empty(dialogs.Intersect(Faults));
         Assert.Equal(start + 10, SimulatedMicroSeconds(), 3);
+    }
+
+    /// <summary>
+    /// Runs open and, once the dialog of type T it opens is on screen, hands the dialog to act,
+    /// which is to close it as a user would.
+    /// </summary>
+    static void OnDialog<T>(Action open, Action<T> act) where T : Form
+    {
+        using (var timer = new Timer { Interval = 50 })
+        {
+            bool done = false;
+            timer.Tick += (s, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog != null && !done)
+                {
+                    done = true;
+                    act(dialog);
+                }
+            };
+            timer.Start();
+            open();
+        }
+    }
+
+    static C Find<C>(Control parent, string name) where C : Control => (C)parent.Controls.Find(name, true).Single();
+
+    [Fact]
+    public void WorkshopOptionsShowTheCurrentStateAndStoreTheChoiceOnOk()
+    {
+        // One target, so workshops may be switched on and off.
+        OpenProject(NewProject("wait_time(10);\n"));
+        bool wasEnabled = WorkshopMgr.IsEnabled;
+        try
+        {
+            WorkshopMgr.IsEnabled = false;
+            bool shownDisabled = false;
+
+            // Options → Workshop …
+            OnDialog<WorkshopDlg>(WorkshopMgr.OpenOptionsDialog, dialog =>
+            {
+                shownDisabled = Find<RadioButton>(dialog, "disableRadioBtn").Checked &&
+                                !Find<GroupBox>(dialog, "namesGroupBox").Enabled;
+                Find<RadioButton>(dialog, "enableRadioBtn").Checked = true;
+                Find<Button>(dialog, "okBtn").PerformClick();
+            });
+
+            Assert.True(shownDisabled);
+            Assert.True(WorkshopMgr.IsEnabled);
+        }
+        finally
+        {
+            WorkshopMgr.IsEnabled = wasEnabled;
+        }
     }
 }

@@ -214,7 +214,7 @@ public class ProjectTests
         File.SetLastWriteTimeUtc(dir + "inc.h", DateTime.UtcNow.AddSeconds(2));
         Assert.Equal(PASSFAIL.PASS, Build(ProjectFile.BuildType.Make));
         Assert.Contains("Compile because file  'inc.h'  has changed", Output);
-        Assert.Contains("Running \"", RunOf("ETEC_link.exe"));
+        Assert.Contains("Re-Link due to file 'obj/main.eao' newer than 'demo.elf'", Output);
     }
 
     [Fact]
@@ -252,19 +252,23 @@ public class ProjectTests
     // ---------------------------------------------------------------------------------------------
     // The command line
 
-    /// <summary>Starts DevTool.exe with the options given and returns its exit code.</summary>
-    static int RunDevTool(params string[] args)
+    /// <summary>
+    /// Starts DevTool.exe in dir as an automated run starts it: quiet (no dialogs), its messages
+    /// logged to dir/run.log, and with the options given. Returns the exit code.
+    /// </summary>
+    static int RunDevTool(string dir, params string[] args)
     {
-        var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
+        var options = new[] { "-q", "-lf5=" + dir + "run.log" }.Concat(args);
+        var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", options.Select(a => "\"" + a + "\"")))
         {
             UseShellExecute = false,
-            WorkingDirectory = ExeDir,
+            WorkingDirectory = dir,
         };
         psi.EnvironmentVariables["ETEC_BIN"] = ExeDir + "ETEC_BIN";
         psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = ExeDir + "registry";
         using (Process process = Process.Start(psi))
         {
-            if (!process.WaitForExit(60000))
+            if (!process.WaitForExit(45000))
             {
                 process.Kill();
                 Assert.True(false, "DevTool did not end: " + psi.Arguments);
@@ -273,48 +277,51 @@ public class ProjectTests
         }
     }
 
-    /// <summary>A saved one-target eTPU project in a new folder, with main.c as given.</summary>
-    static string SavedProject(string name, string mainC)
-    {
-        string dir = NewDir(name);
-        NewETpuProject(dir, mainC);
-        Assert.Equal(PASSFAIL.PASS, Project.Save());
-        return dir;
-    }
+    static string Log(string dir) => File.Exists(dir + "run.log") ? File.ReadAllText(dir + "run.log") : "";
 
     [Theory]
-    [InlineData("-q", "-AutoBuild")]                                   // quiet needs a log file
-    [InlineData("-lfm=TestSuite")]                                     // test-suite logging needs a log file
-    [InlineData("-blf5=build.log")]                                    // a build log needs -AutoBuild
-    [InlineData("-cc=main.c", "-AutoBuild")]                           // source overrides need -AutoRun too
-    [InlineData("-NetworkCheckin", "-NetworkCheckout=2030-01-01")]     // check-in and checkout exclude each other
-    [InlineData("-h")]
-    [InlineData("-p=missing.ETpuIdeProj")]
-    [InlineData("-pfoo")]
-    public void OptionsBrokenOrMissingTheirPartnerEndTheProgramWithOne(params string[] args)
+    [InlineData("Build logging can only be specified when -AutoBuild is also specified", "-AutoRun", "-blf5=build.log")]
+    [InlineData("Source file overrides can only be specified when using -AutoRun and -AutoBuild", "-AutoRun", "-cc=main.c")]
+    [InlineData("-networkCheckin and -networkCheckout cannot be specified", "-AutoBuild", "-NetworkCheckin", "-NetworkCheckout=2030:01:01:10:00")]
+    [InlineData("COMMAND LINE OPTIONS", "-AutoBuild", "-h")]
+    [InlineData("Invalid or unknown option \"-bogus\"", "-AutoBuild", "-bogus")]
+    [InlineData("passed on the command line does not exist", "-AutoBuild", "-p=missing.ETpuIdeProj")]
+    public void OptionsBrokenOrWithoutTheOptionTheyNeedEndTheRunWithOne(string message, params string[] args)
     {
-        Assert.Equal(1, RunDevTool(args));
+        string dir = NewDir("cmdline");
+        Assert.Equal(1, RunDevTool(dir, args));
+        Assert.Contains(message, Log(dir));
+    }
+
+    /// <summary>A saved one-target eTPU project in a new folder; returns the folder.</summary>
+    static string SavedProject(string name)
+    {
+        string dir = NewDir(name);
+        NewETpuProject(dir, "int x;\n");
+        Assert.Equal(PASSFAIL.PASS, Project.Save());
+        return dir;
     }
 
     [Fact]
     public void AutoBuildBuildsTheProjectWritesTheBuildLogAndExitsWithZero()
     {
-        string dir = SavedProject("autobuild", "int x;\n");
+        string dir = SavedProject("autobuild");
 
-        Assert.Equal(0, RunDevTool("-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild", "-blf5=" + dir + "build.log",
-                                   "-lf5=" + dir + "run.log", "-lfm=TestSuite", "-q"));
+        Assert.Equal(0, RunDevTool(dir, "-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild", "-blf5=" + dir + "build.log", "-lfm=TestSuite"));
         Assert.Contains("Success in Build All!", File.ReadAllText(dir + "build.log"));
-        Assert.True(File.Exists(dir + "demo.elf"));
+        Assert.Contains("Loaded Executable Image File  'demo.elf'  into  'eTPU_A'", File.ReadAllText(dir + "build.log"));
     }
 
     [Fact]
-    public void AFailedAutoBuildOrAutoBuildWithNoBuildExitsWithOne()
+    public void AFailedAutoBuildAndAutoBuildWithNoBuildEndTheRunWithOne()
     {
-        string dir = SavedProject("autofail", "int x;\n");
+        string dir = SavedProject("autofail");
         File.Delete(dir + "main.c");
 
-        Assert.Equal(1, RunDevTool("-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild"));
-        Assert.Contains("CC ERROR", File.ReadAllText(dir + "OutputWindowDump.Log"));
-        Assert.Equal(1, RunDevTool("-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild", "-NoBuild"));
+        Assert.Equal(1, RunDevTool(dir, "-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild"));
+        Assert.Contains("CC ERROR [1] file \"main.c\" line 1: Unable to open input file", File.ReadAllText(dir + "OutputWindowDump.Log"));
+
+        Assert.Equal(1, RunDevTool(dir, "-p=" + dir + "demo.ETpuIdeProj", "-AutoBuild", "-NoBuild"));
+        Assert.Contains("It is illegal to specify both the '-AutoBuild' and '-NoBuild' command line options together", Log(dir));
     }
 }

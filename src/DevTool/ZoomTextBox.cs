@@ -42,6 +42,9 @@ namespace DevTool
 			TextAlign = alignment;
 			Size = new Size (100, 30);
 			BorderStyle = BorderStyle.None;
+			// Under Mono a TextBox brings its own edit menu, which would open instead of the
+			// ContextMenuStrip the state machine and circuit boxes set.
+			ContextMenu = null;
 			TextChanged += new EventHandler (ResizeAndCenterTextBox);
 			// Set last, because the TextChanged handler sizes and places the box and needs the
 			// font and alignment already set.

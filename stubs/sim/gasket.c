@@ -8,6 +8,10 @@
  * Running walks each target's primary script one command line per slice, with simulated time
  * advancing by SLICE_FS per slice.
  *
+ * Command-line options the IDE forwards (set_cmd_line_option): -lf5= makes every message append
+ * to that log file; -q answers dialog messages with their default (OK) without showing them; -bd=
+ * is a build define; -ws= turns the named alert setting's effective value off.
+ *
  * Build script format (BuildScripts/zzz_*.MtDtBuild), one statement per line, "//" comments:
  *   #define NAME [value]        defines given with add_build_define come first
  *   #ifdef NAME / #ifndef NAME / #elifdef NAME / #else / #endif
@@ -62,6 +66,7 @@ enum { GMM_MESSAGE, GMM_WARNING, GMM_WARNING_BUG, GMM_ERROR, GMM_FATAL_BUG, GMM_
        GMM_MESSAGE_HAS_OK_BUTTON_ONLY, GMM_ERROR_CAUSE_BUILD_OUTPUT_TO_JUST_POP,
        GMM_MESSAGE_CAUSE_EXPLAIN_TAB_TO_POP };
 enum { GMT_FontDefault };
+enum { GMR_RtnOk, GMR_RtnCancel, GMR_RtnContinue };
 enum { GPT_INVALID, GPT_SourceFile, GPT_ScriptFile, GPT_StateMachine, GPT_GotoTime };
 enum { GSET_INVALID, GSET_SCRIPT_EXIT_PASS, GSET_SCRIPT_EXIT_FAIL };
 enum { GSDT_Invalid, GSDT_DevTool_default, GSDT_DevTool_Hex, GSDT_decimal, GSDT_hex, GSDT_float };
@@ -126,7 +131,7 @@ static char g_app[BUF], g_legacy[BUF];
 static char g_cmd_opts[GCLO_COUNT][BUF];
 static char **g_defines; static int g_ndefines;
 static target_t g_t[MAXT]; static int g_nt, g_active = -1;
-static int g_ide_set[NUM_IDE_SLOTS], g_ide_val[NUM_IDE_SLOTS];
+static int g_ide_set[NUM_IDE_SLOTS], g_ide_val[NUM_IDE_SLOTS], g_ide_suppressed[NUM_IDE_SLOTS];
 static int g_time_units = TimeUnitsUs, g_trailing = 3;
 static u128 g_time, g_goal;
 static int g_running, g_cmd, g_count, g_goto_target = -1;
@@ -156,11 +161,23 @@ static void put(char *dst, int cap, const char *src)
 
 static const char *str(const char *s) { return s ? s : ""; }
 
+/* Every message is appended to the -lf5= log file when one is set. With -q a dialog message is
+ * not shown: it gets the answer of its default button, OK (GMR_RtnOk); the kinds that only write
+ * to the output window, the build output or the explain tab still go to the screen handler. */
 static int message(const char *msg, const char *title, int kind, int font)
 {
+    FILE *log = *g_cmd_opts[GCLO_Log_File] ? fopen(g_cmd_opts[GCLO_Log_File], "a") : NULL;
+    if (log) {
+        if (*title) fprintf(log, "%s\n", title);
+        fprintf(log, "%s\n\n", msg);
+        fclose(log);
+    }
+    if (!strcmp(g_cmd_opts[GCLO_Run_Quiet], "1") && kind != GMM_MESSAGE_AND_TITLE &&
+        kind != GMM_ERROR_CAUSE_BUILD_OUTPUT_TO_JUST_POP && kind != GMM_MESSAGE_CAUSE_EXPLAIN_TAB_TO_POP)
+        return GMR_RtnOk;
     if (g_screen) return g_screen(msg, title, kind, font);
     fprintf(stderr, "%s: %s\n", title, msg);
-    return 0;
+    return GMR_RtnOk;
 }
 
 static int find_target(const char *name)
@@ -578,6 +595,8 @@ API int make_message(char *msg1, char *msg2, int kind, int font)
     return answer;
 }
 
+static int ide_slot(int setting);
+
 API int set_cmd_line_option(int option, char *value, char *response)
 {
     if (option < 0 || option >= GCLO_COUNT) return FAIL;
@@ -587,6 +606,7 @@ API int set_cmd_line_option(int option, char *value, char *response)
     }
     put(g_cmd_opts[option], BUF, value);
     if (option == GCLO_Build_Define && value && *value) add_define(value);
+    if (option == GCLO_Warning_Suppress && ide_slot(atoi(str(value))) >= 0) g_ide_suppressed[ide_slot(atoi(value))] = 1;
     if (option == GCLO_Record_Exit_log) put(response, BUF, g_cmd_opts[GCLO_Log_File]);
     return PASS;
 }
@@ -610,7 +630,7 @@ API int get_set_ide_is_setting(int setting, int is_set, int *default_val, int *n
     if (i < 0) return FAIL;
     *default_val = 0;
     if (is_set) { g_ide_val[i] = *non_cmd_line != 0; g_ide_set[i] = 1; }
-    else { *non_cmd_line = g_ide_val[i]; *true_val = g_ide_val[i]; }
+    else { *non_cmd_line = g_ide_val[i]; *true_val = g_ide_val[i] && !g_ide_suppressed[i]; }   /* -ws= turns it off */
     return PASS;
 }
 
