@@ -11,8 +11,20 @@ using System.Xml.Linq;
 using DevTool;
 using Xunit;
 
-public class DialogAndStateMachineTests
+public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTests.MainWindowDisposer>
 {
+    /// <summary>
+    /// Disposes the main window once the class is done (each class runs in a process of its own),
+    /// so Mono's finalizers do not take its controls down while the run ends.
+    /// </summary>
+    public class MainWindowDisposer : IDisposable
+    {
+        public void Dispose()
+        {
+            MainForm.Form?.Dispose();
+        }
+    }
+
     /// <summary>
     /// Runs trigger, which shows a dialog of type T as its caller does; once that dialog is on
     /// screen, act works it, and a dialog act leaves open is cancelled. Message boxes that open
@@ -367,6 +379,11 @@ public class DialogAndStateMachineTests
     public void CircuitPopupOfABoxOffersItsValuesAndSetsTheChosenOne()
     {
         MainForm form = Form();
+        // The targets of a single core MC33816 model, as Create New Project makes them.
+        Gasket.AddBuildDefine(null);
+        string script = FileName.BuildScriptsDir.Read() + "zzz_1Mc33816.MtDtBuild";
+        Assert.Equal(PASSFAIL.PASS, Gasket.DoFile("", ref script, GasketFileType.GFT_MtdtBuild, GasketFileAction.GFA_Open, -1));
+
         form.appMenuView__________Injector.PerformClick();
         var win = (CircuitWin)TabPageMgr._tabPageInfoList.Last();
         CircuitInfoBox bias = win._tabPage.Controls.OfType<CircuitInfoBox>()

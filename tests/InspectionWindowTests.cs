@@ -14,24 +14,11 @@ using Xunit;
 public class InspectionWindowTests
 {
     /// <summary>
-    /// The main window the inspection windows hang on; the first test to need it builds it, with
-    /// the start-up dialogs answered OK.
+    /// The main window the inspection windows hang on, started as EditorHost starts it.
     /// </summary>
     static MainForm Form()
     {
-        if (MainForm.Form == null)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainForm));
-                if (dialog != null) { dialog.DialogResult = DialogResult.OK; dialog.Close(); }
-            };
-            timer.Start();
-            new MainForm();
-            timer.Stop();
-        }
-        return MainForm.Form;
+        return EditorHost.Form();
     }
 
     /// <summary>

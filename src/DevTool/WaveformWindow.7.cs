@@ -39,7 +39,6 @@ namespace DevTool
             }
             if (found == null)
             {
-                System.Console.WriteLine("DBGWAVE not found " + proximity + " n=" + _tabPage.Controls.Count + " thread=" + System.Threading.Thread.CurrentThread.Name + " " + System.Environment.StackTrace);
                 Gasket.Bug("Unable to find click button?");
             }
 

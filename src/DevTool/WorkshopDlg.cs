@@ -79,9 +79,11 @@ namespace DevTool {
             // is pressed.
             if (WorkshopMgr.IsEnabled) {
                 enableRadioBtn.Checked = true;
+                enableRadioBtn.Select();
                 namesGroupBox.Enabled = true;
             } else {
                 disableRadioBtn.Checked = true;
+                disableRadioBtn.Select();
                 namesGroupBox.Enabled = false;
             }
 
@@ -89,7 +91,8 @@ namespace DevTool {
             // off.
             if (ProjectFile.IsMultiTarget()) {
                 // you cannot disable workshops in a multi-target environment
-                enableRadioBtn.Checked = true;        // always leave it enabled
+                enableRadioBtn.Checked = true;
+                enableRadioBtn.Select();        // always leave it enabled
                 enableDisableGroupBox.Enabled = false;
             }
 
