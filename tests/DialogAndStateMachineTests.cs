@@ -37,6 +37,7 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         var seen = new HashSet<Form>();
         var boxes = new List<Form>();
         T shown = null;
+        Exception failed = null;
         bool answered = false;
         var timer = new Timer { Interval = 50 };
         timer.Tick += (s, e) =>
@@ -51,7 +52,8 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
                     shown = dlg;
                     f.BeginInvoke((Action)(() =>
                     {
-                        act(dlg);
+                        try { act(dlg); }
+                        catch (Exception ex) { failed = ex; }
                         if (dlg.Visible && dlg.DialogResult == DialogResult.None)
                             dlg.DialogResult = DialogResult.Cancel;
                     }));
@@ -59,6 +61,7 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
                 else if (f.GetType().Name.Contains("MessageBox"))
                 {
                     boxes.Add(f);
+                    Console.WriteLine("DBG box " + f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
                     f.BeginInvoke((Action)f.Close);
                 }
             }
@@ -72,6 +75,8 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
             boxes.ForEach(b => b.Dispose());
             shown?.Dispose();
         }
+        if (failed != null)
+            throw failed;
         Assert.True(answered, typeof(T).Name + " was not shown");
     }
 
@@ -382,7 +387,9 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         // The targets of a single core MC33816 model, as Create New Project makes them.
         Gasket.AddBuildDefine(null);
         string script = FileName.BuildScriptsDir.Read() + "zzz_1Mc33816.MtDtBuild";
+        Console.WriteLine("DBG before DoFile");
         Assert.Equal(PASSFAIL.PASS, Gasket.DoFile("", ref script, GasketFileType.GFT_MtdtBuild, GasketFileAction.GFA_Open, -1));
+        Console.WriteLine("DBG after DoFile, active " + Gasket.GetActiveTarget());
 
         form.appMenuView__________Injector.PerformClick();
         var win = (CircuitWin)TabPageMgr._tabPageInfoList.Last();
@@ -391,6 +398,7 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         // A right click on the box: only the two-bit bias's four values are offered, by name.
         RightClick(bias);
         Assert.True(form.CircuitWinPopupMenu.Visible);
+        Console.WriteLine("DBG popup shown");
         ToolStripMenuItem[] values =
         {
             form.value0ToolStripMenuItem, form.value1ToolStripMenuItem, form.value2ToolStripMenuItem, form.value3ToolStripMenuItem,
@@ -401,8 +409,9 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         Assert.All(values.Skip(4), v => Assert.False(v.Available));
         Assert.True(form.setToToolStripMenuItem.Available);
 
-        form.value2ToolStripMenuItem.PerformClick();
         form.CircuitWinPopupMenu.Close();
+        EditorHost.Pump(() => !form.CircuitWinPopupMenu.Visible);
+        form.value2ToolStripMenuItem.PerformClick();
         Assert.Equal("Strong", bias.Text);
     }
 }

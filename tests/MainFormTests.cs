@@ -1,10 +1,10 @@
 // The main window as the program runs it. DevTool.exe is started under Mono with the stand-ins on
 // the tests' display by the command-line paths that start without the About box by design
-// (-AutoBuild, -AutoRun) and end the process with their exit codes. The run commands of the main
-// window (Step, Go, Reset, Goto) are given through RunMgr with the menu items the menus give it,
-// and the workshop options dialog is answered as a user answers it. Each test has a small eTPU
-// project of its own: a C file the tool stand-ins build and a primary script the simulator
-// stand-in walks.
+// (-AutoBuild, -AutoRun, unattended with -q and the -lf5= log) and end the process with their exit
+// codes. The run commands of the main window (Step, Go, Reset, Goto) are given through RunMgr with
+// the menu items the menus give it, and the workshop options dialog is answered as a user answers
+// it. Each test has a small eTPU project of its own: a C file the tool stand-ins build and a
+// primary script the simulator stand-in walks.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -81,29 +81,47 @@ public class MainFormTests
         }
     }
 
+    /// <summary>
+    /// What the simulator library logged (-lf5=, every message it passed on or, with -q, held back
+    /// from the screen); empty when it logged nothing.
+    /// </summary>
+    static string Log(string file) => File.Exists(file) ? File.ReadAllText(file) : "";
+
     [Fact]
     public void AutoBuildStartsTheMainWindowBuildsAndExitsWithoutError()
     {
         string project = NewProject("exit(PASS);\n");
+        string dir = Path.GetDirectoryName(project);
+        string messages = Path.Combine(dir, "messages.log"), buildLog = Path.Combine(dir, "build.log");
 
-        Assert.Equal(0, RunProgram("-p=" + project + " -AutoBuild"));
-        Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(project), "demo.elf")));
+        int? exitCode = RunProgram("-p=" + project + " -AutoBuild -blf5=" + buildLog + " -q -lf5=" + messages);
+
+        Assert.True(exitCode == 0, "exit code " + exitCode + Environment.NewLine + Log(messages));
+        Assert.Equal("", Log(messages));
+        Assert.True(File.Exists(Path.Combine(dir, "demo.elf")));
+        Assert.Contains("demo.elf", Log(buildLog));
     }
 
     [Fact]
     public void AutoRunBuildsRunsAndEndsWithThePassingScriptsExitCode()
     {
         string project = NewProject("wait_time(10);\nexit(PASS);\n");
+        string messages = Path.Combine(Path.GetDirectoryName(project), "messages.log");
 
-        Assert.Equal(0, RunProgram("-p=" + project + " -AutoRun"));
+        int? exitCode = RunProgram("-p=" + project + " -AutoRun -q -lf5=" + messages);
+
+        Assert.True(exitCode == 0, "exit code " + exitCode + Environment.NewLine + Log(messages));
     }
 
     [Fact]
     public void AutoRunOfAFailingScriptEndsWithExitCodeOne()
     {
         string project = NewProject("wait_time(10);\nexit(FAIL);\n");
+        string messages = Path.Combine(Path.GetDirectoryName(project), "messages.log");
 
-        Assert.Equal(1, RunProgram("-p=" + project + " -AutoRun"));
+        int? exitCode = RunProgram("-p=" + project + " -AutoRun -q -lf5=" + messages);
+
+        Assert.True(exitCode == 1, "exit code " + exitCode + Environment.NewLine + Log(messages));
     }
 
     // ---- the run commands of the main window, in this process ----------------------------------
