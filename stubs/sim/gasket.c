@@ -1507,10 +1507,12 @@ API int set_thread_group_mask(int target, int group, unsigned mask)
 API int get_set_trace(int is_get, int target, int type, int *is_valid_type, int *is_store_enabled,
     unsigned chan_mask, int *is_chan_supported, int *is_device_wide)
 {
-    if (!valid_target(target) || type < 0 || type >= NUM_TRACE_TYPES) return FAIL;
+    if (!valid_target(target) || type < 0) return FAIL;
     *is_valid_type = 0;
     *is_chan_supported = 0;
     *is_device_wide = IDW_Yes;
+    /* The IDE passes every TraceType, its count and invalid markers too: none is a valid type. */
+    if (type >= NUM_TRACE_TYPES) { if (is_get) *is_store_enabled = 0; return PASS; }
     if (is_get) *is_store_enabled = g_t[target].trace_on[type];
     else g_t[target].trace_on[type] = *is_store_enabled;
     return PASS;
