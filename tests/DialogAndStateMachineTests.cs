@@ -61,7 +61,6 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
                 else if (f.GetType().Name.Contains("MessageBox"))
                 {
                     boxes.Add(f);
-                    Console.WriteLine("DBG box " + f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
                     f.BeginInvoke((Action)f.Close);
                 }
             }
@@ -387,9 +386,7 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         // The targets of a single core MC33816 model, as Create New Project makes them.
         Gasket.AddBuildDefine(null);
         string script = FileName.BuildScriptsDir.Read() + "zzz_1Mc33816.MtDtBuild";
-        Console.WriteLine("DBG before DoFile");
         Assert.Equal(PASSFAIL.PASS, Gasket.DoFile("", ref script, GasketFileType.GFT_MtdtBuild, GasketFileAction.GFA_Open, -1));
-        Console.WriteLine("DBG after DoFile, active " + Gasket.GetActiveTarget());
 
         form.appMenuView__________Injector.PerformClick();
         var win = (CircuitWin)TabPageMgr._tabPageInfoList.Last();
@@ -398,7 +395,6 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         // A right click on the box: only the two-bit bias's four values are offered, by name.
         RightClick(bias);
         Assert.True(form.CircuitWinPopupMenu.Visible);
-        Console.WriteLine("DBG popup shown");
         ToolStripMenuItem[] values =
         {
             form.value0ToolStripMenuItem, form.value1ToolStripMenuItem, form.value2ToolStripMenuItem, form.value3ToolStripMenuItem,
@@ -409,8 +405,10 @@ public class DialogAndStateMachineTests : IClassFixture<DialogAndStateMachineTes
         Assert.All(values.Skip(4), v => Assert.False(v.Available));
         Assert.True(form.setToToolStripMenuItem.Available);
 
+        // The item is clicked once the menu has closed, as it is when the user picks it.
         form.CircuitWinPopupMenu.Close();
         EditorHost.Pump(() => !form.CircuitWinPopupMenu.Visible);
+        EditorHost.Pump(200);
         form.value2ToolStripMenuItem.PerformClick();
         Assert.Equal("Strong", bias.Text);
     }

@@ -3,7 +3,7 @@
  * generates, renames, disables and locates state-machine template blocks, scrolls and highlights
  * lines, and produces hover tooltips and help tokens. The four template methods share one pattern:
  * pick the StateTemplate whose smt matches, format its strings with the state name, type and (for
- * GtmSM) the file's raw prefix, then search the box text with those strings as regex patterns.
+ * ETpuSM) the file's raw prefix, then search the box text with those strings as regex patterns.
  * Text edits go through the selection (SelectionStart, SelectionLength, SelectedText), so the
  * template and rename methods save the caller's selection first and restore it or scroll to the
  * change afterwards. Only the edited character range is re-highlighted, and the template methods
@@ -120,7 +120,7 @@ namespace DevTool
 
 		    int cursorOffset = 0;
 		    int cursorLen = 0;
-		    // For a type that has a template but is neither Spd816SM nor GtmSM, only the comment
+		    // For a type that has a template but is neither Spd816SM nor ETpuSM, only the comment
 		    // and delimiter lines are written, and the cursor offset and length stay zero.
 		    if (smt == StateMachine.StateMachineType.Spd816SM)
 		    {
@@ -135,9 +135,9 @@ namespace DevTool
 			    newText += msg + Environment.NewLine;
 			    newText += String.Format(template.endTemplate, name) + Environment.NewLine;
 		    }
-		    else if (smt == StateMachine.StateMachineType.GtmSM)
+		    else if (smt == StateMachine.StateMachineType.ETpuSM)
 		    {
-			    // The GtmSM templates take three arguments: the file's raw prefix, the state name
+			    // The ETpuSM templates take three arguments: the file's raw prefix, the state name
 			    // and the state type as given, not lower-cased.
 			    string prefix = _fileName.GetRawPrefix();
 
@@ -208,7 +208,7 @@ namespace DevTool
 		    int oldSelectionLen = _richTextBox.SelectionLength;
 
 		    // For Spd816SM a backslash is put before the formatted begin comment, so its first
-		    // character is escaped in the regex pattern; the GtmSM comment is used as a pattern
+		    // character is escaped in the regex pattern; the ETpuSM comment is used as a pattern
 		    // unchanged.
 		    string oldStartCmtStr = ((smt == StateMachine.StateMachineType.Spd816SM) ? @"\" : "") + String.Format(template.beginCommentLine, oldStateTypeLower, oldName);
 		    string newStartCmtStr = String.Format(template.beginCommentLine, newStateTypeLower, newName);
@@ -223,7 +223,7 @@ namespace DevTool
 			    oldStartStr = @"\b" + oldName + ":"; // oldName:
 			    newStartStr = newName + ":"; // newName:
 		    }
-		    else if (smt == StateMachine.StateMachineType.GtmSM)
+		    else if (smt == StateMachine.StateMachineType.ETpuSM)
 		    {
 			    string prefix = _fileName.GetRawPrefix();
 			    // The old start line is rebuilt from the template with the old name and type, so
@@ -239,7 +239,7 @@ namespace DevTool
 			    oldEndStr = @"\b" + String.Format(template.endTemplate, oldName);
 			    newEndStr = String.Format(template.endTemplate, newName);
 		    }
-		    else if (smt == StateMachine.StateMachineType.GtmSM)
+		    else if (smt == StateMachine.StateMachineType.ETpuSM)
 		    {
 			    string prefix = _fileName.GetRawPrefix();
 			    oldEndStr = @"\b" + String.Format(template.endTemplate, prefix, oldName, oldStateType);
@@ -484,7 +484,7 @@ namespace DevTool
 			    // boundary before it.
 			    posStr = @"\b" + name + ":"; // oldName:
 		    }
-		    else if (smt == StateMachine.StateMachineType.GtmSM)
+		    else if (smt == StateMachine.StateMachineType.ETpuSM)
 		    {
 			    string prefix = _fileName.GetRawPrefix();
 			    posStr = @"\b" + String.Format(template.startTemplate, prefix, name, stateType);
@@ -547,7 +547,7 @@ namespace DevTool
 		    {
 			    posStr = @"\b" + name + ":"; // oldName:
 		    }
-		    else if (smt == StateMachine.StateMachineType.GtmSM)
+		    else if (smt == StateMachine.StateMachineType.ETpuSM)
 		    {
 			    string prefix = _fileName.GetRawPrefix();
 			    posStr = @"\b" + String.Format(template.startTemplate, prefix, name, stateType);

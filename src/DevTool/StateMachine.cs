@@ -25,7 +25,7 @@ namespace DevTool
     {
         public enum StateMachineType
         {
-            ETpuSM, Spd816SM, Invalid, GtmSM
+            ETpuSM, Spd816SM, Invalid
         };
 
         public enum ETPDSetting
